@@ -1,0 +1,7 @@
+namespace Melrotra.EdcServer.SolutionUploadService
+{
+    public partial class DiagnosticsInfoControl
+    {
+        protected global::System.Web.UI.WebControls.Label absoluteLogFilePathLabel;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Melrotra.EdcServer.SolutionUploadService
+{
+    public interface ISolutionUploadService
+    {
+        UploadSolutionResult UploadSolution(byte[] solutionContent);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Melrotra.EdcServer.SolutionUploadService
+{
+    public interface IWebConfigurationReader
+    {
+        float RetrieveMaximumUploadFileSizeFromConfigurationInMegaBytes();
+    }
+}

@@ -1,0 +1,12 @@
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using Melrotra.Logging;
+
+namespace Melrotra.EdcServer.SolutionUploadService
+{
+    public partial class SimpleUpload : Page
+    {
+
+    }
+}

@@ -1,0 +1,9 @@
+using Appccelerate.IO;
+
+namespace Melrotra.EdcServer.SolutionUploadService.SolutionUpload
+{
+    public interface ISolutionDirectoryPathProvider
+    {
+        AbsoluteFolderPath GetSolutionDirectoryPath();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Melrotra.EdcServer.SolutionUploadService.SolutionUpload
+{
+    public interface ISolutionUpdater
+    {
+        SolutionUpdateResult Update(byte[] newSolutionContent);
+    }
+}

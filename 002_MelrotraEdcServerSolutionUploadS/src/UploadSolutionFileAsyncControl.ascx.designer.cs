@@ -1,0 +1,31 @@
+namespace Melrotra.EdcServer.SolutionUploadService
+{
+    public partial class UploadSolutionFileAsyncControl
+    {
+        protected global::System.Web.UI.WebControls.Panel plFileUpload;
+
+        protected global::System.Web.UI.UpdatePanel updatePanelAttachments;
+
+        protected global::AjaxControlToolkit.AsyncFileUpload AsyncFileUpload1;
+
+        protected global::System.Web.UI.WebControls.Image imgWait;
+
+        protected global::System.Web.UI.WebControls.Panel plUploadCompleted;
+
+        protected global::System.Web.UI.WebControls.Panel plExecutionLog;
+
+        protected global::System.Web.UI.WebControls.Label lblPerformedProcessingSteps;
+
+        protected global::Melrotra.EdcServer.SolutionUploadService.DiagnosticsInfoControl DiagnosticsInfoControl1;
+
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl divError;
+
+        protected global::System.Web.UI.WebControls.Label lblError;
+
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl divSucessful;
+
+        protected global::System.Web.UI.WebControls.Label lblUploadSuccessful;
+
+        protected global::System.Web.UI.WebControls.Label Label1;
+    }
+}

@@ -1,0 +1,41 @@
+namespace Melrotra.EdcServer.TestClient.ServiceConsumer.Xml
+{
+    using System.IO;
+    using System.Runtime.Serialization;
+    using System.Text;
+
+    /// <summary>
+    /// Thin wrappers around DataContractSerializer. The generic argument fixes the contract type,
+    /// so the object passed to Serialize must be of type T or a known type.
+    /// </summary>
+    public static class XmlSerializer
+    {
+        public static string Serialize<T>(object objectToSerialize)
+        {
+            var serializer = new DataContractSerializer(typeof(T));
+            using (var ms = new MemoryStream())
+            {
+                serializer.WriteObject(ms, objectToSerialize);
+                // The bytes are decoded as UTF-8, which matches the encoding
+                // DataContractSerializer writes by default.
+                return Encoding.UTF8.GetString(ms.ToArray());
+            }
+        }
+
+        /// <summary>
+        /// The parameter name says JSON, but this method parses XML text encoded as UTF-8.
+        /// </summary>
+        public static T Deserialize<T>(string jsonObject)
+        {
+            var serializer = new DataContractSerializer(typeof(T));
+            using (var ms = new MemoryStream())
+            {
+                var bytes = Encoding.UTF8.GetBytes(jsonObject);
+                ms.Write(bytes, 0, bytes.Length);
+                ms.Seek(0, SeekOrigin.Begin);
+
+                return (T)serializer.ReadObject(ms);
+            }
+        }
+    }
+}

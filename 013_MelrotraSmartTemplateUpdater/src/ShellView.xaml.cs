@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace Melrotra.SmartTemplateUpdater
+{
+    public partial class ShellView : Window
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Melrotra.Functions.Equality
+{
+    public interface IEqualityEvaluableFactory
+    {
+        IFunction GetEqualityOperator();
+    }
+}

@@ -1,0 +1,12 @@
+using Irony.Parsing;
+
+namespace Melrotra.Functions
+{
+    public interface IFunctionGrammar
+    {
+        /// <summary>
+        /// Returns cached language data, building it on first use.
+        /// </summary>
+        LanguageData GetOrCreateLanguageData();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Melrotra.Documents.DataEndpoints.CustomDocumentProperties
+{
+    public interface ICustomDocumentPropertyReader
+    {
+        string Read(string customDocumentPropertyName);
+    }
+}

@@ -1,0 +1,68 @@
+using System.Linq;
+using Aspose.Words;
+using Aspose.Words.Markup;
+using Melrotra.IO;
+
+
+namespace Melrotra.Documents.DataEndpoints.RichTextContentControls.Mapping.RichTextContentInDocument
+{
+  /// <summary>
+  /// Turns a content file into a new document holding only the contents of its first rich text
+  /// content control.
+  /// </summary>
+  public class ContentFromRichTextExtractor
+  {
+    private readonly AsposeDocumentLoader asposeDocumentLoader;
+
+    public ContentFromRichTextExtractor(AsposeDocumentLoader asposeDocumentLoader)
+    {
+      this.asposeDocumentLoader = asposeDocumentLoader;
+    }
+
+    public virtual Document Extract(File content)
+    {
+      return ExtractContentContainingContentOfFirstRichTextContentControl(asposeDocumentLoader.LoadFrom(content));
+    }
+
+    /// <summary>
+    /// A file without any rich text content control yields an empty new document rather than null.
+    /// </summary>
+    private static Document ExtractContentContainingContentOfFirstRichTextContentControl(Document source)
+    {
+      var firstRichTextContentControl = GetFirstRichTextContentControlsOrNull(source);
+      if (firstRichTextContentControl == null)
+      {
+        return new Document();
+      }
+
+      return CreateDocumentContainingContentsFromRichTextContentControl(firstRichTextContentControl);
+    }
+
+    /// <summary>
+    /// The default body content is removed first so the result holds only the imported nodes.
+    /// </summary>
+    private static Document CreateDocumentContainingContentsFromRichTextContentControl(StructuredDocumentTag richTextContentControls)
+    {
+      var bookmarkDocument = new Document();
+      bookmarkDocument.FirstSection.Body.RemoveAllChildren();
+      foreach (Node childNode in richTextContentControls.ChildNodes)
+      {
+        // Nodes must be imported before they can be appended, because they belong to another
+        // document.
+        var childNodeClone = bookmarkDocument.ImportNode(childNode, true);
+        bookmarkDocument.FirstSection.Body.AppendChild(childNodeClone);
+      }
+
+      return bookmarkDocument;
+    }
+
+    private static StructuredDocumentTag GetFirstRichTextContentControlsOrNull(Document document)
+    {
+      // Searches deeply in document order, so a nested rich text control can be found when no
+      // earlier one exists.
+      return document.GetChildNodes(NodeType.StructuredDocumentTag, true)
+                     .Cast<StructuredDocumentTag>()
+                     .FirstOrDefault(contentControl => contentControl.SdtType == SdtType.RichText);
+    }
+  }
+}

@@ -1,0 +1,7 @@
+namespace Melrotra.Documents.DocumentFunctions.Applicables
+{
+  public interface IUnknownApplicableFactory
+  {
+    IApplicable GetUnknownApplicable(string unknownApplicableName);
+  }
+}

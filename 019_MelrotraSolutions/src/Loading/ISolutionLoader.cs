@@ -1,0 +1,9 @@
+using Appccelerate.IO;
+
+namespace Melrotra.Solutions.Loading
+{
+    public interface ISolutionLoader
+    {
+        void Load(AbsoluteFilePath path, string location, SolutionContainer solutionContainer);
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Melrotra.Solutions.SolutionParts.DataItems.ChooserRoots.PowerPointContent
+{
+    public interface IPowerPointContentChooserRoots
+    {
+        IEnumerable<ChooserRootDataItem> ChooserRoots { get; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Melrotra.Solutions.SolutionParts.DataItems.Shortcuts
+{
+    public interface IShortcutDataItems
+    {
+        IEnumerable<ShortcutDataItem> Shortcuts { get; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Melrotra.Solutions.SolutionParts.DataItems.SolutionRoots
+{
+    public interface ISolutionRootDataItems
+    {
+        IReadOnlyCollection<SolutionRootDataItem> SolutionRoots { get; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Melrotra.Solutions.SolutionParts.DataItems.ViewDefinitions
+{
+    public interface IViewDefinitionDataItems
+    {
+        IEnumerable<ViewDefinitionDataItem> ViewDefinitions { get; }
+    }
+}

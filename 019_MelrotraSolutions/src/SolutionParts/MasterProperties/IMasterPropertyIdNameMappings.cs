@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Melrotra.Solutions.SolutionParts.MasterProperties
+{
+    public interface IMasterPropertyIdNameMappings
+    {
+        IEnumerable<MasterPropertyIdNameMapping> Mappings { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Melrotra.Solutions.SolutionParts.PowerPointSmartContentThemes
+{
+    public interface IPowerPointSmartContentThemeDefinitions
+    {
+        string PresentationThemeDefinition { get; }
+        string SlideThemeDefinition { get; }
+        string ShapeThemeDefinition { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Melrotra.Solutions.SolutionParts.Solution
+{
+    public interface ISolutionIdentification
+    {
+        string Id { get; }
+    }
+}
