@@ -19,6 +19,8 @@ namespace Melrotra.Functions
 
         public virtual bool SuccessfullyParsed => successfullyParsed;
 
+        public virtual TResult Root => successfullyParsed ? root : throw new System.InvalidOperationException(ParseResultIsNotAvailableExceptionMessage);
+
         public static IronyParserResult<TResult> CreateSuccessfullyParsedResult(TResult root)
         {
             return new IronyParserResult<TResult>(root, true);

@@ -43,6 +43,8 @@ namespace Melrotra.Languages {
         /// Text is the numeric locale code in invariant form, so the string conversion and back
         /// returns an equal Language.
         /// </summary>
+        public override int GetHashCode() => this.CultureInfo.GetHashCode();
+
         public override string ToString() => this.CultureInfo.LCID.ToString(CultureInfo.InvariantCulture);
 
         public virtual bool Equals(Language other) {

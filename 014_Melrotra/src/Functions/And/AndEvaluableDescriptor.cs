@@ -2,7 +2,7 @@ using Melrotra.Functions.VariadicFunctions;
 
 namespace Melrotra.Functions.And
 {
-    public class AndEvaluableDescriptor : VariadicFunctionDescriptorWithArguments, IDescriptor
+    public class AndEvaluableDescriptor : VariadicFunctionDescriptorWithArguments, IVariadicFunctionDescriptor
     {
         private readonly IAndEvaluableFactory evaluableFactory;
 

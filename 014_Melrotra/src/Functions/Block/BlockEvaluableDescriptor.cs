@@ -2,7 +2,7 @@ using Melrotra.Functions.VariadicFunctions;
 
 namespace Melrotra.Functions.Block
 {
-    public class BlockEvaluableDescriptor : VariadicFunctionDescriptorWithArguments, IDescriptor
+    public class BlockEvaluableDescriptor : VariadicFunctionDescriptorWithArguments, IVariadicFunctionDescriptor
     {
         /// <summary>
         /// Name under which templates call this function; public so other code can refer to it.

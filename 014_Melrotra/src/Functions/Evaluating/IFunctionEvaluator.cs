@@ -1,0 +1,7 @@
+namespace Melrotra.Functions.Evaluating
+{
+    public interface IFunctionEvaluator
+    {
+        string Evaluate(string documentFunction);
+    }
+}

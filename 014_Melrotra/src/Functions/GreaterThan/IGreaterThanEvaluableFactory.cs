@@ -1,0 +1,7 @@
+namespace Melrotra.Functions.GreaterThan
+{
+    public interface IGreaterThanEvaluableFactory
+    {
+        IFunction GetGreaterThanOperator();
+    }
+}

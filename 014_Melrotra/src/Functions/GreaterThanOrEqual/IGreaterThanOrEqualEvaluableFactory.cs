@@ -1,0 +1,7 @@
+namespace Melrotra.Functions.GreaterThanOrEqual
+{
+    public interface IGreaterThanOrEqualEvaluableFactory
+    {
+        IFunction GetGreaterThanOrEqualOperator();
+    }
+}

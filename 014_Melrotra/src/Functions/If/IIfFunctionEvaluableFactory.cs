@@ -1,0 +1,7 @@
+namespace Melrotra.Functions.If
+{
+    public interface IIfFunctionEvaluableFactory
+    {
+        IFunction GetIfEvaluable();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Melrotra.Functions.Inequality
+{
+    public interface IInequalityEvaluableFactory
+    {
+        IFunction GetInequalityOperator();
+    }
+}

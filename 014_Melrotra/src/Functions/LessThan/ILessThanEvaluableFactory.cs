@@ -1,0 +1,7 @@
+namespace Melrotra.Functions.LessThan
+{
+    public interface ILessThanEvaluableFactory
+    {
+        IFunction GetLessThanOperator();
+    }
+}

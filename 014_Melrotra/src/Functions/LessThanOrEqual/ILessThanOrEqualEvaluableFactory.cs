@@ -1,0 +1,7 @@
+namespace Melrotra.Functions.LessThanOrEqual
+{
+    public interface ILessThanOrEqualEvaluableFactory
+    {
+        IFunction GetLessThanOrEqualOperator();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Melrotra.Functions.MasterProperty
+{
+    public interface IMasterPropertyEvaluableFactory
+    {
+        IFunction GetMasterPropertyValueEvaluable();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Melrotra.Functions.Operators
+{
+    public interface IBinaryOperatorDescriptor : IDescriptor
+    {
+        string Operator { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Melrotra.Functions.Or
+{
+    public interface IOrEvaluableFactory
+    {
+        IFunction GetOrEvaluable();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Melrotra.Functions.Translation
+{
+    public interface ITranslationEvaluableFactory
+    {
+        IFunction GetTranslateEvaluable();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Melrotra.Functions.VariadicFunctions
+{
+    public interface IVariadicFunctionDescriptor : IDescriptor
+    {
+        string Name { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Melrotra.Licensing
+{
+    public interface ILicenseLoader
+    {
+        void Initialize();
+
+        LicenseLoadResult Load();
+    }
+}

@@ -1,0 +1,9 @@
+using Melrotra.IO;
+
+namespace Melrotra.UserProperties.Configuration
+{
+    public interface IMelrotraConfigurationFilePathRegistryReader
+    {
+        FindFileResult GetMelrotraConfigurationFilePath();
+    }
+}

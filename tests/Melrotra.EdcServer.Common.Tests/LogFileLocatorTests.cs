@@ -1,0 +1,23 @@
+namespace Melrotra.EdcServer.Common.Tests
+{
+    using NLog;
+    using NLog.Config;
+    using NLog.Targets;
+    using Xunit;
+
+    public class LogFileLocatorTests
+    {
+        [Fact]
+        public void RetrievesThePathOfTheFileTargetNamedFile()
+        {
+            var configuration = new LoggingConfiguration();
+            configuration.AddTarget(new FileTarget("file") { FileName = "C:/Logs/EdcServer.log" });
+            LogManager.Configuration = configuration;
+
+            Assert.Equal(@"C:\Logs\EdcServer.log", new LogFileLocator().RetrieveAbsoluteLogFilePath());
+
+            LogManager.Configuration = new LoggingConfiguration();
+            Assert.Null(new LogFileLocator().RetrieveAbsoluteLogFilePath());
+        }
+    }
+}
