@@ -34,5 +34,10 @@ namespace Melrotra.Solutions.SolutionParts.DataItems.PowerPointRibbons
             // A null Path marks the empty placeholder.
             return Path == null;
         }
+
+        // Value equality on Path, as Equals.Fody would weave it: all Empty instances are equal.
+        public override bool Equals(object obj) => obj is PowerPointRibbon other && object.Equals(this.Path, other.Path);
+
+        public override int GetHashCode() => this.Path?.GetHashCode() ?? 0;
     }
 }

@@ -27,5 +27,10 @@ namespace Melrotra.Solutions.SolutionParts.DataItems.WordRibbons
         {
             return this.Path == null;
         }
+
+        // Value equality on Path, as Equals.Fody would weave it: all Empty instances are equal.
+        public override bool Equals(object obj) => obj is WordRibbon other && object.Equals(this.Path, other.Path);
+
+        public override int GetHashCode() => this.Path?.GetHashCode() ?? 0;
     }
 }
