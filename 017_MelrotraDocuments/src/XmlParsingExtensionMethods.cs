@@ -102,7 +102,7 @@ namespace Melrotra.Documents
                        .Replace("<ColonEqual/>", ColonEqual);
         }
         
-        public static string GetElement(string propertiesString, string entry)
+        public static string GetElement(this string propertiesString, string entry)
         {
             var element = string.Empty;
             var re = new System.Text.RegularExpressions.Regex($"{entry}{ColonEqual}([^;]*)");
@@ -115,7 +115,7 @@ namespace Melrotra.Documents
             return element;
         }
 
-        public static string ConvertXmlToDocumentFunction(string text, string languageCode = "")
+        public static string ConvertXmlToDocumentFunction(this string text, string languageCode = "")
         {
             if (!text.IsValidXml())
             {

@@ -21,13 +21,10 @@ using Irony.Parsing;
 
 using Melrotra.Documents.DocumentDefinition;
 using Melrotra.Documents.DocumentStorage;
-using Melrotra.Documents.InformationProviders;
 using Melrotra.Documents.SmartContents;
 using Melrotra.Documents.SmartContents.Inserting;
 using Melrotra.Documents.Templates;
 using Melrotra.Documents.Templates.Properties;
-using Melrotra.Documents.TextConverters;
-using Melrotra.EventArguments;
 using Melrotra.IO;
 using File = Melrotra.IO.File;
 
@@ -457,7 +454,7 @@ namespace Melrotra.Documents
         public static Document InsertContent(this Document templateDocument, Document contentDocument, string bookmarkName, IList<SectionStart> savedSectionBreaks, ISmartContentInserterFactory smartContentInserterFactory, IAsposeDocumentStorageProvider documentStorageProvider)
         {
             /*validation to check if objects in document*/
-            Bookmark contentDocumentBookmark = contentDocument.Range.Bookmarks[ContentBookmark];
+            Aspose.Words.Bookmark contentDocumentBookmark = contentDocument.Range.Bookmarks[ContentBookmark];
 
             /*if document does not have both ContentBookmark & bookmarkName*/
             if (contentDocumentBookmark == null || templateDocument.Range.Bookmarks[bookmarkName] == null || String.IsNullOrEmpty(contentDocumentBookmark.Text))
@@ -471,7 +468,7 @@ namespace Melrotra.Documents
             //initializes the Smart Content Insert Container.
             ISmartContentInserter smartContentInserter = CreateContentInsert(smartContentInserterFactory, templateDocument);
 
-            var newContentData = new SmartContentData(contentDocument, bookmarkName, InsertionMethod.Replace, InsertionFormatting.WordDefault);
+            var newContentData = new SmartContentData(contentDocument, bookmarkName, InsertionMethod.Replace, InsertionFormatting.WordDefault, Enumerable.Empty<NamedValue>());
 
             smartContentInserter.InsertContents(new List<SmartContentData> { newContentData }, true);
 
@@ -776,7 +773,7 @@ namespace Melrotra.Documents
             }
         }
 
-        public static string GetRangeBookmarkText(string text)
+        public static string GetRangeBookmarkText(this string text)
         {
             string result = text;
             foreach (string replacedCharacter in ReplacedCharacterOfDocumentPropertyRangeBookmark)
@@ -981,7 +978,7 @@ namespace Melrotra.Documents
         {
             var documentDependency = new RuntimeContainerDependency<Document>(() => document);
 
-            return smartContentInserterFactory.CreateInserter(dependency: documentDependency);
+            return smartContentInserterFactory.CreateInserter(null, null, null, documentDependency);
         }
 
         private static void PrepareContentFile(Document contentDocument, string bookmarkName)
@@ -989,7 +986,7 @@ namespace Melrotra.Documents
             var bookmarkNames = new List<string>();
 
             //remove range bookmarks
-            foreach (Bookmark bookmark in contentDocument.Range.Bookmarks)
+            foreach (Aspose.Words.Bookmark bookmark in contentDocument.Range.Bookmarks)
             {
                 if (IgnoredRangeBookmarks.Contains(bookmark.Name) || bookmarkName == bookmark.Name)
                 {
@@ -1010,7 +1007,7 @@ namespace Melrotra.Documents
         {
             //remove the bookmark which is inserting
             var bookmarkNames = new List<string>();
-            foreach (Bookmark bookmark in templateDocument.Range.Bookmarks)
+            foreach (Aspose.Words.Bookmark bookmark in templateDocument.Range.Bookmarks)
             {
                 string name = bookmark.Name;
                 if (name == ContentBookmark || name.Contains(SectionBookmark))

@@ -22,7 +22,7 @@ namespace Melrotra.Documents
         private const string ScriptorXmlFile = "Scriptor.xml";
         private const string TemplDotFile = "Templ.dot";
 
-        public static string GetTemplateProperty(string propertiesString, string propertyName)
+        public static string GetTemplateProperty(this string propertiesString, string propertyName)
         {
             return propertiesString.GetElement(propertyName).ElementSpecialCharRestore();
         }

@@ -9,7 +9,7 @@ namespace Melrotra.Documents.DocumentFunctions
     /// Base for state-test functions: each subclass fixes one state and the function name that
     /// tests for it.
     /// </summary>
-    public abstract class DocumentStateEvaluableDescriptor : FunctionDescriptorWithArguments<IEvaluable>
+    public abstract class DocumentStateEvaluableDescriptor : FunctionDescriptorWithArguments<IEvaluable>, IFunctionDescriptor
     {
         private readonly IDocumentStateEvaluableFactory factory;
         private readonly DocumentState documentState;

@@ -1,7 +1,6 @@
 using Ninject.Modules;
 using Ninject.Syntax;
 using Melrotra.MasterProperties;
-using Melrotra.Reporting;
 
 namespace Melrotra.Documents.MasterProperties
 {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Xml.Linq;
+using Melrotra.Documents.Pictures.DocumentConfigurations;
 
 namespace Melrotra.Documents.Pictures
 {

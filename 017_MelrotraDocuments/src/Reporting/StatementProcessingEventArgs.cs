@@ -1,4 +1,3 @@
-using Melrotra.Documents.StatementProcessings;
 using System;
 
 namespace Melrotra.Documents.Reporting

@@ -295,7 +295,7 @@ namespace Melrotra.Documents.DocumentProcessing
 
                 // An insert failure is reported and the loop moves on to the next content. Master
                 // properties from inserted content are not kept.
-                Safe(() => { smartContentInserter.InsertContents(aggregatedContents, keepMasterProperties: false); });
+                Safe(() => { smartContentInserter.InsertContents(aggregatedContents, isCalledFromSmartTemplateUpdater: false); });
             }
         }
 

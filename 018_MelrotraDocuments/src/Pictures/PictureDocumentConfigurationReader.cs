@@ -1,6 +1,7 @@
 using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
+using Melrotra.Documents.Pictures.DocumentConfigurations;
 
 namespace Melrotra.Documents.Pictures
 {

@@ -54,29 +54,29 @@ namespace Melrotra.Documents.Pictures
             }
         }
 
-        public static HorizontalAlignment ConvertToAsposeHorizontalAlignment(string horizontalAlignment)
+        public static Aspose.Words.Drawing.HorizontalAlignment ConvertToAsposeHorizontalAlignment(string horizontalAlignment)
         {
             switch (horizontalAlignment)
             {
                 case "Left":
-                    return HorizontalAlignment.Left;
+                    return Aspose.Words.Drawing.HorizontalAlignment.Left;
                 case "Right":
-                    return HorizontalAlignment.Right;
+                    return Aspose.Words.Drawing.HorizontalAlignment.Right;
                 default:
-                    return HorizontalAlignment.Default;
+                    return Aspose.Words.Drawing.HorizontalAlignment.Default;
             }
         }
 
-        public static VerticalAlignment ConvertToAsposeVerticalAlignment(string verticalAlignment)
+        public static Aspose.Words.Drawing.VerticalAlignment ConvertToAsposeVerticalAlignment(string verticalAlignment)
         {
             switch (verticalAlignment)
             {
                 case "Top":
-                    return VerticalAlignment.Top;
+                    return Aspose.Words.Drawing.VerticalAlignment.Top;
                 case "Bottom":
-                    return VerticalAlignment.Bottom;
+                    return Aspose.Words.Drawing.VerticalAlignment.Bottom;
                 default:
-                    return VerticalAlignment.Default;
+                    return Aspose.Words.Drawing.VerticalAlignment.Default;
             }
         }
     }

@@ -16,7 +16,8 @@ namespace Melrotra.Documents.SmartContents
     /// Unlike InsertionFormatting, this enum starts at 0, so the default is Append.
     /// </summary>
     Append = 0,
-    Replace = 1
+    Replace = 1,
+    InNextParagraph = 2
   }
 
   /// <summary>

@@ -1,10 +1,6 @@
 using Ninject;
 using Ninject.Modules;
-using Melrotra.Documents.DataEndpoints.DocumentVariables.ActiveXControls;
-using Melrotra.Documents.DataEndpoints.DocumentVariables.ContentControls;
-using Melrotra.Documents.DataEndpoints.DocumentVariables.FormFields;
 using Melrotra.Documents.DataEndpoints.DocumentVariables.Mapping;
-using Melrotra.Documents.DataEndpoints.DocumentVariables.StaticProperties;
 using Melrotra.Documents.DataEndpoints.Mappings;
 using Melrotra.Documents.DataEndpoints.Mappings.Compatibility;
 

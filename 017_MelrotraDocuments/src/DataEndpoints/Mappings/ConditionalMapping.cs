@@ -15,5 +15,14 @@ namespace Melrotra.Documents.DataEndpoints.Mappings
 
         public virtual string Condition { get; private set; }
         public virtual TDataEndpoint DataEndpoint { get; private set; }
+
+        /// <summary>
+        /// A mapping matches another for a merge when both map into the same data endpoint.
+        /// </summary>
+        public override bool MatchesForMerge(ConditionalMapping other)
+        {
+            return other is ConditionalMapping<TDataEndpoint, TDataEndpointIdentifier> otherMapping
+                && DataEndpoint.Identifier.Equals(otherMapping.DataEndpoint.Identifier);
+        }
     }
 }

@@ -30,8 +30,8 @@ namespace Melrotra.Documents.DataEndpoints.Mappings
                 formulasElement.Add(dataEndpointMappingElements);
             }
 
-            // Stored under a fixed namespace that identifies this part.
-            documentCustomXmlPartWriter.Store(formulasElement, "http://schemas.formulas.example/Formulas");
+            // Stored under the namespace that the mapping readers look for.
+            documentCustomXmlPartWriter.Store(formulasElement, FormulasNamespace.Uri);
         }
     }
 }

@@ -17,7 +17,7 @@ namespace Melrotra.Documents.DataEndpoints.Views
         /// </summary>
         public void Update(EmptyDataEndpointIdentifier identifier, string value)
         {
-            modifiableActiveViewContext.Current = (View)value;
+            modifiableActiveViewContext.Current = (Melrotra.Documents.Views.View)value;
         }
     }
 }

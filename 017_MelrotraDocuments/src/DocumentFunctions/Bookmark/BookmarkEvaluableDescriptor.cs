@@ -6,7 +6,7 @@ namespace Melrotra.Documents.DocumentFunctions.Bookmark
     /// <summary>
     /// Describes the Bookmark function and creates its evaluable through the factory.
     /// </summary>
-    public class BookmarkEvaluableDescriptor : FunctionDescriptorWithArguments<IEvaluable>
+    public class BookmarkEvaluableDescriptor : FunctionDescriptorWithArguments<IEvaluable>, IFunctionDescriptor
     {
         private readonly IBookmarkEvaluableFactory evaluableFactory;
 

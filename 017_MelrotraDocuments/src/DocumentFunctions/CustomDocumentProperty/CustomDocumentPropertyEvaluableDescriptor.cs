@@ -8,7 +8,7 @@ namespace Melrotra.Documents.DocumentFunctions.CustomDocumentProperty
     /// Describes the CustomDocumentProperty function, which has no aliases and takes exactly one
     /// argument.
     /// </summary>
-    public class CustomDocumentPropertyEvaluableDescriptor : FunctionDescriptorWithArguments<IEvaluable>
+    public class CustomDocumentPropertyEvaluableDescriptor : FunctionDescriptorWithArguments<IEvaluable>, IFunctionDescriptor
     {
         private readonly ICustomDocumentPropertyEvaluableFactory evaluableFactory;
 

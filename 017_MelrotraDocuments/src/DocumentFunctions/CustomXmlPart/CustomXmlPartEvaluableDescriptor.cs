@@ -4,7 +4,7 @@ using Melrotra.Functions;
 
 namespace Melrotra.Documents.DocumentFunctions.CustomXmlPart
 {
-    public class CustomXmlPartEvaluableDescriptor : FunctionDescriptorWithArguments<IEvaluable>
+    public class CustomXmlPartEvaluableDescriptor : FunctionDescriptorWithArguments<IEvaluable>, IFunctionDescriptor
     {
         private readonly ICustomXmlPartEvaluableFactory evaluableFactory;
 

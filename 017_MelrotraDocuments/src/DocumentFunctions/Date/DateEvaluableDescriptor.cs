@@ -6,7 +6,7 @@ namespace Melrotra.Documents.DocumentFunctions.Date
     /// <summary>
     /// Describes the Date function and creates its evaluable through the factory.
     /// </summary>
-    public class DateEvaluableDescriptor : FunctionDescriptorWithArguments<IEvaluable>
+    public class DateEvaluableDescriptor : FunctionDescriptorWithArguments<IEvaluable>, IFunctionDescriptor
     {
         private readonly IDateEvaluableFactory evaluableFactory;
 

@@ -7,7 +7,7 @@ namespace Melrotra.Documents.DocumentFunctions.OnOutput
     /// <summary>
     /// Describes OnOutput, which has no aliases and takes zero or one argument.
     /// </summary>
-    public class OnOutputEvaluableDescriptor : FunctionDescriptorWithArguments<IEvaluable>
+    public class OnOutputEvaluableDescriptor : FunctionDescriptorWithArguments<IEvaluable>, IFunctionDescriptor
     {
         private readonly IOnOutputStateEvaluableFactory factory;
 

@@ -4,7 +4,7 @@ using Melrotra.Functions;
 
 namespace Melrotra.Documents.DocumentFunctions.SharePointMetaData
 {
-    public class SharePointMetadataEvaluableDescriptor : FunctionDescriptorWithArguments<IEvaluable>
+    public class SharePointMetadataEvaluableDescriptor : FunctionDescriptorWithArguments<IEvaluable>, IFunctionDescriptor
     {
         private readonly ISharePointMetadataEvaluableFactory evaluableFactory;
 

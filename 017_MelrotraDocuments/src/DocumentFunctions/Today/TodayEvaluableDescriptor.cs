@@ -6,7 +6,7 @@ namespace Melrotra.Documents.DocumentFunctions.Today
     /// <summary>
     /// Describes the Today function and creates its evaluable through the factory.
     /// </summary>
-    public class TodayEvaluableDescriptor : FunctionDescriptorWithArguments<IEvaluable>
+    public class TodayEvaluableDescriptor : FunctionDescriptorWithArguments<IEvaluable>, IFunctionDescriptor
     {
         private readonly ITodayEvaluableFactory evaluableFactory;
 

@@ -7,7 +7,7 @@ namespace Melrotra.Documents.DocumentFunctions.Value
     /// <summary>
     /// Describes the template function "Value", which reads supplied named values.
     /// </summary>
-    public class ValueEvaluableDescriptor : FunctionDescriptorWithArguments<IEvaluable>
+    public class ValueEvaluableDescriptor : FunctionDescriptorWithArguments<IEvaluable>, IFunctionDescriptor
     {
         private readonly IValueEvaluableFactory evaluableFactory;
 

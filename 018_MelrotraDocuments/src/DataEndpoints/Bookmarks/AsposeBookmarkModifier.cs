@@ -143,7 +143,7 @@ public class AsposeBookmarkModifier : IValueCallbackDataEndpointModifier<NameDat
 		private static void RemoveCellContentsAfterParagraphOfBookmarkStart(Aspose.Words.Bookmark documentBookmark)
 		{
 			// This removes the paragraphs that follow the start's paragraph in the same container.
-			documentBookmark.BookmarkStart.ParentNode.ParentNode.RemoveElementsAfter(node: documentBookmark.BookmarkStart.ParentNode);
+			documentBookmark.BookmarkStart.ParentNode.ParentNode.RemoveElementsAfter(reference: documentBookmark.BookmarkStart.ParentNode);
 		}
 
 		private static void RemoveParagraphContentsAfterBookmarkStart(Aspose.Words.Bookmark documentBookmark)

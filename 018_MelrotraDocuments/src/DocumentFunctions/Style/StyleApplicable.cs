@@ -3,7 +3,6 @@ namespace Melrotra.Documents.DocumentFunctions.Style
 	using System.Linq;
 	using Aspose.Words;
 	using global::Melrotra.Documents.DocumentFunctions.Applicables;
-	using global::Melrotra.Documents.DocumentFunctions.Generic;
 	using global::Melrotra.Functions;
 	using global::Melrotra.Logging;
 

@@ -2,6 +2,7 @@ using Aspose.Words;
 using Aspose.Words.Drawing;
 using System.Collections.Generic;
 using System.Linq;
+using Melrotra.Documents.Pictures.DocumentConfigurations;
 
 namespace Melrotra.Documents.Pictures.Updating
 {

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using Melrotra.Addins.Xml;
 using System.Xml.Linq;
-using Melrotra.Xml;
 
 namespace Melrotra.Documents.DataEndpoints.Bookmarks.Mapping
 {

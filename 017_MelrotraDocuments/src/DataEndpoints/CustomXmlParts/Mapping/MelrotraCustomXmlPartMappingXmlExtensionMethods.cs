@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Xml.Linq;
-using Melrotra.Core.Xml;
 
 namespace Melrotra.Documents.DataEndpoints.CustomXmlParts.Mapping;
 

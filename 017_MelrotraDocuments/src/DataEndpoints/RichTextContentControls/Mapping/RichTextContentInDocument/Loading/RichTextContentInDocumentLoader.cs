@@ -2,7 +2,6 @@ using Melrotra.Documents.ContentDocumentFunctions.Replacing;
 using Melrotra.IO;
 using Melrotra.IO.PathResolving.Resolving;
 using Melrotra.Logging;
-using Melrotra.Text;
 using Appccelerate.IO;
 
 namespace Melrotra.Documents.DataEndpoints.RichTextContentControls.Mapping.RichTextContentInDocument.Loading
