@@ -16,6 +16,8 @@ namespace Melrotra.EdcServer.SolutionUploadService
             this.Bind<ISolutionUpdater>().To<SolutionUpdater>().InTransientScope();
             this.Bind<IPathResolver>().To<PathResolver>().InTransientScope();
             this.Bind<IPathShortcutResolver>().To<CustomShortcutResolver>().InTransientScope();
+            // System shortcuts (%localappdata%, ...) through the environment folder that NinjectWebCommon loads.
+            this.Bind<IPathShortcutResolver>().To<SystemShortcutResolver>().InTransientScope();
         }
     }
 }
