@@ -22,7 +22,6 @@ namespace Aspose.Words
         internal WordprocessingDocument package;
         internal readonly Dictionary<Document, ImportMaps> importMaps = new Dictionary<Document, ImportMaps>();
         internal readonly Dictionary<W.Style, Style> styleCache = new Dictionary<W.Style, Style>(ReferenceComparer<W.Style>.Instance);
-        private MemoryStream packageStream;
         private VariableCollection variables;
         private BuiltInDocumentProperties builtInDocumentProperties;
         private CustomDocumentProperties customDocumentProperties;
@@ -31,8 +30,7 @@ namespace Aspose.Words
         /// <summary>A blank document: one section whose body holds one empty paragraph.</summary>
         public Document()
         {
-            packageStream = new MemoryStream();
-            package = WordprocessingDocument.Create(packageStream, WordprocessingDocumentType.Document);
+            package = WordprocessingDocument.Create(new MemoryStream(), WordprocessingDocumentType.Document);
             var main = package.AddMainDocumentPart();
             main.Document = new W.Document(new W.Body());
             main.AddNewPart<StyleDefinitionsPart>().Styles = BlankStyles();
@@ -62,7 +60,7 @@ namespace Aspose.Words
                 throw new ArgumentNullException(nameof(stream));
             }
 
-            packageStream = new MemoryStream();
+            var packageStream = new MemoryStream();
             stream.CopyTo(packageStream);
             var bytes = packageStream.GetBuffer();
             if (packageStream.Length < 4 || bytes[0] != (byte)'P' || bytes[1] != (byte)'K')
@@ -83,10 +81,9 @@ namespace Aspose.Words
             customXmlParts = CustomXmlPartCollection.Load(MainPart);
         }
 
-        private Document(WordprocessingDocument package, MemoryStream packageStream)
+        private Document(WordprocessingDocument package)
         {
             this.package = package;
-            this.packageStream = packageStream;
         }
 
         public override NodeType NodeType => NodeType.Document;
@@ -179,8 +176,7 @@ namespace Aspose.Words
         /// <summary>A full deep copy: package parts and node tree.</summary>
         public Document Clone()
         {
-            var stream = new MemoryStream();
-            var copy = new Document((WordprocessingDocument)package.Clone(stream, true, new OpenSettings { AutoSave = false }), stream);
+            var copy = new Document((WordprocessingDocument)package.Clone(new MemoryStream(), true, new OpenSettings { AutoSave = false }));
             CloneChildrenTo(copy, copy);
             copy.customXmlParts = customXmlParts.CloneParts();
             return copy;

@@ -98,14 +98,9 @@ namespace Aspose.Words.Internal
 
                     break;
                 default:
-                    var marker = ReadMarker(element);
-                    if (marker != null)
+                    foreach (var node in ReadOther(element, NodeLevel.Block))
                     {
-                        yield return marker;
-                    }
-                    else if (!(element is W.ProofError))
-                    {
-                        yield return new OpaqueNode(document, element.CloneNode(true), NodeLevel.Block);
+                        yield return node;
                     }
 
                     break;
@@ -166,7 +161,12 @@ namespace Aspose.Words.Internal
 
                     break;
                 default:
-                    yield return ReadMarker(element) ?? new OpaqueNode(document, element.CloneNode(true), NodeLevel.Row);
+                    foreach (var node in ReadOther(element, NodeLevel.Row))
+                    {
+                        yield return node;
+                    }
+
+                    break;
                     break;
             }
         }
@@ -195,7 +195,12 @@ namespace Aspose.Words.Internal
 
                     break;
                 default:
-                    yield return ReadMarker(element) ?? new OpaqueNode(document, element.CloneNode(true), NodeLevel.Cell);
+                    foreach (var node in ReadOther(element, NodeLevel.Cell))
+                    {
+                        yield return node;
+                    }
+
+                    break;
                     break;
             }
         }
@@ -219,19 +224,27 @@ namespace Aspose.Words.Internal
             return sdt;
         }
 
-        private Node ReadMarker(OpenXmlElement element)
+        /// <summary>Bookmark markers (an end without a start is dropped), proofing marks (dropped) and kept elements.</summary>
+        private IEnumerable<Node> ReadOther(OpenXmlElement element, NodeLevel level)
         {
-            if (element is W.BookmarkStart start)
+            switch (element)
             {
-                return new BookmarkStart(document, start.Name?.Value, start.CloneNode(true));
-            }
+                case W.BookmarkStart start:
+                    yield return new BookmarkStart(document, start.Name?.Value, start.CloneNode(true));
+                    break;
+                case W.BookmarkEnd end:
+                    if (end.Id?.Value != null && bookmarkNames.TryGetValue(end.Id.Value, out var name))
+                    {
+                        yield return new BookmarkEnd(document, name);
+                    }
 
-            if (element is W.BookmarkEnd end && end.Id?.Value != null && bookmarkNames.TryGetValue(end.Id.Value, out var name))
-            {
-                return new BookmarkEnd(document, name);
+                    break;
+                case W.ProofError _:
+                    break;
+                default:
+                    yield return new OpaqueNode(document, element.CloneNode(true), level);
+                    break;
             }
-
-            return null;
         }
 
         private IEnumerable<Node> ReadInline(OpenXmlElement element)
@@ -256,11 +269,8 @@ namespace Aspose.Words.Internal
                     return element.ChildElements.Where(c => !(c is W.CustomXmlProperties)).SelectMany(ReadInline);
                 case OpenXmlElement smartTag when smartTag.LocalName == "smartTag" && smartTag.NamespaceUri == Xml.WordNamespace:
                     return element.ChildElements.Where(c => c.LocalName != "smartTagPr").SelectMany(ReadInline);
-                case W.ProofError _:
-                    return Enumerable.Empty<Node>();
                 default:
-                    var marker = ReadMarker(element);
-                    return new[] { marker ?? new OpaqueNode(document, element.CloneNode(true), NodeLevel.Inline) };
+                    return ReadOther(element, NodeLevel.Inline);
             }
         }
 

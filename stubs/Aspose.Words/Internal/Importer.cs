@@ -49,9 +49,37 @@ namespace Aspose.Words.Internal
             {
                 var importer = new Importer(source, target);
                 importer.Remap(copy);
+                importer.CarryNamespaces();
             }
 
             return copy;
+        }
+
+        /// <summary>
+        /// Declares the source's namespace prefixes on the target's w:document, so prefixes named in
+        /// attribute values (mc:Choice Requires, mc:Ignorable) of imported content stay defined.
+        /// </summary>
+        private void CarryNamespaces()
+        {
+            var sourceRoot = source.MainPart.Document;
+            var targetRoot = target.MainPart.Document;
+            foreach (var declaration in sourceRoot.NamespaceDeclarations.ToList())
+            {
+                if (targetRoot.LookupNamespace(declaration.Key) == null)
+                {
+                    targetRoot.AddNamespaceDeclaration(declaration.Key, declaration.Value);
+                }
+            }
+
+            var ignorable = sourceRoot.MCAttributes?.Ignorable?.Value;
+            if (!string.IsNullOrEmpty(ignorable))
+            {
+                var prefixes = (targetRoot.MCAttributes?.Ignorable?.Value ?? string.Empty)
+                    .Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).ToList();
+                prefixes.AddRange(ignorable.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Where(p => !prefixes.Contains(p)));
+                targetRoot.MCAttributes ??= new MarkupCompatibilityAttributes();
+                targetRoot.MCAttributes.Ignorable = string.Join(" ", prefixes);
+            }
         }
 
         private void Remap(Node node)

@@ -10,7 +10,7 @@ namespace Aspose.Words.Internal
     /// <summary>PDF and PDF/A through LibreOffice: soffice --headless --convert-to pdf.</summary>
     internal static class PdfConverter
     {
-        private const string PdfA1Filter = "pdf:writer_pdf_Export:{\"SelectPdfVersion\":{\"type\":\"long\",\"value\":\"1\"},\"UseTaggedPDF\":{\"type\":\"boolean\",\"value\":\"false\"}}";
+        private const string PdfA1Filter = "pdf:writer_pdf_Export:{\"SelectPdfVersion\":{\"type\":\"long\",\"value\":\"1\"}}";
 
         public static byte[] Convert(byte[] docx, PdfCompliance compliance)
         {
