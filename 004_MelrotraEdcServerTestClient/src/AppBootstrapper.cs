@@ -18,6 +18,7 @@ using Melrotra.Logging;
 using Caliburn.Micro;
 using NLog;
 using Reflection = System.Reflection;
+using LogManager = NLog.LogManager; // Caliburn.Micro.Core has a LogManager too
 
 namespace Melrotra.EdcServer.TestClient
 {
