@@ -70,6 +70,7 @@ namespace Melrotra.EdcServer
 
         public void UploadFile(string orderToken, PublicUploadFileRequest publicUploadFileRequest)
         {
+            webOperationContextWrapper.SuppressEntityBody();
             try
             {
                 logger.LogReceivingUploadFileRequest(callerAddressRetriever, orderToken, publicUploadFileRequest);
@@ -186,6 +187,7 @@ namespace Melrotra.EdcServer
         /// </summary>
         public void CleanUpOrder(string orderToken)
         {
+            webOperationContextWrapper.SuppressEntityBody();
             try
             {
                 logger.LogReceivingCleanUpRequest(callerAddressRetriever, orderToken);

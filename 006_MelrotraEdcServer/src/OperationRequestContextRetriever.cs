@@ -32,8 +32,9 @@ namespace Melrotra.EdcServer
         private static string GetApplicationPath()
         {
             // Reads the virtual path from the hosting environment, so it works without an
-            // HttpContext.
-            return HostingEnvironment.ApplicationHost.GetVirtualPath();
+            // HttpContext. (ApplicationVirtualPath is what ApplicationHost.GetVirtualPath() gives
+            // on .NET Framework; Mono's System.Web lacks HostingEnvironment.ApplicationHost.)
+            return HostingEnvironment.ApplicationVirtualPath;
         }
     }
 }

@@ -13,5 +13,14 @@ namespace Melrotra.EdcServer
         {
             WebOperationContext.Current.OutgoingResponse.StatusCode = statusCode;
         }
+
+        /// <summary>
+        /// Sends no body for an operation that returns nothing: the reply is empty anyway, and Mono's WCF under ASP.NET
+        /// fails to write an empty body.
+        /// </summary>
+        public virtual void SuppressEntityBody()
+        {
+            WebOperationContext.Current.OutgoingResponse.SuppressEntityBody = true;
+        }
     }
 }

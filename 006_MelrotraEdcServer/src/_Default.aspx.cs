@@ -40,6 +40,7 @@ namespace Melrotra.EdcServer
 
         private void DisplayVersion()
         {
+            lblVersion.Text = version.ProductVersion;
         }
 
         /// <summary>

@@ -13,6 +13,9 @@ using Melrotra.Logging;
 
 #endregion
 
+[assembly: System.Web.PreApplicationStartMethod(typeof(Melrotra.EdcServer.App_Start.NinjectWeb), "Start")]
+[assembly: WebActivatorEx.PreApplicationStartMethod(typeof(Melrotra.EdcServer.App_Start.NinjectWebCommon), "Start")]
+
 namespace Melrotra.EdcServer.App_Start
 {
   public static class NinjectWeb
