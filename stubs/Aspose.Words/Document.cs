@@ -176,7 +176,7 @@ namespace Aspose.Words
         /// <summary>A full deep copy: package parts and node tree.</summary>
         public Document Clone()
         {
-            var copy = new Document((WordprocessingDocument)package.Clone(new MemoryStream(), true, new OpenSettings { AutoSave = false }));
+            var copy = new Document(ClonePackage(new MemoryStream(), new OpenSettings { AutoSave = false }));
             CloneChildrenTo(copy, copy);
             copy.customXmlParts = customXmlParts.CloneParts();
             return copy;
@@ -226,6 +226,18 @@ namespace Aspose.Words
 
         public void Save(Stream stream, SaveOptions saveOptions)
             => DocxWriter.Save(this, stream, saveOptions?.SaveFormat ?? SaveFormat.Docx, saveOptions);
+
+        /// <summary>A copy of the package with the core properties (which a package clone leaves behind until the package is saved).</summary>
+        internal WordprocessingDocument ClonePackage(Stream stream, OpenSettings settings)
+        {
+            var copy = (WordprocessingDocument)package.Clone(stream, true, settings);
+            foreach (var property in typeof(IPackageProperties).GetProperties())
+            {
+                property.SetValue(copy.PackageProperties, property.GetValue(package.PackageProperties));
+            }
+
+            return copy;
+        }
 
         internal W.Settings Settings(bool create)
         {

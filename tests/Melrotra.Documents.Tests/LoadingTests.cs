@@ -2,9 +2,11 @@ namespace Melrotra.Documents.Tests
 {
     using System.Collections.Generic;
     using System.IO;
+    using System.Linq;
     using Appccelerate.IO;
     using DocumentFormat.OpenXml;
     using Melrotra.Documents.Loading;
+    using Melrotra.Documents.Templates;
     using Melrotra.Documents.Templates.Loading;
     using Melrotra.IO.PathResolving;
     using Melrotra.IO.PathResolving.Resolving;
@@ -74,6 +76,24 @@ namespace Melrotra.Documents.Tests
             }
 
             Assert.Equal(new[] { "Contract" }, TestDocuments.ReadParagraphs(saved));
+        }
+    
+        [Fact]
+        public void ReadsTheTemplateInformation()
+        {
+            var templ = TestDocuments.Create(TestDocuments.P("Letter"), document => TestDocuments.AddVariable(document, "OawTemplateProperties", "WizardSteps:=0,2;protectionType:=NoProtection;"));
+            var props = System.Text.Encoding.UTF8.GetBytes("<TemplProps DisplayName='Letter'/>");
+            File.WriteAllBytes(Path.Combine(folder, "Letter.owt"), TestDocuments.Package(("Templ.dot", templ), ("1.4.ver", new byte[0]), ("Props.xml", props), ("config.xml", props), ("Letter.ini", new byte[1])));
+            File.WriteAllBytes(Path.Combine(folder, "Offer.ows"), TestDocuments.Package(("Templ.dot", templ), ("2.0.ver", new byte[0]), ("Props.xml", props), ("Templates/2055.dot", templ), ("Content/Intro.owc", new byte[1])));
+            var loader = kernel.Get<ITemplateLoaderFactory>().Create(pathResolver, StatementMetadata.Ignored);
+
+            var letter = (MasterTemplateContent)loader.LoadTemplate(Path.Combine(folder, "Letter.owt"));
+            var offer = (SmartTemplateContent)loader.LoadTemplate("Offer", new List<AbsoluteFolderPath> { folder });
+            var smartTemplates = loader.LoadTemplatesByExtension(".ows", new List<AbsoluteFolderPath> { folder }).ToList();
+
+            Assert.Equal(("Letter.owt", "1.4", "0,2", "Letter", 1), (letter.Name, letter.Version, letter.DocumentWizardSteps, letter.Props.Root.Attribute("DisplayName").Value, letter.OtherFiles.Count));
+            Assert.Equal(("Offer.ows", "2.0", "0,2", 1, 1), (offer.Name, offer.Version, offer.DocumentWizardSteps, offer.TemplatesFolder.Count, offer.ContentFolder.Count));
+            Assert.Equal(new[] { "Offer.ows" }, smartTemplates.Select(t => t.Name));
         }
     }
 }

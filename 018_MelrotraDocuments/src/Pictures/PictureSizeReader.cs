@@ -15,7 +15,7 @@ namespace Melrotra.Documents.Pictures
             var width = double.Parse(pictureSplitted[pictureSplitted.Length - 1]);
             var height = double.Parse(pictureSplitted[pictureSplitted.Length - 2]);
 
-            return new PictureSize(width / Divider, height / Divider);
+            return new PictureSize(height / Divider, width / Divider);
         }
     }
 }

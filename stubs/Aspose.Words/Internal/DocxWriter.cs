@@ -41,7 +41,7 @@ namespace Aspose.Words.Internal
         public static byte[] WriteOoxml(Document document, SaveFormat format)
         {
             var output = new MemoryStream();
-            using (var copy = (WordprocessingDocument)document.package.Clone(output, true))
+            using (var copy = document.ClonePackage(output, new OpenSettings()))
             {
                 var main = copy.MainDocumentPart;
                 var writer = new DocxWriter
