@@ -72,6 +72,8 @@ namespace Melrotra.DcmlTransformer
                 Console.WriteLine("usage:" + usage.Arguments);
                 Console.WriteLine("options");
                 Console.WriteLine(Indenter.IndentBy(usage.Options, 4));
+                // Without both folders nothing can be transformed; going on would mirror the files to wrong places.
+                Environment.Exit((int)WorkState.Error);
             }
 
             return new ParsedArguments((AbsoluteFolderPath)intputFolder, (AbsoluteFolderPath)outputFolder);

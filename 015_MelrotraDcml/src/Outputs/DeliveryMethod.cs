@@ -1,13 +1,11 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using Equals;
 
 namespace Melrotra.Dcml.Outputs
 {
 	/// <summary>
 	/// Represents a delicery method.
 	/// </summary>
-	[Equatable]
 	[SuppressMessage("Microsoft.Naming", "CA1716:IdentifiersShouldNotMatchKeywords", MessageId = "Save", Justification = "Keep names in line for team mates.")]
 	public class DeliveryMethod : IEquatable<DeliveryMethod>
 	{
@@ -64,13 +62,24 @@ namespace Melrotra.Dcml.Outputs
 		}
 
 		/// <summary>
-		/// Equals.Fody folds this method into the generated equality, so the name alone decides it.
+		/// The name alone decides equality.
 		/// </summary>
-		[CustomEqualsInternal]
-		private bool CustomEquals(DeliveryMethod other)
+		public bool Equals(DeliveryMethod other)
 		{
 			// The comparison is ordinal and case-sensitive, so "save" does not equal Save.
-			return name == other.name;
+			return !ReferenceEquals(other, null) && name == other.name;
+		}
+
+		/// <inheritdoc/>
+		public override bool Equals(object obj)
+		{
+			return Equals(obj as DeliveryMethod);
+		}
+
+		/// <inheritdoc/>
+		public override int GetHashCode()
+		{
+			return name == null ? 0 : name.GetHashCode();
 		}
 	}
 }

@@ -4,7 +4,6 @@ using System.Web;
 using System.Xml.Linq;
 using Melrotra.Documents;
 using Melrotra.Documents.DocumentFunctions;
-using Melrotra.Documents.Mapping;
 using Melrotra.Documents.Templates;
 using Melrotra.Documents.Templates.Loading;
 using Melrotra.IO.PathResolving;

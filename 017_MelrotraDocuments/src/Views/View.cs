@@ -71,6 +71,8 @@ namespace Melrotra.Documents.Views
             return EqualsInternal(this, (View) obj);
         }
 
+        public override int GetHashCode() => Name?.GetHashCode() ?? 0;
+
         public static bool operator ==(View left, View right)
         {
             return Equals(left, right);

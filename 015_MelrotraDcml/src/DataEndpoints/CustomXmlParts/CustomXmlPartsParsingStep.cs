@@ -33,8 +33,8 @@ namespace Melrotra.Dcml.DataEndpoints.CustomXmlParts
                 // throws NullReferenceException.
                 var customXmlPart = new CustomXmlPart
                                         (
-                                            @namespace: customXmlPartElement.NamespaceElement().Value,
-                                            xPath: customXmlPartElement.XPathElement().Value,
+                                            namespaceName: customXmlPartElement.NamespaceElement().Value,
+                                            xpathExpression: customXmlPartElement.XPathElement().Value,
                                             value: customXmlPartElement.ValueElement().Value
                                         );
 

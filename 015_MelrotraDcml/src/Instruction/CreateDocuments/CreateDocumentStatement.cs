@@ -8,7 +8,7 @@ namespace Melrotra.Dcml.Instruction.CreateDocuments
     /// Mirrors EditDocumentStatement: the explicit interface members forward to the base Statement,
     /// so write access needs a cast to the modifiable interface.
     /// </summary>
-    public class CreateDocumentStatement : Statement, IModifiableCreateDocumentStatement
+    public class CreateDocumentStatement : Statement, IModifiableCreateDocumentStatement, ICreateDocumentStatement
     {
         public string Template { get; set; }
 
@@ -20,6 +20,8 @@ namespace Melrotra.Dcml.Instruction.CreateDocuments
         /// </summary>
         Optional<Melrotra.Languages.Language> IModifiableStatement.Language
         {
+            get => base.Language;
+
             set
             {
                 base.Language = value;
@@ -28,6 +30,8 @@ namespace Melrotra.Dcml.Instruction.CreateDocuments
 
         Optional<string> IModifiableStatement.CustomId
         {
+            get => base.CustomId;
+
             set
             {
                 base.CustomId = value;
@@ -36,6 +40,8 @@ namespace Melrotra.Dcml.Instruction.CreateDocuments
 
         IOutputStatements IModifiableStatement.Outputs
         {
+            get => base.Outputs;
+
             set
             {
                 base.Outputs = value;

@@ -1,5 +1,4 @@
 using Melrotra.Documents.Instruction;
-using Melrotra.Documents.Instruction.SmartContents;
 
 namespace Melrotra.Dcml.Instruction.CreateDocuments
 {

@@ -9,7 +9,7 @@ namespace Melrotra.Dcml.Instruction.EditDocuments
     /// Exposes the inherited statement members through the modifiable interface, so that a builder
     /// can fill in the statement while callers of AsReadOnly see only the read-only view.
     /// </summary>
-    public class EditDocumentStatement : Statement, IModifiableEditDocumentStatement
+    public class EditDocumentStatement : Statement, IModifiableEditDocumentStatement, IEditDocumentStatement
     {
         public ShortcutPath DocumentToEdit { get; set; }
 
@@ -28,6 +28,8 @@ namespace Melrotra.Dcml.Instruction.EditDocuments
         /// </summary>
         Optional<Melrotra.Languages.Language> IModifiableStatement.Language
         {
+            get => base.Language;
+
             set
             {
                 base.Language = value;
@@ -36,6 +38,8 @@ namespace Melrotra.Dcml.Instruction.EditDocuments
 
         Optional<string> IModifiableStatement.CustomId
         {
+            get => base.CustomId;
+
             set
             {
                 base.CustomId = value;
@@ -44,6 +48,8 @@ namespace Melrotra.Dcml.Instruction.EditDocuments
 
         IOutputStatements IModifiableStatement.Outputs
         {
+            get => base.Outputs;
+
             set
             {
                 base.Outputs = value;

@@ -1,6 +1,5 @@
 using Appccelerate.IO;
 using Melrotra.Documents.Instruction;
-using Melrotra.Documents.Instruction.SmartContents;
 
 namespace Melrotra.Dcml.Instruction.EditDocuments
 {

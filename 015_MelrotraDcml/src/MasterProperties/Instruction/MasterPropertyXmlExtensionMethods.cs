@@ -1,4 +1,3 @@
-using Melrotra.Utilities.String;
 using System.Collections.Generic;
 using System.Xml.Linq;
 

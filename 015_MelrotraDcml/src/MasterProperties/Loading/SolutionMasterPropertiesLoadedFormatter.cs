@@ -2,7 +2,6 @@ namespace Melrotra.Dcml.MasterProperties.Loading
 {
     using Melrotra.Core;
     using Appccelerate.EventBroker;
-    using Melrotra.Dcml.Processing;
     using Appccelerate.IO;
     using Melrotra.Dcml.Reporting;
     using Melrotra.Logging;

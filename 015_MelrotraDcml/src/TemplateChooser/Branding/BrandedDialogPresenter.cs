@@ -3,7 +3,7 @@ namespace Melrotra.Dcml.TemplateChooser.Branding
     using System;
     using System.Drawing;
     using Appccelerate.Events;
-    using Solutions.SolutionParts.Branding;
+    using Melrotra.Solutions.SolutionParts.Branding;
     
     public class BrandedDialogPresenter : IBrandedDialogPresenter
     {

@@ -287,7 +287,7 @@ namespace Melrotra.Dcml.TemplateChooser.SearchResult
 
         private bool FileIsHidden(string file)
         {
-            return (File.GetAttributes(file) & FileAttributes.Hidden) == FileAttributes.Hidden;
+            return (System.IO.File.GetAttributes(file) & FileAttributes.Hidden) == FileAttributes.Hidden;
         }
 
         /// <summary>

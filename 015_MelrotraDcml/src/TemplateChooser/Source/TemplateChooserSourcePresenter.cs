@@ -11,7 +11,7 @@ namespace Melrotra.Dcml.TemplateChooser.Source
 	using Functions;
 	using Functions.Replacing;
 
-	using Languages;
+	using Melrotra.Languages;
 
 	using Melrotra.Solutions.SolutionParts.QuickAccess;
 
@@ -19,13 +19,9 @@ namespace Melrotra.Dcml.TemplateChooser.Source
 
 	using Translations;
 
-	using Solutions.SolutionParts.DataItems.ChooserRoots;
+	using Melrotra.Solutions.SolutionParts.DataItems.ChooserRoots;
 
 	using IO;
-
-	using ExtensionMethods;
-
-	using Threading;
 
 	using Branding;
 
@@ -336,7 +332,7 @@ namespace Melrotra.Dcml.TemplateChooser.Source
 
 		private bool FileIsHidden(string file)
 		{
-			var attribute = File.GetAttributes(file);
+			var attribute = System.IO.File.GetAttributes(file);
 			var isHidden = (attribute & FileAttributes.Hidden) == FileAttributes.Hidden;
 			return isHidden;
 		}

@@ -2,7 +2,6 @@ using System.Linq;
 using Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.InstructionFunctions.Replacing;
 using Melrotra.Functions;
 using Melrotra.Functions.DcmlFunctions;
-using Melrotra.Functions.DcmlFunctions.Choice.TextFlow;
 
 namespace Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.DataFunctions.Replacing
 {

@@ -3,7 +3,6 @@ using Ninject.Extensions.AppccelerateEventBroker;
 using Ninject.Features;
 using Ninject.Modules;
 using Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.DataFunctions.AdoData;
-using Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.DataFunctions.Diagnosing;
 using Melrotra.Logging;
 
 namespace Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.DataFunctions.Replacing

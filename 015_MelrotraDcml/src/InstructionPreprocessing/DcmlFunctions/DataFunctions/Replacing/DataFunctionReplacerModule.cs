@@ -4,11 +4,7 @@ using Ninject.Features;
 using Ninject.Modules;
 using Melrotra.Functions;
 using Melrotra.Functions.DcmlFunctions;
-using Melrotra.Functions.DcmlFunctions.Choice.TextFlow;
 using Melrotra.Functions.Unknown;
-using Melrotra.Functions.Unknown.UnknownFunctions;
-using Melrotra.Functions.Unknown.UnknownFunctions.NotFoundDcmlFunctions;
-using Melrotra.XPath.XPathValue;
 
 namespace Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.DataFunctions.Replacing
 {

@@ -1,8 +1,6 @@
 using System.Linq;
 using Melrotra.Functions;
 using Melrotra.Functions.DcmlFunctions;
-using Melrotra.Functions.DcmlFunctions.Choice.TextFlow;
-using Melrotra.XPath.XPathValue;
 
 namespace Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.InstructionFunctions.Replacing
 {

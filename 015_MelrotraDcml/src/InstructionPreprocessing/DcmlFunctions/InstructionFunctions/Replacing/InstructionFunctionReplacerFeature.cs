@@ -6,8 +6,6 @@ using Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.InstructionFunctions.
 using Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.InstructionFunctions.XPathLoopValues;
 using Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.InstructionFunctions.XPathLoops;
 using Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.InstructionFunctions.XPathValues;
-using Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.InstructionFunctions.XPathValues.ReferenceToValue;
-using Melrotra.EventAggregation;
 using Melrotra.Functions.And;
 using Melrotra.Functions.Ampersand;
 using Melrotra.Functions.Block;

@@ -3,21 +3,14 @@ using Ninject.Extensions.Factory;
 using Ninject.Extensions.NamedScope;
 using Ninject.Features;
 using Ninject.Modules;
-using Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.Analysis;
 using Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.InstructionFunctions.XmlPrologue;
 using Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.InstructionFunctions.XPathCount;
 using Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.InstructionFunctions.XPathLoopValues;
 using Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.InstructionFunctions.XPathLoops;
 using Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.InstructionFunctions.XPathValues;
-using Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.InstructionFunctions.XPathValues.ReferenceToValue;
-using Melrotra.EventAggregation;
 using Melrotra.Functions;
 using Melrotra.Functions.DcmlFunctions;
-using Melrotra.Functions.DcmlFunctions.DcmlData.LoopData;
 using Melrotra.Functions.Unknown;
-using Melrotra.Functions.Unknown.UnknownFunctions;
-using Melrotra.Functions.Unknown.UnknownFunctions.NotFoundDcmlFunctions;
-using Melrotra.XPath.XPathValue;
 
 namespace Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.InstructionFunctions.Replacing
 {

@@ -4,11 +4,8 @@ using Ninject.Extensions.Factory;
 using Ninject.Features;
 using Ninject.Modules;
 using Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.InstructionFunctions.Replacing;
-using Melrotra.EventAggregation;
 using Melrotra.Functions;
 using Melrotra.Functions.DcmlFunctions;
-using Melrotra.XPath.XPathValue;
-using Melrotra.Xml;
 
 namespace Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.InstructionFunctions.XPathCount
 {

@@ -1,6 +1,5 @@
 using System.Linq;
 using Melrotra.Functions;
-using Melrotra.Functions.DcmlFunctions.Choice.TextFlow;
 
 namespace Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.InstructionFunctions.XmlPrologue
 {

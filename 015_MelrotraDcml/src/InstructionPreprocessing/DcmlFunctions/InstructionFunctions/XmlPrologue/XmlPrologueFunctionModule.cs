@@ -2,7 +2,6 @@ using Ninject.Extensions.AppccelerateEventBroker;
 using Ninject.Extensions.Factory;
 using Ninject.Modules;
 using Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.InstructionFunctions.Replacing;
-using Melrotra.EventAggregation;
 using Melrotra.Functions;
 using Melrotra.Functions.DcmlFunctions;
 

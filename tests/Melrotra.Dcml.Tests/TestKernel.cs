@@ -1,0 +1,120 @@
+namespace Melrotra.Dcml.Tests
+{
+    using System;
+    using System.IO;
+    using Appccelerate.EventBroker;
+    using Melrotra.Configuration;
+    using Melrotra.Dcml.Delivering;
+    using Melrotra.Dcml.Delivering.Download;
+    using Melrotra.Dcml.Delivering.SaveAs;
+    using Melrotra.Dcml.Delivering.Saving;
+    using Melrotra.Dcml.InstructionPreprocessing;
+    using Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.DataFunctions.AdoData;
+    using Melrotra.Dcml.Parsing;
+    using Melrotra.Dcml.Reporting;
+    using Melrotra.Dcml.TemplateChooser;
+    using Melrotra.Dcml.TemporaryFile;
+    using Melrotra.Dcml.TemporaryFile.Saving;
+    using Melrotra.Documents;
+    using Melrotra.IO.PathResolving;
+    using Melrotra.IO.PathResolving.Resolving;
+    using Melrotra.SolutionProperties;
+    using Melrotra.UserProperties.Loading;
+    using Ninject;
+    using Ninject.Extensions.AppccelerateEventBroker;
+    using Ninject.Extensions.Factory;
+    using Ninject.Features;
+    using Ninject.Modules;
+
+    /// <summary>
+    /// The kernel of the document server (008) as far as it concerns this library: its features,
+    /// and its own bindings copied from EdcServerWindowsServiceModule and DocumentDelivererModule.
+    /// </summary>
+    internal static class TestKernel
+    {
+        public static IKernel Create()
+        {
+            var kernel = new MelrotraKernel();
+            var loader = new FeatureModuleLoader(kernel);
+            loader.Load(new ServerFeature());
+            return kernel;
+        }
+
+        /// <summary>A new empty folder for what a test writes.</summary>
+        public static string NewFolder()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "Melrotra.Dcml.Tests", Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        private class ServerFeature : Feature
+        {
+            public override System.Collections.Generic.IEnumerable<INinjectModule> NeededExtensions
+            {
+                get { yield return new EventBrokerModule(); }
+            }
+
+            public override System.Collections.Generic.IEnumerable<Feature> NeededFeatures
+            {
+                get
+                {
+                    yield return new StatementParserFeature();
+                    yield return new InstructionPreprocessorFeature();
+                    yield return new TemporaryFileFeature();
+                    yield return new ProcessingReportSaverFeature();
+                    yield return new UserPropertiesLoaderFeature();
+                    yield return new SolutionPropertiesLoaderFeature();
+                }
+            }
+
+            public override System.Collections.Generic.IEnumerable<INinjectModule> Modules
+            {
+                get
+                {
+                    yield return new ServerModule();
+                    yield return new EnvironmentFolderModule();
+                }
+            }
+        }
+
+        private class ServerModule : NinjectModule
+        {
+            public override void Load()
+            {
+                Bind<IApplicationConfigurationReader>().To<ApplicationConfigurationReader>().InTransientScope();
+                Bind<IDateTimeProvider>().To<DateTimeProvider>().InTransientScope();
+                Bind<ITokenGenerator>().To<TokenGenerator>().InTransientScope();
+                Bind<IAdoConnection>().To<AdoConnection>().InTransientScope();
+
+                // The server parses with isCallFromEDCServer set, so the chooser is never shown.
+                Bind<ITemplateChooserFactory>().ToFactory();
+
+                Bind<IDocumentDelivererFactory>().ToFactory(() => new TypeMatchingArgumentInheritanceInstanceProvider()).InTransientScope();
+                Bind<IDocumentDeliverer>().To<DocumentDeliverer>().InTransientScope().RegisterOnGlobalEventBroker();
+                Bind<IOutputStrategy>().To<SaveAsOutputStrategy>().InTransientScope();
+                Bind<IOutputStrategy>().To<DownloadOutputStrategy>().InTransientScope().OnActivation(
+                    (context, strategy) => context.Kernel.Get<IEventBroker>().Register(strategy));
+                Bind<IPostOutputStrategy>().To<SaveAsPostOutputStrategy>().InTransientScope();
+                Bind<IDocumentSaver>().To<Pdf15Saver>().InTransientScope();
+                Bind<IDocumentSaver>().To<PdfA1bSaver>().InTransientScope();
+                Bind<IDocumentSaver>().To<Docx2010Saver>().InTransientScope();
+                Bind<IDocumentSaver>().To<Docx2007Saver>().InTransientScope();
+                Bind<IDocumentSaver>().To<Dotx2010Saver>().InTransientScope();
+                Bind<IDocumentSaver>().To<Dotx2007Saver>().InTransientScope();
+                Bind<ISaveOptionsApplier>().To<SaveOptionsApplier>().InTransientScope();
+            }
+        }
+
+        private class TokenGenerator : ITokenGenerator
+        {
+            public string New() => Guid.NewGuid().ToString();
+        }
+    }
+
+    /// <summary>The deliverer factory of the server (008).</summary>
+    public interface IDocumentDelivererFactory
+    {
+        IDocumentDeliverer Create(IPathResolver pathResolver, ITemporaryFileSaver temporaryFileSaver, ITokenGenerator tokenGenerator, StatementMetadata statementMetadata, IDocumentOpener documentOpener);
+    }
+}
