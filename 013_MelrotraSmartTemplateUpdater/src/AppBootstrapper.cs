@@ -11,6 +11,7 @@ using NLog.Targets;
 
 using Ninject;
 using Ninject.Features;
+using LogManager = NLog.LogManager; // Caliburn.Micro.Core has a LogManager too
 
 namespace Melrotra.SmartTemplateUpdater
 {

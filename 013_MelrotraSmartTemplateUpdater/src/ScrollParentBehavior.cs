@@ -35,7 +35,7 @@ namespace Melrotra.SmartTemplateUpdater
             e.Handled = true;
             var eventArg = new MouseWheelEventArgs(e.MouseDevice, e.Timestamp, e.Delta)
                            {
-                RoutedEvent = MouseWheelEvent
+                RoutedEvent = UIElement.MouseWheelEvent
             };
             parent.RaiseEvent(eventArg);
         }

@@ -4,5 +4,6 @@ namespace Melrotra.SmartTemplateUpdater
 {
     public partial class ShellView : Window
     {
+        private void OnDrop(object sender, DragEventArgs e) => ((ShellViewModel)DataContext).HandleDrop(e);
     }
 }

@@ -110,6 +110,10 @@ namespace Melrotra.SmartTemplateUpdater
 
             Bind<MessagesHostModel>().ToSelf().InSingletonScope()
                                      .RegisterOnGlobalEventBroker();
+
+            // They subscribe to the host models when built, so each is built once.
+            Bind<OpenSolutionHostModel>().ToSelf().InSingletonScope();
+            Bind<SmartTemplatesUpdateHostModel>().ToSelf().InSingletonScope();
         }
 
         private void BindSolutionLoading()

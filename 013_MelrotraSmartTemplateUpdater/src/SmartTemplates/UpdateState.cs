@@ -4,7 +4,6 @@ namespace Melrotra.SmartTemplateUpdater.SmartTemplates
 
     using Commands;
     using Caliburn.Micro;
-    using melrotra.Dcml.SmartTemplates;
 
     #region Enumerations
 
