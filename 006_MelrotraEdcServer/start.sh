@@ -15,8 +15,14 @@ export MONO_IOMAP=all
 [ -f "$here/bin/Melrotra.EdcServer.dll" ] || dotnet build "$here/Melrotra.EdcServer.csproj"
 
 pids=()
-# 1. The windows service (008), at the WindowsService.ServiceUrl of Web.config (http://127.0.0.1:8733/EdcServerWindowsService/).
-#    Until 008 builds it is expected to be running already; its start goes here (pids+=($!) after it, so the trap stops it).
+# 1. The windows service (008), at the WindowsService.ServiceUrl of Web.config (http://127.0.0.1:8733/EdcServerWindowsService/),
+#    unless it runs already; it is ready once it answers (its start builds it and puts the example solution in place).
+service_url="http://127.0.0.1:8733/EdcServerWindowsService/"
+if ! curl -s -o /dev/null "$service_url"; then
+    "$here/../008_MelrotraEdcServerWindowsService/start.sh" &
+    pids+=($!)
+    for _ in $(seq 300); do curl -s -o /dev/null "$service_url" && break; sleep 1; done
+fi
 
 # 2. fastcgi-mono-server4 with the app, and nginx in front of it; nginx's root holds the virtual path as a link to here.
 mkdir -p "$run/root$(dirname "$vpath")" && ln -s "$here" "$run/root$vpath"

@@ -109,7 +109,8 @@ public class Service : ServiceBase
         var behavior = this.host.Description.Behaviors.Find<ServiceMetadataBehavior>() ?? new ServiceMetadataBehavior();
         // Publishes metadata over HTTP GET too, alongside the mex endpoint.
         behavior.HttpGetEnabled = true;
-        behavior.MetadataExporter.PolicyVersion = PolicyVersion.Policy15;
+        // Mono's MetadataExporter has no PolicyVersion: set through reflection where it exists (.NET Framework).
+        typeof(MetadataExporter).GetProperty("PolicyVersion")?.SetValue(behavior.MetadataExporter, PolicyVersion.Policy15);
         return behavior;
     }
 

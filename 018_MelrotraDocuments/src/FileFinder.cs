@@ -102,7 +102,7 @@ namespace Melrotra.Documents
                         {
                             // Makes the path relative to the folder's own name. For example
                             // "C:\T\A" with "C:\T\A\s\x.owt" gives "A\s\x.owt".
-                            var relativeFilePath = parentDir + System.IO.Path.DirectorySeparatorChar + file.ToString().Substring(folderPath.Length);
+                            var relativeFilePath = parentDir + System.IO.Path.DirectorySeparatorChar + file.ToString().Substring(folderPath.Length).TrimStart(System.IO.Path.DirectorySeparatorChar);
 
                             // A file reached through more than one folder or extension is listed
                             // only once, under the first match.

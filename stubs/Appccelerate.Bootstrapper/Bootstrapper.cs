@@ -43,17 +43,23 @@ namespace Appccelerate.Bootstrapper
     {
         private readonly List<TExtension> extensions = new List<TExtension>();
         private AbstractStrategy<TExtension> strategy;
+        private bool ran;
         private bool shutDown;
 
         public void Initialize(AbstractStrategy<TExtension> strategy) => this.strategy = strategy;
 
         public void AddExtension(TExtension extension) => extensions.Add(extension);
 
-        public void Run() => RunSteps(strategy.BuildRunSyntax());
+        public void Run()
+        {
+            RunSteps(strategy.BuildRunSyntax());
+            ran = true;
+        }
 
+        /// <summary>Shuts down once, and only after a completed run (so a failed run keeps its exception).</summary>
         public void Shutdown()
         {
-            if (!shutDown)
+            if (ran && !shutDown)
             {
                 shutDown = true;
                 RunSteps(strategy.BuildShutdownSyntax());

@@ -10,10 +10,9 @@ namespace Ninject.Extensions.NamedScope
 {
     /// <summary>
     /// Sits in the parameters of a binding that defines a named scope (child requests do not inherit it)
-    /// and keeps one <see cref="NamedScope"/> for each context of that binding. Until the instance is
-    /// activated the context holds the scope; from then on only the instance does, so that the scope, and
-    /// with it Ninject's cache of the objects in it, lives as long as the instance, although the contexts
-    /// of those objects still refer to the defining context.
+    /// and keeps one <see cref="NamedScope"/> for each context of that binding, as long as that context lives:
+    /// objects resolved later in the scope, e.g. through factories, find it while the defining instance
+    /// works, and deactivating the instance disposes it.
     /// </summary>
     internal sealed class NamedScopeParameter : IParameter
     {
@@ -37,7 +36,7 @@ namespace Ninject.Extensions.NamedScope
 
         public void Activated(IContext context, object instance)
         {
-            var scope = this.scopesOfContexts.GetOrCreateValue(context).HandOver(this.Name);
+            var scope = this.GetScope(context);
             lock (this.scopesOfInstances)
             {
                 this.scopesOfInstances.Remove(instance);
@@ -56,34 +55,12 @@ namespace Ninject.Extensions.NamedScope
         private sealed class ScopeHolder
         {
             private NamedScope scope;
-            private WeakReference<NamedScope> handedOver;
 
             public NamedScope Get(string name)
             {
                 lock (this)
                 {
-                    if (this.scope != null)
-                    {
-                        return this.scope;
-                    }
-
-                    if (this.handedOver != null && this.handedOver.TryGetTarget(out var owned))
-                    {
-                        return owned;
-                    }
-
-                    return this.scope = new NamedScope(name);
-                }
-            }
-
-            public NamedScope HandOver(string name)
-            {
-                lock (this)
-                {
-                    var current = this.Get(name);
-                    this.handedOver = new WeakReference<NamedScope>(current);
-                    this.scope = null;
-                    return current;
+                    return this.scope ?? (this.scope = new NamedScope(name));
                 }
             }
         }

@@ -63,4 +63,12 @@ namespace Melrotra.EdcServer.WindowsService.Annotations
         /// </summary>
         WithMembers = Itself | Members,
     }
+
+    /// <summary>
+    /// The marked symbol is used implicitly (e.g. through reflection or an event broker), so it is not reported as unused.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.All)]
+    public sealed class UsedImplicitlyAttribute : Attribute
+    {
+    }
 }

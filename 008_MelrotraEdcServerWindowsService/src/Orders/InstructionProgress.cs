@@ -1,4 +1,4 @@
-using Melrotra.EdcServer.WindowsService.JavaScript;
+using System.Collections.Generic;
 
 namespace Melrotra.EdcServer.WindowsService.Orders
 {
@@ -17,7 +17,7 @@ namespace Melrotra.EdcServer.WindowsService.Orders
         /// Returned when an instruction is not found.
         /// </summary>
         private InstructionProgress()
-            : this(InstructionState.Unavailable, false, ProgressionType.NotSet)
+            : this(InstructionState.Unavailable, new List<FileInformation>())
         {
         }
 
@@ -25,16 +25,13 @@ namespace Melrotra.EdcServer.WindowsService.Orders
         /// Initializes a new instance of the <see cref="InstructionProgress"/> class.
         /// </summary>
         /// <param name="instructionState">State of the instruction.</param>
-        /// <param name="hasReport">If set to <c>true</c> [has report].</param>
-        /// <param name="progressionType">Type of the step progression of the instruction.</param>
-        public InstructionProgress(InstructionState instructionState, bool hasReport, ProgressionType progressionType)
+        /// <param name="fileInformation">The files created for the instruction so far.</param>
+        public InstructionProgress(InstructionState instructionState, IList<FileInformation> fileInformation)
         {
             // An instance cannot be changed after construction. The shared null instance reports
-            // the state as unavailable, says there is no report, and leaves the progression type
-            // unset.
+            // the state as unavailable and has no files.
             InstructionState = instructionState;
-            HasReport = hasReport;
-            ProgressionType = progressionType;
+            FileInformation = fileInformation;
         }
 
         /// <summary>
@@ -43,13 +40,8 @@ namespace Melrotra.EdcServer.WindowsService.Orders
         public InstructionState InstructionState { get; }
 
         /// <summary>
-        /// Gets a value indicating whether this instance has report.
+        /// Gets the files created for the instruction.
         /// </summary>
-        public bool HasReport { get; }
-
-        /// <summary>
-        /// Gets the type of the step progression of the instruction.
-        /// </summary>
-        public ProgressionType ProgressionType { get; }
+        public IList<FileInformation> FileInformation { get; }
     }
 }

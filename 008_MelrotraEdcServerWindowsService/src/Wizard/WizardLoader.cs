@@ -24,14 +24,12 @@ using Melrotra.EdcServer.WindowsService.Solutions.Loading;
 using Melrotra.EdcServer.WizardService.Contract;
 using Melrotra.IO;
 using Melrotra.IO.PathResolving;
-using Melrotra.IO.PathResolving.PreDefinedCustomShortcuts;
 using Melrotra.IO.PathResolving.Resolving;
 using Melrotra.Languages;
 using Melrotra.Solutions;
 using Melrotra.Solutions.Parsing;
 using Melrotra.Solutions.SolutionParts.DataItems;
 using Melrotra.Solutions.SolutionParts.DataItems.ChooserRoots;
-using Melrotra.Solutions.SolutionParts.DataItems.Datas;
 using Melrotra.Solutions.SolutionParts.DataItems.Databases;
 using Melrotra.Solutions.SolutionParts.DataItems.Shortcuts;
 using Melrotra.Translations;
@@ -41,7 +39,6 @@ using Language = Melrotra.Languages.Language;
 using System.Web;
 using Melrotra.Dcml.Templates;
 using System.IO;
-using Melrotra.Dcml.DocumentProperties;
 
 namespace Melrotra.EdcServer.WindowsService.Wizard
 {
@@ -244,7 +241,7 @@ namespace Melrotra.EdcServer.WindowsService.Wizard
             }
             catch (Exception exception)
             {
-                throw new ResourceNotFoundException(SolutionNotFoundMessage(solutionAndProject.SolutionId, solutionAndProject.ProjectId, exception.Message));
+                throw new ResourceNotFoundException(SolutionNotFoundMessage(solutionAndProject.SolutionId, solutionAndProject.ProjectId, exception.ToString()));
             }
         }
 
@@ -443,7 +440,9 @@ namespace Melrotra.EdcServer.WindowsService.Wizard
             // Text is handed to the document function engine only when HTML-decoding changes it or
             // it parses as XML. Plain labels are returned unchanged. For example, "&lt;x/&gt;"
             // decodes to "<x/>" and is executed.
-            string resultantString = HttpUtility.HtmlDecode(text);
+            // WebUtility decodes as HttpUtility does on .NET Framework; under Mono HttpUtility hands the app's configuration to
+            // System.Web's, which drops the app settings.
+            string resultantString = System.Net.WebUtility.HtmlDecode(text);
             if (resultantString != text || resultantString.IsValidXml())
             {
                 return documentFunctionConsumer.Execute(resultantString, languageCode);

@@ -18,10 +18,13 @@ namespace Melrotra.Dcml.TemplateChooser
 			// InCommandScope below share one instance within that scope.
 			Bind<ITemplateChooser>().To<TemplateChooser>().InTransientScope().DefinesCommandScope();
 
-			Bind<IBrandedDialogView>().To<BrandedDialogView>();
+			if (TemplateChooserFeature.WpfIsPresent)
+			{
+				BindViews();
+			}
+
 			Bind<ITemplateChooserDialogPresenter>().To<TemplateChooserDialogPresenter>();
 			Bind<IPerformClearSearchCommand>().To<PerformClearSearchCommand>();
-			Bind<ITemplateChooserSearchView>().To<TemplateChooserSearchView>();
 			Bind<IAddToQuickAccessCommand>().To<AddToQuickAccessCommand>();
 			Bind<IRemoveFromQuickAccessCommand>().To<RemoveFromQuickAccessCommand>();
 			Bind<IAddToFavoritesCommand>().To<AddToFavoritesCommand>();
@@ -56,10 +59,6 @@ namespace Melrotra.Dcml.TemplateChooser
 				.To<BrandedDialogPresenter>()
 				.InCommandScope();
 
-			Bind<ITemplateChooserDialogView>()
-				.To<TemplateChooserDialogView>()
-				.InCommandScope();
-
 			Bind<ITemplateChooserDialogViewModel>()
 				.To<TemplateChooserDialogViewModel>()
 				.InCommandScope();
@@ -72,6 +71,15 @@ namespace Melrotra.Dcml.TemplateChooser
 					.ToSelf()
 					.InCommandScope();
 			}
+		}
+
+		private void BindViews()
+		{
+			Bind<IBrandedDialogView>().To<BrandedDialogView>();
+			Bind<ITemplateChooserSearchView>().To<TemplateChooserSearchView>();
+			Bind<ITemplateChooserDialogView>()
+				.To<TemplateChooserDialogView>()
+				.InCommandScope();
 		}
 	}
 }

@@ -104,7 +104,9 @@ namespace Melrotra.Dcml.Templates
 
         private string CheckAndExecuteMapping(string text, string languageCode)
         {
-            var decodedText = HttpUtility.HtmlDecode(text);
+            // WebUtility decodes as HttpUtility does on .NET Framework; under Mono HttpUtility hands the app's configuration to
+            // System.Web's, which drops the app settings.
+            var decodedText = System.Net.WebUtility.HtmlDecode(text);
             // Text that changes when HTML-decoded, or that parses as XML, is treated as a document
             // function and executed. Plain names are returned unchanged.
             if (decodedText != text || decodedText.IsValidXml())

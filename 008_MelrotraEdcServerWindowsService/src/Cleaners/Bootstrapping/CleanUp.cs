@@ -34,8 +34,8 @@ namespace Melrotra.EdcServer.WindowsService.Cleaners.Bootstrapping
         /// <inheritdoc cref="IBootstrappingExtension" />
         public string Describe()
         {
-            // The same interval property sets both how often the job runs and, through the job
-            // data, how old an order must be to be deleted. Both values are in minutes.
+            // CleanUpInterval sets how often the job runs and, through the job data,
+            // CleanUpOlderThan how old an order must be to be deleted. Both values are in minutes.
             return "starts up the scheduler for cleaning-up orders and files";
         }
 
@@ -46,17 +46,17 @@ namespace Melrotra.EdcServer.WindowsService.Cleaners.Bootstrapping
 
         public void Shutdown()
         {
-            scheduler.Shutdown();
+            scheduler.Shutdown().GetAwaiter().GetResult();
         }
 
         private IScheduler StartScheduler(IResolutionRoot resolutionRoot)
         {
             var schedulerFactory = new StdSchedulerFactory();
-            var scheduler = schedulerFactory.GetScheduler();
+            var scheduler = schedulerFactory.GetScheduler().GetAwaiter().GetResult();
             // The job factory is set before the scheduler starts, so every job is created through
             // the container.
             scheduler.JobFactory = new NinjectJobFactory(resolutionRoot);
-            scheduler.Start();
+            scheduler.Start().GetAwaiter().GetResult();
 
             // The job reads the age limit back under this key, and the value must stay an int.
             var job = JobBuilder.Create<CleanUpJob>()
@@ -74,7 +74,7 @@ namespace Melrotra.EdcServer.WindowsService.Cleaners.Bootstrapping
                 .WithDescription("triggers the clean up job")
                 .Build();
 
-            scheduler.ScheduleJob(job, trigger);
+            scheduler.ScheduleJob(job, trigger).GetAwaiter().GetResult();
             return scheduler;
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Melrotra.EdcServer.WindowsService.Cleaners.Steps;
 using Melrotra.Logging;
 using Quartz;
@@ -30,14 +31,14 @@ namespace Melrotra.EdcServer.WindowsService.Cleaners.Scheduling
         }
 
         /// <inheritdoc cref="IJob" />
-        public void Execute(IJobExecutionContext context)
+        public Task Execute(IJobExecutionContext context)
         {
             // The fire time is the base for the deletion threshold. Without it no threshold can be
             // computed, so the run only logs a warning and does nothing.
             if (context.ScheduledFireTimeUtc is null)
             {
                 logger.LogScheduledFireTimeNotSet();
-                return;
+                return Task.CompletedTask;
             }
 
             // Example: a fire time of 12:00 with a job value of 60 gives a threshold of 11:00.
@@ -50,6 +51,8 @@ namespace Melrotra.EdcServer.WindowsService.Cleaners.Scheduling
             {
                 cleanUpStep.CleanBefore(deletionThreshold);
             }
+
+            return Task.CompletedTask;
         }
 
         /// <summary>
