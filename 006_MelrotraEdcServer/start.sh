@@ -36,6 +36,9 @@ http {
     access_log $run/nginx-access.log;
     client_body_temp_path $run/body;
     client_max_body_size 50m;
+    # Mono's webHttp encoder takes the process down on a POST without a content type or with an empty JSON body (an
+    # empty XML body hangs): such requests pass on as text/plain, read raw, as .NET reads an empty body.
+    map "\$content_type|\$content_length" \$body_content_type { "~^[^|]*\|0?\$" text/plain; "~^\|" text/plain; default \$content_type; }
     server {
         listen 127.0.0.1:$port;
         root $run/root;
@@ -44,6 +47,7 @@ http {
         location ~ ^$vpath/(bin|obj)/ { return 404; }
         location $vpath/ {
             include /etc/nginx/fastcgi_params;
+            fastcgi_param CONTENT_TYPE \$body_content_type;
             fastcgi_index _Default.aspx;
             fastcgi_split_path_info ^(.+?\.(?:svc|aspx))(/.*)\$;
             fastcgi_param PATH_INFO \$fastcgi_path_info;
