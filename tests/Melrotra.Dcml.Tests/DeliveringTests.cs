@@ -17,6 +17,7 @@ namespace Melrotra.Dcml.Tests
     using Melrotra.Dcml.TemporaryFile;
     using Melrotra.Documents;
     using Melrotra.Documents.DocumentProcessing;
+    using Melrotra.EdcServer.WindowsService.Delivering;
     using Melrotra.IO.PathResolving;
     using Ninject;
     using Xunit;

@@ -16,6 +16,7 @@ namespace Melrotra.Dcml.Tests
     using Melrotra.Dcml.TemporaryFile;
     using Melrotra.Dcml.TemporaryFile.Saving;
     using Melrotra.Documents;
+    using Melrotra.EdcServer.WindowsService.Delivering;
     using Melrotra.IO.PathResolving;
     using Melrotra.IO.PathResolving.Resolving;
     using Melrotra.SolutionProperties;
@@ -28,7 +29,7 @@ namespace Melrotra.Dcml.Tests
 
     /// <summary>
     /// The kernel of the document server (008) as far as it concerns this library: its features,
-    /// and its own bindings copied from EdcServerWindowsServiceModule and DocumentDelivererModule.
+    /// its deliverer feature, and its own bindings copied from EdcServerWindowsServiceModule.
     /// </summary>
     internal static class TestKernel
     {
@@ -59,6 +60,7 @@ namespace Melrotra.Dcml.Tests
             {
                 get
                 {
+                    yield return new DocumentDelivererFeature();
                     yield return new StatementParserFeature();
                     yield return new InstructionPreprocessorFeature();
                     yield return new TemporaryFileFeature();
@@ -84,37 +86,12 @@ namespace Melrotra.Dcml.Tests
             {
                 Bind<IApplicationConfigurationReader>().To<ApplicationConfigurationReader>().InTransientScope();
                 Bind<IDateTimeProvider>().To<DateTimeProvider>().InTransientScope();
-                Bind<ITokenGenerator>().To<TokenGenerator>().InTransientScope();
+                Bind<ITokenGenerator>().To<EdcServer.WindowsService.TokenGenerator>().InTransientScope();
                 Bind<IAdoConnection>().To<AdoConnection>().InTransientScope();
 
                 // The server parses with isCallFromEDCServer set, so the chooser is never shown.
                 Bind<ITemplateChooserFactory>().ToFactory();
-
-                Bind<IDocumentDelivererFactory>().ToFactory(() => new TypeMatchingArgumentInheritanceInstanceProvider()).InTransientScope();
-                Bind<IDocumentDeliverer>().To<DocumentDeliverer>().InTransientScope().RegisterOnGlobalEventBroker();
-                Bind<IOutputStrategy>().To<SaveAsOutputStrategy>().InTransientScope();
-                Bind<IOutputStrategy>().To<DownloadOutputStrategy>().InTransientScope().OnActivation(
-                    (context, strategy) => context.Kernel.Get<IEventBroker>().Register(strategy));
-                Bind<IPostOutputStrategy>().To<SaveAsPostOutputStrategy>().InTransientScope();
-                Bind<IDocumentSaver>().To<Pdf15Saver>().InTransientScope();
-                Bind<IDocumentSaver>().To<PdfA1bSaver>().InTransientScope();
-                Bind<IDocumentSaver>().To<Docx2010Saver>().InTransientScope();
-                Bind<IDocumentSaver>().To<Docx2007Saver>().InTransientScope();
-                Bind<IDocumentSaver>().To<Dotx2010Saver>().InTransientScope();
-                Bind<IDocumentSaver>().To<Dotx2007Saver>().InTransientScope();
-                Bind<ISaveOptionsApplier>().To<SaveOptionsApplier>().InTransientScope();
             }
         }
-
-        private class TokenGenerator : ITokenGenerator
-        {
-            public string New() => Guid.NewGuid().ToString();
-        }
-    }
-
-    /// <summary>The deliverer factory of the server (008).</summary>
-    public interface IDocumentDelivererFactory
-    {
-        IDocumentDeliverer Create(IPathResolver pathResolver, ITemporaryFileSaver temporaryFileSaver, ITokenGenerator tokenGenerator, StatementMetadata statementMetadata, IDocumentOpener documentOpener);
     }
 }
