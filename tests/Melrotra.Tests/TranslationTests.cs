@@ -33,19 +33,6 @@ namespace Melrotra.Tests
             Assert.Equal(string.Empty, translator.Translate("Closing", new Language("fr-FR")));
             Assert.Equal(string.Empty, translator.Translate("Unknown", new Language("de-DE")));
         }
-
-        [Fact]
-        public void TellsWhetherADatabaseHoldsAQuery()
-        {
-            var database = TestDatabase.Create("CREATE TABLE Data (UID TEXT)", "CREATE VIEW MasterPropertySource AS SELECT UID FROM Data");
-            var wrapper = new OleDbCommandWrapper();
-
-            using (var connection = wrapper.CreateOpenedConnectionWith(database))
-            {
-                Assert.True(wrapper.QueryExists(connection, "masterpropertysource"));
-                Assert.False(wrapper.QueryExists(connection, "Data"));
-            }
-        }
     }
 
     internal static class TestDatabase
