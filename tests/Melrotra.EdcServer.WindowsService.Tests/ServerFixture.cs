@@ -5,7 +5,7 @@ namespace Melrotra.EdcServer.WindowsService.Tests
     using System.Reflection;
     using System.ServiceModel;
     using System.Text;
-    using Melrotra.Databases;
+    using Melrotra.Tests;
     using Melrotra.EdcServer.WindowsService.Contract;
     using Ninject;
     using Ninject.Extensions.AssemblyVersionInformation;
@@ -70,7 +70,7 @@ namespace Melrotra.EdcServer.WindowsService.Tests
                 Directory.CreateDirectory(Path.GetDirectoryName(target));
                 if (Path.GetExtension(file) == ".sql")
                 {
-                    MakeDatabase(Path.ChangeExtension(target, ".owd"), file);
+                    TestDatabase.Create(Path.ChangeExtension(target, ".owd"), File.ReadAllText(file, Encoding.UTF8));
                 }
                 else
                 {
@@ -79,16 +79,7 @@ namespace Melrotra.EdcServer.WindowsService.Tests
             }
 
             File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "language.owd"));
-            MakeDatabase(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "language.owd"), Path.Combine(example, "language.sql"));
-        }
-
-        private static void MakeDatabase(string path, string sqlFile)
-        {
-            var wrapper = new OleDbCommandWrapper();
-            using (var connection = wrapper.CreateOpenedConnectionWith(path))
-            {
-                wrapper.ExecuteStatement(connection, File.ReadAllText(sqlFile, Encoding.UTF8)).Dispose();
-            }
+            TestDatabase.Create(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "language.owd"), File.ReadAllText(Path.Combine(example, "language.sql"), Encoding.UTF8));
         }
     }
 }

@@ -9,6 +9,7 @@ namespace Melrotra.Solutions.Tests
     using Melrotra.IO.PathResolving.Resolving;
     using Melrotra.Languages;
     using Melrotra.Solutions.Loading;
+    using Melrotra.Tests;
     using Melrotra.Solutions.SolutionParts.Branding;
     using Melrotra.Solutions.SolutionParts.DataItems.ChooserRoots;
     using Melrotra.Solutions.SolutionParts.DataItems.ChooserRoots.PowerPointContent;

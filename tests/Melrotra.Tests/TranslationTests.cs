@@ -1,7 +1,6 @@
 namespace Melrotra.Tests
 {
     using System.IO;
-    using Melrotra.Databases;
     using Melrotra.Languages;
     using Melrotra.Logging;
     using Melrotra.Translations;
@@ -10,12 +9,14 @@ namespace Melrotra.Tests
 
     public class TranslationTests
     {
+        private static string NewDatabasePath() => Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".owd");
+
         [Fact]
         public void LoadsTranslationsFromDatabasesAndTranslatesAKeyForALanguage()
         {
-            var solutionDatabase = TestDatabase.Create("CREATE TABLE Data (UID TEXT, LCID TEXT, Value TEXT)",
+            var solutionDatabase = TestDatabase.Create(NewDatabasePath(), "CREATE TABLE Data (UID TEXT, LCID TEXT, Value TEXT)",
                 "INSERT INTO Data VALUES ('Salutation', '1031', 'Sehr geehrte Damen und Herren'), ('Salutation', '1033', NULL), (NULL, '1033', 'no key')");
-            var installedDatabase = TestDatabase.Create("CREATE TABLE Data (UID TEXT, LCID TEXT, Value TEXT)",
+            var installedDatabase = TestDatabase.Create(NewDatabasePath(), "CREATE TABLE Data (UID TEXT, LCID TEXT, Value TEXT)",
                 "INSERT INTO Data VALUES ('Salutation', 'de-DE', 'Hallo'), ('Closing', '1031', 'Mit freundlichen Grüssen')");
 
             var kernel = new MelrotraKernel();
@@ -32,24 +33,6 @@ namespace Melrotra.Tests
             Assert.Equal(string.Empty, translator.Translate("Salutation", new Language("en-US")));
             Assert.Equal(string.Empty, translator.Translate("Closing", new Language("fr-FR")));
             Assert.Equal(string.Empty, translator.Translate("Unknown", new Language("de-DE")));
-        }
-    }
-
-    internal static class TestDatabase
-    {
-        public static string Create(params string[] statements)
-        {
-            var path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".owd");
-            var wrapper = new OleDbCommandWrapper();
-            using (var connection = wrapper.CreateOpenedConnectionWith(path))
-            {
-                foreach (var statement in statements)
-                {
-                    wrapper.ExecuteStatement(connection, statement).Dispose();
-                }
-            }
-
-            return path;
         }
     }
 }

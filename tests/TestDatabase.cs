@@ -1,4 +1,5 @@
-namespace Melrotra.Solutions.Tests
+// Shared by the test projects that make database files: compiled into each of them.
+namespace Melrotra.Tests
 {
     using System.IO;
     using Melrotra.Databases;
