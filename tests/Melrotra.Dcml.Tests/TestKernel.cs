@@ -1,13 +1,8 @@
 namespace Melrotra.Dcml.Tests
 {
-    using System;
     using System.IO;
-    using Appccelerate.EventBroker;
     using Melrotra.Configuration;
-    using Melrotra.Dcml.Delivering;
     using Melrotra.Dcml.Delivering.Download;
-    using Melrotra.Dcml.Delivering.SaveAs;
-    using Melrotra.Dcml.Delivering.Saving;
     using Melrotra.Dcml.InstructionPreprocessing;
     using Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.DataFunctions.AdoData;
     using Melrotra.Dcml.Parsing;
@@ -15,10 +10,8 @@ namespace Melrotra.Dcml.Tests
     using Melrotra.Dcml.TemplateChooser;
     using Melrotra.Dcml.TemporaryFile;
     using Melrotra.Dcml.TemporaryFile.Saving;
-    using Melrotra.Documents;
     using Melrotra.EdcServer.WindowsService.Delivering;
     using Melrotra.IO.PathResolving;
-    using Melrotra.IO.PathResolving.Resolving;
     using Melrotra.SolutionProperties;
     using Melrotra.UserProperties.Loading;
     using Ninject;
