@@ -16,6 +16,7 @@ namespace Melrotra.Documents.Tests
     using Melrotra.IO.PathResolving;
     using Melrotra.IO.PathResolving.Resolving;
     using Melrotra.Languages;
+    using Melrotra.Tests;
     using Melrotra.Translations;
     using Ninject;
     using Ninject.Features;
@@ -217,7 +218,7 @@ namespace Melrotra.Documents.Tests
                 AddImage(document, "rIdSign");
                 AddStored(document, "http://schemas.melrotra.com/Formulas", "<Formulas><DocumentVariable TargetName='Content'><Formula>Letter</Formula><Condition>[[OnOutput()]]</Condition></DocumentVariable></Formulas>");
             });
-            File.WriteAllBytes(Path.Combine(folder, "Letter.owc"), Package(
+            File.WriteAllBytes(Path.Combine(folder, "Letter.owc"), TestPackages.Package(
                 ("Props_2.xml", System.Text.Encoding.UTF8.GetBytes("<ContentProps><Insertion Bookmark='Text' Position='2' Formatting='1' Method='0'/></ContentProps>")),
                 (@"Content\2055.doc", letter)));
             File.WriteAllBytes(Path.Combine(folder, "Nested.docx"), Create(P("Nested [[Translation('Greeting')]]")));

@@ -11,6 +11,7 @@ namespace Melrotra.Documents.Tests
     using Melrotra.IO.PathResolving;
     using Melrotra.IO.PathResolving.Resolving;
     using Melrotra.Languages;
+    using Melrotra.Tests;
     using Ninject;
     using Ninject.Features;
     using Xunit;
@@ -39,8 +40,8 @@ namespace Melrotra.Documents.Tests
         {
             var template = TestDocuments.Create(WordprocessingDocumentType.Template, "Dear Sir or Madam", "Kind regards");
             var content = Path.GetExtension(fileName) == ".dotx" ? template
-                : Path.GetExtension(fileName) == ".owt" ? TestDocuments.Package(("Templ.dot", template), ("1.0.ver", new byte[0]))
-                : TestDocuments.Package(("Templates/1031.dot", template), ("Templates/1033.dot", new byte[1]));
+                : Path.GetExtension(fileName) == ".owt" ? TestPackages.Package(("Templ.dot", template), ("1.0.ver", new byte[0]))
+                : TestPackages.Package(("Templates/1031.dot", template), ("Templates/1033.dot", new byte[1]));
             File.WriteAllBytes(Path.Combine(folder, fileName), content);
 
             var loader = kernel.Get<ITemplateLoaderFactory>().Create(pathResolver, StatementMetadata.Ignored);
@@ -83,8 +84,8 @@ namespace Melrotra.Documents.Tests
         {
             var templ = TestDocuments.Create(TestDocuments.P("Letter"), document => TestDocuments.AddVariable(document, "OawTemplateProperties", "WizardSteps:=0,2;protectionType:=NoProtection;"));
             var props = System.Text.Encoding.UTF8.GetBytes("<TemplProps DisplayName='Letter'/>");
-            File.WriteAllBytes(Path.Combine(folder, "Letter.owt"), TestDocuments.Package(("Templ.dot", templ), ("1.4.ver", new byte[0]), ("Props.xml", props), ("config.xml", props), ("Letter.ini", new byte[1])));
-            File.WriteAllBytes(Path.Combine(folder, "Offer.ows"), TestDocuments.Package(("Templ.dot", templ), ("2.0.ver", new byte[0]), ("Props.xml", props), ("Templates/2055.dot", templ), ("Content/Intro.owc", new byte[1])));
+            File.WriteAllBytes(Path.Combine(folder, "Letter.owt"), TestPackages.Package(("Templ.dot", templ), ("1.4.ver", new byte[0]), ("Props.xml", props), ("config.xml", props), ("Letter.ini", new byte[1])));
+            File.WriteAllBytes(Path.Combine(folder, "Offer.ows"), TestPackages.Package(("Templ.dot", templ), ("2.0.ver", new byte[0]), ("Props.xml", props), ("Templates/2055.dot", templ), ("Content/Intro.owc", new byte[1])));
             var loader = kernel.Get<ITemplateLoaderFactory>().Create(pathResolver, StatementMetadata.Ignored);
 
             var letter = (MasterTemplateContent)loader.LoadTemplate(Path.Combine(folder, "Letter.owt"));

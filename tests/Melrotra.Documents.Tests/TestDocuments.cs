@@ -12,7 +12,6 @@ namespace Melrotra.Documents.Tests
     using DocumentFormat.OpenXml.Packaging;
     using DocumentFormat.OpenXml.VariantTypes;
     using DocumentFormat.OpenXml.Wordprocessing;
-    using Ionic.Zip;
 
     /// <summary>
     /// Makes the Word files and template packages that the tests load, and reads saved ones back.
@@ -119,21 +118,6 @@ namespace Melrotra.Documents.Tests
             var part = document.MainDocumentPart.StyleDefinitionsPart ?? document.MainDocumentPart.AddNewPart<StyleDefinitionsPart>();
             part.Styles ??= new Styles();
             part.Styles.AppendChild(new Style(new StyleName { Val = id }) { Type = StyleValues.Paragraph, StyleId = id });
-        }
-
-        public static byte[] Package(params (string Name, byte[] Content)[] entries)
-        {
-            using (var zip = new ZipFile())
-            using (var stream = new MemoryStream())
-            {
-                foreach (var entry in entries)
-                {
-                    zip.AddEntry(entry.Name, entry.Content);
-                }
-
-                zip.Save(stream);
-                return stream.ToArray();
-            }
         }
 
         public static string[] ReadParagraphs(string path) => Read(File.ReadAllBytes(path), ReadParagraphs);

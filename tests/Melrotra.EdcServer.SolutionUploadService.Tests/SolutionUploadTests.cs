@@ -11,10 +11,10 @@ namespace Melrotra.EdcServer.SolutionUploadService.Tests
     using System.Web.UI;
     using System.Xml.Linq;
     using AjaxControlToolkit;
-    using Ionic.Zip;
     using Melrotra.EdcServer.Common;
     using Melrotra.EdcServer.SolutionUploadService.App_Start;
     using Melrotra.EdcServer.SolutionUploadService.SolutionUpload;
+    using Melrotra.Tests;
     using Ninject;
     using Ninject.Extensions.AssemblyVersionInformation;
     using NLog;
@@ -47,7 +47,7 @@ namespace Melrotra.EdcServer.SolutionUploadService.Tests
         {
             var oldFile = WriteOldSolutionFile();
 
-            var result = kernel.Get<ISolutionUpdater>().Update(Zip(("Solution.owp", "<Solution />"), ("Templates/Letter.owt", "letter")));
+            var result = kernel.Get<ISolutionUpdater>().Update(TestPackages.Package(("Solution.owp", "<Solution />"), ("Templates/Letter.owt", "letter")));
 
             Assert.True(result.Successful, result.ErrorMessage);
             Assert.Equal(SolutionUpdater.NewSolutionContentToSolutionDirectoryExtractedStep, result.PerformedProcessingSteps.Last());
@@ -130,21 +130,6 @@ namespace Melrotra.EdcServer.SolutionUploadService.Tests
             }
 
             return (InApplication)ApplicationHost.CreateApplicationHost(typeof(InApplication), "/", root);
-        }
-
-        private static byte[] Zip(params (string Name, string Content)[] entries)
-        {
-            using (var zip = new ZipFile())
-            using (var stream = new MemoryStream())
-            {
-                foreach (var entry in entries)
-                {
-                    zip.AddEntry(entry.Name, Encoding.UTF8.GetBytes(entry.Content));
-                }
-
-                zip.Save(stream);
-                return stream.ToArray();
-            }
         }
 
         private static string WriteOldSolutionFile()

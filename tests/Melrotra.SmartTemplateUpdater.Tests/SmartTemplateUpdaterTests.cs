@@ -11,6 +11,7 @@ namespace Melrotra.SmartTemplateUpdater.Tests
     using Melrotra.SmartTemplateUpdater.Messages;
     using Melrotra.SmartTemplateUpdater.OpenSolution;
     using Melrotra.SmartTemplateUpdater.SmartTemplates;
+    using Melrotra.Tests;
     using Ninject;
     using Ninject.Features;
     using Xunit;
@@ -47,11 +48,11 @@ namespace Melrotra.SmartTemplateUpdater.Tests
             return path;
         }
 
-        private string Master(string relativePath) => Write(relativePath, TestTemplates.Package(
+        private string Master(string relativePath) => Write(relativePath, TestPackages.Package(
             ("Templ.dot", TestTemplates.Word(TestTemplates.ContentParagraph("MasterHeading", "Content") + TestTemplates.LandscapeA4, "MasterHeading", true)),
             ("1.0.ver", new byte[0])));
 
-        private string Smart(string relativePath, string masterTemplate) => Write(relativePath, TestTemplates.Package(
+        private string Smart(string relativePath, string masterTemplate) => Write(relativePath, TestPackages.Package(
             ("Props.xml", Encoding.UTF8.GetBytes($"<TemplProps MasterTemplate=\"{masterTemplate}\"><Language LangID=\"1031\" Title=\"Brief\"/></TemplProps>")),
             ("Content/1031.doc", TestTemplates.Word(TestTemplates.ContentParagraph("Body", "Dear customer"), "Body", false)),
             ("Templates/1031.dot", TestTemplates.Word(TestTemplates.ContentParagraph("Body", "Dear customer"), "Body", false)),
@@ -91,7 +92,7 @@ namespace Melrotra.SmartTemplateUpdater.Tests
             Master("Letters/Letter.owt");
             var memo = Master("Letters/Memo.owt");
             var otherMemo = Master("Memos/Memo.owt");
-            var old = Write("Letters/Old.owt", TestTemplates.Package(("Templ.dot", new byte[] { 0xD0, 0xCF, 0x11, 0xE0, 0xA1, 0xB1, 0x1A, 0xE1 })));
+            var old = Write("Letters/Old.owt", TestPackages.Package(("Templ.dot", new byte[] { 0xD0, 0xCF, 0x11, 0xE0, 0xA1, 0xB1, 0x1A, 0xE1 })));
             Smart("Letters/Offer.ows", "Letter.owt");
 
             OpenSolution("Letters", "Memos");

@@ -43,21 +43,6 @@ namespace Melrotra.SmartTemplateUpdater.Tests
             }
         }
 
-        public static byte[] Package(params (string Name, byte[] Content)[] entries)
-        {
-            using (var zip = new ZipFile())
-            using (var stream = new MemoryStream())
-            {
-                foreach (var entry in entries)
-                {
-                    zip.AddEntry(entry.Name, entry.Content);
-                }
-
-                zip.Save(stream);
-                return stream.ToArray();
-            }
-        }
-
         public static T ReadEntry<T>(string packagePath, string entryName, Func<WordprocessingDocument, T> read)
         {
             using (var zip = ZipFile.Read(packagePath))

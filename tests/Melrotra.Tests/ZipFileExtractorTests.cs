@@ -23,26 +23,11 @@ namespace Melrotra.Tests
             extractor = kernel.Get<ZipFileExtractor>();
         }
 
-        private static byte[] Zip(params (string Name, string Content)[] entries)
-        {
-            using (var zip = new ZipFile())
-            using (var stream = new MemoryStream())
-            {
-                foreach (var entry in entries)
-                {
-                    zip.AddEntry(entry.Name, Encoding.UTF8.GetBytes(entry.Content));
-                }
-
-                zip.Save(stream);
-                return stream.ToArray();
-            }
-        }
-
         [Fact]
         public void ExtractsAllEntriesAndSingleEntries()
         {
             var zipPath = Path.Combine(folder, "solution.zip");
-            File.WriteAllBytes(zipPath, Zip(("Solution.owp", "<Solution />"), ("Templates/Letter.owt", "letter"), ("Templates/1.2.ver", "")));
+            File.WriteAllBytes(zipPath, TestPackages.Package(("Solution.owp", "<Solution />"), ("Templates/Letter.owt", "letter"), ("Templates/1.2.ver", "")));
 
             extractor.ExtractAllToDirectory(File.ReadAllBytes(zipPath), Path.Combine(folder, "out"));
 
@@ -55,7 +40,7 @@ namespace Melrotra.Tests
         [Fact]
         public void RefusesAnEntryThatWouldLeaveTheDestination()
         {
-            var zipped = Zip(("../escaped.txt", "x"));
+            var zipped = TestPackages.Package(("../escaped.txt", "x"));
 
             Assert.Throws<IOException>(() => extractor.ExtractAllToDirectory(zipped, Path.Combine(folder, "out")));
             Assert.False(File.Exists(Path.Combine(folder, "escaped.txt")));
