@@ -58,7 +58,7 @@ namespace Melrotra.Dcml.Tests
             Deliver("<Target><FileName>letter.pdf</FileName><Delivery><Save><Path>%out%</Path></Save></Delivery></Target>");
 
             var pdf = File.ReadAllBytes(Path.Combine(outputFolder, "letter.pdf"));
-            Assert.Equal("%PDF", Encoding.ASCII.GetString(pdf, 0, 4));
+            Assert.Equal("%PDF-1.5", Encoding.ASCII.GetString(pdf, 0, 8));
         }
 
         [Fact]

@@ -43,10 +43,31 @@ namespace Melrotra.DcmlTransformer.Tests
         {
             Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, "letter.osc"), "<Parameters/>");
-            // The program as built, not the copy the test runner may have made of it.
+
+            var (exitCode, printed) = Run($"-inputFolder \"{folder}\"");
+
+            Assert.Equal((int)WorkState.Error, exitCode);
+            Assert.Contains("outputFolder", printed.Split('\n')[0]);
+            Assert.Contains("usage: -inputFolder <value> -outputFolder <value>", printed);
+        }
+
+        [Fact]
+        public void AMissingInputFolderEndsWithTheErrorCodeAndIsLoggedToTheProgramsLogFile()
+        {
+            var input = Path.Combine(folder, "missing");
+
+            var (exitCode, _) = Run($"-inputFolder \"{input}\" -outputFolder \"{Path.Combine(folder, "out")}\"");
+
+            Assert.Equal((int)WorkState.Error, exitCode);
+            Assert.Contains(input, File.ReadAllText(Path.Combine(Path.GetTempPath(), "Melrotra", "DcmlTransformer.log")));
+        }
+
+        private static (int ExitCode, string Printed) Run(string arguments)
+        {
+            // The program as built, with its App.config, not the copy the test runner may have made of it.
             var program = new Uri(typeof(Program).Assembly.CodeBase).LocalPath;
             var onMono = Type.GetType("Mono.Runtime") != null;
-            var start = new ProcessStartInfo(onMono ? "mono" : program, (onMono ? $"\"{program}\" " : string.Empty) + $"-inputFolder \"{folder}\"")
+            var start = new ProcessStartInfo(onMono ? "mono" : program, (onMono ? $"\"{program}\" " : string.Empty) + arguments)
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
@@ -56,10 +77,7 @@ namespace Melrotra.DcmlTransformer.Tests
             {
                 var printed = process.StandardOutput.ReadToEnd();
                 process.WaitForExit();
-
-                Assert.Equal((int)WorkState.Error, process.ExitCode);
-                Assert.Contains("outputFolder", printed.Split('\n')[0]);
-                Assert.Contains("usage: -inputFolder <value> -outputFolder <value>", printed);
+                return (process.ExitCode, printed);
             }
         }
     }

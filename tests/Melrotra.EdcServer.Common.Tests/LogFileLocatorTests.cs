@@ -1,5 +1,6 @@
 namespace Melrotra.EdcServer.Common.Tests
 {
+    using System.IO;
     using NLog;
     using NLog.Config;
     using NLog.Targets;
@@ -11,10 +12,10 @@ namespace Melrotra.EdcServer.Common.Tests
         public void RetrievesThePathOfTheFileTargetNamedFile()
         {
             var configuration = new LoggingConfiguration();
-            configuration.AddTarget(new FileTarget("file") { FileName = "C:/Logs/EdcServer.log" });
+            configuration.AddTarget(new FileTarget("file") { FileName = "/tmp/Logs/EdcServer.log" });
             LogManager.Configuration = configuration;
 
-            Assert.Equal(@"C:\Logs\EdcServer.log", new LogFileLocator().RetrieveAbsoluteLogFilePath());
+            Assert.Equal(Path.Combine(Path.DirectorySeparatorChar + "tmp", "Logs", "EdcServer.log"), new LogFileLocator().RetrieveAbsoluteLogFilePath());
 
             LogManager.Configuration = new LoggingConfiguration();
             Assert.Null(new LogFileLocator().RetrieveAbsoluteLogFilePath());

@@ -91,7 +91,7 @@ namespace Melrotra.EdcServer.SolutionUploadService.Tests
             LogManager.Configuration = new XmlLoggingConfiguration(Path.Combine(App, "NLog.config"));
             try
             {
-                Assert.Equal(Path.Combine(Path.GetTempPath(), "Melrotra", "SolutionUploadService.log").Replace("/", "\\"), kernel.Get<LogFileLocator>().RetrieveAbsoluteLogFilePath());
+                Assert.Equal(Path.Combine(Path.GetTempPath(), "Melrotra", "SolutionUploadService.log"), kernel.Get<LogFileLocator>().RetrieveAbsoluteLogFilePath());
             }
             finally
             {

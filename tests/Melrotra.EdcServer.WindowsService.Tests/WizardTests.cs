@@ -41,6 +41,7 @@ namespace Melrotra.EdcServer.WindowsService.Tests
             Assert.Equal(new[] { "Name", "Phone" }, author.FieldList.Select(f => f.Id));
             var data = response.DataList.Single();
             Assert.Equal("Authors", data.Id);
+            Assert.DoesNotContain("NewDataSet", data.Values);
             Assert.Contains("<Name>Alice Contoso</Name>", data.Values);
             Assert.Contains("<Phone />", data.Values);
         }
@@ -68,6 +69,7 @@ namespace Melrotra.EdcServer.WindowsService.Tests
             var fault = Assert.Throws<FaultException<ResourceNotFoundFault>>(() => Service.GetMasterPropertiesList(new GetMasterPropertiesListRequest { Id = "Letter", FieldValues = "All", SolutionId = "unknown", ProjectId = Solution }));
 
             Assert.StartsWith("cannot load the solution `unknown`", fault.Detail.Message);
+            Assert.DoesNotContain(" at ", fault.Detail.Message);
         }
     }
 }

@@ -67,8 +67,8 @@ namespace Melrotra.EdcServer.WindowsService.Wizard
         private const string DataItemOawRecipientFieldPath = "./Type/OawRecipient/FD/Field";
         private const string DataItemOawCustomFieldsFieldPath = "./Type/OawCustomFields/FD/Field";
         private const string DataTableDefaultName = "Value";
-        private const string DatasetStartTagAfterConvertToXml = "<NewDataSet>\r\n";
-        private const string DatasetEndTagAfterConvertToXml = "\r\n</NewDataSet>";
+        private static readonly string DatasetStartTagAfterConvertToXml = "<NewDataSet>" + Environment.NewLine;
+        private static readonly string DatasetEndTagAfterConvertToXml = Environment.NewLine + "</NewDataSet>";
         private readonly ServiceSolutionLoader serviceSolutionLoader;
         private readonly SolutionFileReader solutionFileReader;
         private readonly IEnvironmentFolder environmentFolder;
@@ -241,7 +241,7 @@ namespace Melrotra.EdcServer.WindowsService.Wizard
             }
             catch (Exception exception)
             {
-                throw new ResourceNotFoundException(SolutionNotFoundMessage(solutionAndProject.SolutionId, solutionAndProject.ProjectId, exception.ToString()));
+                throw new ResourceNotFoundException(SolutionNotFoundMessage(solutionAndProject.SolutionId, solutionAndProject.ProjectId, exception.Message));
             }
         }
 

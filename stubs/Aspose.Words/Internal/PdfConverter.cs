@@ -10,7 +10,7 @@ namespace Aspose.Words.Internal
     /// <summary>PDF and PDF/A through LibreOffice: soffice --headless --convert-to pdf.</summary>
     internal static class PdfConverter
     {
-        private const string PdfA1Filter = "pdf:writer_pdf_Export:{\"SelectPdfVersion\":{\"type\":\"long\",\"value\":\"1\"}}";
+        private const string PdfFilterFormat = "pdf:writer_pdf_Export:{{\"SelectPdfVersion\":{{\"type\":\"long\",\"value\":\"{0}\"}}}}";
 
         public static byte[] Convert(byte[] docx, PdfCompliance compliance)
         {
@@ -27,7 +27,8 @@ namespace Aspose.Words.Internal
             {
                 var input = Path.Combine(folder, "document.docx");
                 File.WriteAllBytes(input, docx);
-                var filter = compliance == PdfCompliance.PdfA1b ? PdfA1Filter : "pdf";
+                // SelectPdfVersion: 1 is PDF/A-1b, 15 is PDF 1.5.
+                var filter = string.Format(PdfFilterFormat, compliance == PdfCompliance.PdfA1b ? 1 : 15);
                 var profile = new Uri(Path.Combine(folder, "profile")).AbsoluteUri;
                 var start = new ProcessStartInfo(
                     soffice,

@@ -1,5 +1,6 @@
 namespace Melrotra.EdcServer.Common
 {
+    using System.IO;
     using NLog;
     using NLog.Targets;
 
@@ -29,7 +30,7 @@ namespace Melrotra.EdcServer.Common
 
             // Rendered with an empty event, so layout parts that depend on the log event render
             // without its data.
-            return layout.Render( new LogEventInfo() ).Replace( "/", "\\" );
+            return layout.Render( new LogEventInfo() ).Replace( '/', Path.DirectorySeparatorChar );
         }
     }
 }
