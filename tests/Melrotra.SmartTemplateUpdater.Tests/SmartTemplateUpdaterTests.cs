@@ -5,7 +5,9 @@ namespace Melrotra.SmartTemplateUpdater.Tests
     using System.Linq;
     using System.Text;
     using System.Threading;
+    using System.Xml.Linq;
     using DocumentFormat.OpenXml.Wordprocessing;
+    using Ionic.Zip;
     using Melrotra.SmartTemplateUpdater.FunctionButtons;
     using Melrotra.SmartTemplateUpdater.MasterTemplates;
     using Melrotra.SmartTemplateUpdater.Messages;
@@ -54,6 +56,7 @@ namespace Melrotra.SmartTemplateUpdater.Tests
 
         private string Smart(string relativePath, string masterTemplate) => Write(relativePath, TestPackages.Package(
             ("Props.xml", Encoding.UTF8.GetBytes($"<TemplProps MasterTemplate=\"{masterTemplate}\"><Language LangID=\"1031\" Title=\"Brief\"/></TemplProps>")),
+            ("Bm.xml", Encoding.UTF8.GetBytes("<Bookmarks><Bookmark Name=\"Body\"/></Bookmarks>")),
             ("Content/1031.doc", TestTemplates.Word(TestTemplates.ContentParagraph("Body", "Dear customer"), "Body", false)),
             ("Templates/1031.dot", TestTemplates.Word(TestTemplates.ContentParagraph("Body", "Dear customer"), "Body", false)),
             ("1.0.ver", new byte[0])));
@@ -148,6 +151,10 @@ namespace Melrotra.SmartTemplateUpdater.Tests
             Assert.Equal("16838x11906 landscape", saved.PageSize);
             Assert.Equal("Brief", saved.Title);
             Assert.Contains("Dear customer", saved.Text);
+            using (var zip = ZipFile.Read(offer))
+            {
+                Assert.Equal("<Bookmarks><Bookmark Name=\"Body\" /></Bookmarks>", XDocument.Load(zip["Bm.xml"].OpenReader()).ToString(SaveOptions.DisableFormatting));
+            }
         }
 
         [Fact]

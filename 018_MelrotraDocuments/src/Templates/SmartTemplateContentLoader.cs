@@ -18,6 +18,7 @@ namespace Melrotra.Documents.Templates
 
         private const string EmptyDocFile = "Empty.doc";
         private const string PropsXmlFile = "Props.xml";
+        private const string BmXmlFile = "Bm.xml";
         private const string Props3XmlFile = "Props_3.xml";
         private const string ScriptorXmlFile = "Scriptor.xml";
         private const string TemplDotFile = "Templ.dot";
@@ -66,6 +67,7 @@ namespace Melrotra.Documents.Templates
 
             var emptyDoc = zipFileExtractor.ExtractFile(templateLocation, SmartTemplateContentLoader.EmptyDocFile);
             var props = zipFileExtractor.ExtractFileAsXDocument(templateLocation, SmartTemplateContentLoader.PropsXmlFile);
+            var bookmark = zipFileExtractor.ExtractFileAsXDocument(templateLocation, SmartTemplateContentLoader.BmXmlFile);
             var props3 = zipFileExtractor.ExtractFileAsXDocument(templateLocation, SmartTemplateContentLoader.Props3XmlFile);
             var scriptor = zipFileExtractor.ExtractFileAsXDocument(templateLocation, SmartTemplateContentLoader.ScriptorXmlFile);
             var templDot = zipFileExtractor.ExtractFile(templateLocation, SmartTemplateContentLoader.TemplDotFile);
@@ -95,6 +97,7 @@ namespace Melrotra.Documents.Templates
                 Version = version,
                 EmptyDoc = emptyDoc,
                 Props = props,
+                Bookmark = bookmark,
                 Props_3 = props3,
                 Scriptor = scriptor,
                 TemplDot = templDot,
