@@ -5,6 +5,7 @@ namespace Melrotra.DcmlFormulaResolver
     using Melrotra.DcmlFormulaResolver.OpenDocument;
     using Melrotra.DcmlFormulaResolverCore;
     using Melrotra.DcmlFormulaResolverCore.Settings;
+    using Melrotra.Functions;
     using Melrotra.IO.PathResolving.Resolving;
     using Melrotra.Solutions.SolutionParts.DataItems.Databases.MasterProperties.SourceDefinitions;
 
@@ -57,12 +58,12 @@ namespace Melrotra.DcmlFormulaResolver
 
         private void BindUI()
         {
-            this.Bind<ShellViewModel>().ToSelf().InSingletonScope();
+            // As a singleton, the shell is activated once, so a command-line file is opened only
+            // once, and only after the message and result panels it holds listen for it.
+            this.Bind<ShellViewModel>().ToSelf().InSingletonScope().OnActivation(
+                instance => instance.OpenDocument.Initialize());
 
-            // As a singleton, the view model is activated once, so a command-line file is opened
-            // only once.
-            this.Bind<OpenDocumentViewModel>().ToSelf().InSingletonScope().OnActivation(
-                instance => instance.Initialize());
+            this.Bind<OpenDocumentViewModel>().ToSelf().InSingletonScope();
         }
 
         private void BindMessageHost()
@@ -70,6 +71,10 @@ namespace Melrotra.DcmlFormulaResolver
             // One instance shared by the parse wrapper and the view models; registering it
             // connects its FallbackEventOccurred subscription.
             this.Bind<MessageModel>().ToSelf().InSingletonScope().RegisterOnGlobalEventBroker();
+
+            // Replaces the plain wrappers of the instruction and data function parsers, so their
+            // parse errors reach the message model.
+            this.Rebind<IParseTreeWrapper<IEvaluable>>().To<ErrorInterceptingParseTreeWrapper>();
         }
 
         private void BindSolutionLoading()

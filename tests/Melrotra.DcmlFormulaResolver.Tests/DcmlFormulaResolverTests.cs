@@ -1,19 +1,23 @@
 namespace Melrotra.DcmlFormulaResolver.Tests
 {
+    using System;
     using System.IO;
     using System.Net;
     using System.Text.RegularExpressions;
     using Melrotra.DcmlFormulaResolver.Messages;
     using Melrotra.DcmlFormulaResolver.OpenDocument;
     using Melrotra.DcmlFormulaResolver.Result;
+    using Melrotra.Tests;
     using Mono.Data.Sqlite;
     using Ninject;
     using Ninject.Features;
+    using Ninject.Planning.Strategies;
     using Xunit;
 
     /// <summary>
     /// The jobs of the resolver's window, through the three view models its shell holds, on the kernel the bootstrapper
-    /// builds. The shell itself is left out: its HandleDrop takes WPF's DragEventArgs, which Mono lacks.
+    /// builds; the shell itself only for the command line, whose file it opens on activation. Its HandleDrop takes WPF's
+    /// DragEventArgs, which Mono lacks.
     /// </summary>
     public class DcmlFormulaResolverTests
     {
@@ -24,15 +28,39 @@ namespace Melrotra.DcmlFormulaResolver.Tests
 
         public DcmlFormulaResolverTests()
         {
-            var kernel = new MelrotraKernel();
-            new FeatureModuleLoader(kernel).Load(new DcmlFormulaResolverFeature());
+            var kernel = Kernel();
             openDocument = kernel.Get<OpenDocumentViewModel>();
             message = kernel.Get<MessageViewModel>();
             result = kernel.Get<ResultViewModel>();
         }
 
+        /// <summary>The kernel as the bootstrapper builds it.</summary>
+        private static IKernel Kernel()
+        {
+            var kernel = new MelrotraKernel();
+            new FeatureModuleLoader(kernel).Load(new DcmlFormulaResolverFeature());
+            return kernel;
+        }
+
+        /// <summary>
+        /// Started by a test as the resolver program with its command line: shows the shell, as the bootstrapper does on
+        /// startup, and prints the message and the result that its panels show.
+        /// </summary>
+        public static void Main()
+        {
+            var kernel = Kernel();
+            // Mono has no WPF, and the shell's HandleDrop takes its DragEventArgs: so no method is searched for injection
+            // attributes, as none of these classes has one.
+            kernel.Components.Remove<IPlanningStrategy, MethodReflectionStrategy>();
+            var shell = kernel.Get<ShellViewModel>();
+            Console.WriteLine(shell.Message.Message);
+            Console.WriteLine(shell.Result.Data);
+        }
+
         /// <summary>The resolved DCML that the result's colorized HTML shows.</summary>
-        private string ResultXml => WebUtility.HtmlDecode(Regex.Replace(result.Data, "<[^>]*>", string.Empty));
+        private string ResultXml => Xml(result.Data);
+
+        private static string Xml(string html) => WebUtility.HtmlDecode(Regex.Replace(html, "<[^>]*>", string.Empty));
 
         private string Write(string fileName, string content)
         {
@@ -75,6 +103,26 @@ namespace Melrotra.DcmlFormulaResolver.Tests
             Assert.Contains("<TemplateId>Ben &amp; Co</TemplateId>", ResultXml);
             Assert.Equal("Given DCML is a valid version 1 DCML", message.Message);
             Assert.False(message.HasError);
+        }
+
+        [Fact]
+        public void ResolvesTheDocumentGivenOnTheCommandLine()
+        {
+            var document = Write("letter.dcml", Dcml(Table("Anna")));
+
+            var (_, printed) = TestPrograms.Run(typeof(DcmlFormulaResolverTests), $"\"{document}\"");
+
+            Assert.StartsWith("Given DCML is a valid version 1 DCML", printed);
+            Assert.Contains("<TemplateId>Anna</TemplateId>", Xml(printed));
+        }
+
+        [Fact]
+        public void ShowsTheParseErrorOfAFormula()
+        {
+            openDocument.OpenDocumentFile(Write("letter.dcml", Dcml(Table("Anna")).Replace("Name')]]", "Name']]")));
+
+            Assert.True(message.HasError);
+            Assert.StartsWith("Error while parsing function: XPathValue('NewDataSet/Table/Name'", message.Message);
         }
 
         [Fact]

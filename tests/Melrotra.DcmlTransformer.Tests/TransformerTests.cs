@@ -1,13 +1,13 @@
 namespace Melrotra.DcmlTransformer.Tests
 {
     using System;
-    using System.Diagnostics;
     using System.IO;
     using System.Linq;
     using System.Text;
     using System.Xml.Linq;
     using Appccelerate.IO;
     using Melrotra.DcmlTransformer.Transforming;
+    using Melrotra.Tests;
     using Ninject;
     using Xunit;
 
@@ -44,7 +44,7 @@ namespace Melrotra.DcmlTransformer.Tests
             Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, "letter.osc"), "<Parameters/>");
 
-            var (exitCode, printed) = Run($"-inputFolder \"{folder}\"");
+            var (exitCode, printed) = TestPrograms.Run(typeof(Program), $"-inputFolder \"{folder}\"");
 
             Assert.Equal((int)WorkState.Error, exitCode);
             Assert.Contains("outputFolder", printed.Split('\n')[0]);
@@ -56,29 +56,10 @@ namespace Melrotra.DcmlTransformer.Tests
         {
             var input = Path.Combine(folder, "missing");
 
-            var (exitCode, _) = Run($"-inputFolder \"{input}\" -outputFolder \"{Path.Combine(folder, "out")}\"");
+            var (exitCode, _) = TestPrograms.Run(typeof(Program), $"-inputFolder \"{input}\" -outputFolder \"{Path.Combine(folder, "out")}\"");
 
             Assert.Equal((int)WorkState.Error, exitCode);
             Assert.Contains(input, File.ReadAllText(Path.Combine(Path.GetTempPath(), "Melrotra", "DcmlTransformer.log")));
-        }
-
-        private static (int ExitCode, string Printed) Run(string arguments)
-        {
-            // The program as built, with its App.config, not the copy the test runner may have made of it.
-            var program = new Uri(typeof(Program).Assembly.CodeBase).LocalPath;
-            var onMono = Type.GetType("Mono.Runtime") != null;
-            var start = new ProcessStartInfo(onMono ? "mono" : program, (onMono ? $"\"{program}\" " : string.Empty) + arguments)
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-            };
-
-            using (var process = Process.Start(start))
-            {
-                var printed = process.StandardOutput.ReadToEnd();
-                process.WaitForExit();
-                return (process.ExitCode, printed);
-            }
         }
     }
 }

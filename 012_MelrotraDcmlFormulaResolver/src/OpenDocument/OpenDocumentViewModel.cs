@@ -71,7 +71,7 @@ namespace Melrotra.DcmlFormulaResolver.OpenDocument
         }
 
         /// <summary>
-        /// Runs on activation of the singleton binding; args[0] is the executable, so args[1] is
+        /// Runs on activation of the singleton shell; args[0] is the executable, so args[1] is
         /// the first file given on the command line.
         /// </summary>
         public virtual void Initialize()
