@@ -157,7 +157,7 @@ namespace Melrotra.EdcServer.Tests
         {
             var page = InApplication.Create().Render("_Default.aspx");
 
-            Assert.Contains(Path.Combine(Path.GetTempPath(), "Melrotra", "EdcServer.log").Replace("/", "\\"), page);
+            Assert.Contains(Path.Combine(Path.GetTempPath(), "Melrotra", "EdcServer.log"), page);
             Assert.Contains($">{kernel.Get<VersionInformation>().ProductVersion}<", page);
         }
 
