@@ -1,6 +1,5 @@
 namespace Melrotra.DcmlTransformer.Tests
 {
-    using System;
     using System.IO;
     using System.Linq;
     using System.Text;

@@ -6,6 +6,8 @@ namespace Ninject.Extensions.AssemblyVersionInformation.Tests
     using Ninject.Extensions.EntryAssemblyVersionInformation;
     using Ninject.Extensions.TypeAssemblyVersionInformation;
 
+    using Melrotra.Tests;
+
     using Xunit;
 
     public class VersionModuleTests
@@ -24,17 +26,11 @@ namespace Ninject.Extensions.AssemblyVersionInformation.Tests
         public void EntryAssemblyVersionModuleYieldsTheVersionOfTheEntryAssembly()
         {
             // The test host has no entry assembly, so this assembly is started as a program of its own.
-            var location = new Uri(typeof(VersionModuleTests).Assembly.CodeBase).LocalPath;
-            var start = new ProcessStartInfo("mono", "\"" + location + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
-            using (var process = Process.Start(start))
-            {
-                var productVersion = process.StandardOutput.ReadToEnd().Trim();
-                process.WaitForExit();
+            var (_, printed) = TestPrograms.Run(typeof(VersionModuleTests), string.Empty);
 
-                var expected = FileVersionInfo.GetVersionInfo(location).ProductVersion;
-                Assert.False(string.IsNullOrEmpty(expected));
-                Assert.Equal(expected, productVersion);
-            }
+            var expected = FileVersionInfo.GetVersionInfo(new Uri(typeof(VersionModuleTests).Assembly.CodeBase).LocalPath).ProductVersion;
+            Assert.False(string.IsNullOrEmpty(expected));
+            Assert.Equal(expected, printed.Trim());
         }
 
         public static void Main()
