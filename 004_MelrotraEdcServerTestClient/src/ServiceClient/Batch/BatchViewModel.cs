@@ -93,14 +93,27 @@ namespace Melrotra.EdcServer.TestClient.ServiceClient.Batch
       this.Batch.Orders.Clear();
       this.CanExecuteBatch = false;
 
-      var batchOrders = (await this.LoadOrdersFromDisc()).ToList();
-      var pending = await this.CreateOrdersAndInstructions(batchOrders);
-      var downloadQueue = await this.PollInstructions(pending);
-      await this.DownloadFiles(downloadQueue);
-      
-      await this.CleanUpOrders(batchOrders);
+      var batchOrders = new List<BatchOrder>();
+      try
+      {
+        batchOrders = (await this.LoadOrdersFromDisc()).ToList();
+        var pending = await this.CreateOrdersAndInstructions(batchOrders);
+        var downloadQueue = await this.PollInstructions(pending);
+        await this.DownloadFiles(downloadQueue);
 
-      this.CanExecuteBatch = true;
+        await this.CleanUpOrders(batchOrders);
+      }
+      catch (Exception)
+      {
+        foreach (var batchOrder in batchOrders.Where(o => o.State != CleanedUpState))
+        {
+          batchOrder.State = ErrorState;
+        }
+      }
+      finally
+      {
+        this.CanExecuteBatch = true;
+      }
     }
 
     private Task<IEnumerable<BatchOrder>> GetOrdersFromDisc(string folderPath)
