@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 
 using Appccelerate.EventBroker;
@@ -21,7 +22,16 @@ namespace Melrotra.EdcServer.TestClient.ServiceConsumer
         public void Initialize()
         {
             ServicePointManager.ServerCertificateValidationCallback +=
-                (sender, cert, chain, policyErrors) => true; // Only for testing purposes, test server has invalid certificate!!
+                (sender, cert, chain, policyErrors) => policyErrors == SslPolicyErrors.None || IsConfiguredServer(sender); // Only for testing purposes, test server has invalid certificate!!
+        }
+
+        private bool IsConfiguredServer(object sender)
+        {
+            var request = sender as HttpWebRequest;
+            Uri serverUri;
+            return request != null
+                && Uri.TryCreate(configurationProvider.ServerUrl, UriKind.Absolute, out serverUri)
+                && Uri.Compare(request.RequestUri, serverUri, UriComponents.SchemeAndServer, UriFormat.Unescaped, StringComparison.OrdinalIgnoreCase) == 0;
         }
 
         protected EdcServiceConsumerBase(IConfigurationProvider configurationProvider, ILogger logger)
