@@ -37,6 +37,8 @@ namespace Melrotra.EdcServer
         /// </summary>
         private class EdcServerServiceClientProvider : Provider<IEdcServerWindowsService>
         {
+            private static ChannelFactory<IEdcServerWindowsService> channelFactory;
+
             private readonly IApplicationConfigurationReader applicationConfigurationReader;
 
             public EdcServerServiceClientProvider(IApplicationConfigurationReader applicationConfigurationReader)
@@ -51,8 +53,8 @@ namespace Melrotra.EdcServer
                 TimeSpan timeOut = TimeSpan.FromMinutes(15);
 
                 // Message and quota sizes are set to Int32.MaxValue so that large uploaded and
-                // downloaded file contents fit into one message.
-                var channelFactory = new ChannelFactory<IEdcServerWindowsService>(
+                // downloaded file contents fit into one message. One factory serves every channel.
+                channelFactory = channelFactory ?? new ChannelFactory<IEdcServerWindowsService>(
                     new BasicHttpBinding()
                     {
                         MaxReceivedMessageSize = Int32.MaxValue,
