@@ -94,9 +94,9 @@ namespace Melrotra.EdcServer
         var caller = callerAddressRetriever.RetrieveCurrentCaller();
         var requestContext = requestContextRetriever.Get();
 
-        var urlParts = requestContext.Url.Split(UrlSeperator);
-        // The response format is read from the second-to-last URL segment. For
-        // ".../List/xml/abc123?..." the parts end in "xml", "abc123?...", so XML is chosen; any
+        var urlParts = requestContext.Url.Split('?')[0].Split(UrlSeperator);
+        // The response format is read from the second-to-last segment of the URL path. For
+        // ".../List/xml/abc123?..." the parts end in "xml", "abc123", so XML is chosen; any
         // other segment, including a different case such as "Xml", falls back to JSON. A URL with
         // fewer than two separators makes the index negative and ends in the 500 branch.
         var responseFormat = urlParts[urlParts.Length - 2] == WebMessageFormat.Xml.ToString().ToLower()
