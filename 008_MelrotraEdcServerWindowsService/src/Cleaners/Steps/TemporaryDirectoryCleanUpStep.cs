@@ -51,8 +51,8 @@ namespace Melrotra.EdcServer.WindowsService.Cleaners.Steps
             // the remains step, folders emptied in the same run are removed in that run.
             foreach (var subdirectory in fileSystem.GetSubdirectoriesOf(temporaryFilesPath))
             {
-                var files = fileSystem.GetFilesOf(subdirectory);
-                // A folder holding only nested subfolders and no files also counts as empty, and
+                var files = fileSystem.GetFilesOfRecursive(subdirectory, "*");
+                // A folder holding only nested subfolders without any files also counts as empty, and
                 // the recursive delete removes those nested folders with it.
                 if (!files.Any())
                 {
