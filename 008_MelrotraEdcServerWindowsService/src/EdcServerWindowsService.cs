@@ -41,6 +41,8 @@ namespace Melrotra.EdcServer.WindowsService
         private readonly ProcessingReportDownloader processingReportDownloader;
         private readonly IWizardLoader wizardLoader;
 
+        private static readonly object TemplateListCacheLock = new object();
+
         public EdcServerWindowsService(
             ITokenGenerator tokenGenerator,
             IStrictOrderStateDepot orderStateDepot,
@@ -258,22 +260,28 @@ namespace Melrotra.EdcServer.WindowsService
                 this.logger.LogReceivingGetTemplatesListRequest(getTemplatesListRequest.LanguageCode);
                 // The cache is created on first use and is shared by all instances, because the
                 // service is per call.
-                TemporaryDataHolder.TemplateListGetResult = TemporaryDataHolder.TemplateListGetResult ?? new Dictionary<string, CachedItem>();
-
-                // Keys are the language code exactly as sent, so "en" and "EN" are cached
-                // separately. A null code makes the dictionary throw ArgumentNullException.
-                if (TemporaryDataHolder.TemplateListGetResult.ContainsKey(getTemplatesListRequest.LanguageCode))
+                lock (TemplateListCacheLock)
                 {
-                    var cachedItem = TemporaryDataHolder.TemplateListGetResult[getTemplatesListRequest.LanguageCode];
-                    // A cache hit sets only Structure on the response.
-                    return new TemplatesListReponse
+                    TemporaryDataHolder.TemplateListGetResult = TemporaryDataHolder.TemplateListGetResult ?? new Dictionary<string, CachedItem>();
+
+                    // Keys are the language code exactly as sent, so "en" and "EN" are cached
+                    // separately. A null code makes the dictionary throw ArgumentNullException.
+                    if (TemporaryDataHolder.TemplateListGetResult.ContainsKey(getTemplatesListRequest.LanguageCode))
                     {
-                        Structure = cachedItem.Value
-                    };
+                        var cachedItem = TemporaryDataHolder.TemplateListGetResult[getTemplatesListRequest.LanguageCode];
+                        // A cache hit sets only Structure on the response.
+                        return new TemplatesListReponse
+                        {
+                            Structure = cachedItem.Value
+                        };
+                    }
                 }
 
                 var resultantItem = this.wizardLoader.GetTemplatesList(getTemplatesListRequest);
-                TemporaryDataHolder.TemplateListGetResult.Add(getTemplatesListRequest.LanguageCode, new CachedItem(resultantItem.Structure));
+                lock (TemplateListCacheLock)
+                {
+                    TemporaryDataHolder.TemplateListGetResult[getTemplatesListRequest.LanguageCode] = new CachedItem(resultantItem.Structure);
+                }
 
                 return this.wizardLoader.GetTemplatesList(getTemplatesListRequest);
             }
