@@ -204,14 +204,25 @@ namespace Melrotra.EdcServer.WindowsService.Orders
                     ProcessingErrorOccurred(null, new EventArgs<Exception>(t.Exception!));
                 }
 
-                if (report.CreateReport)
+                try
                 {
-                    edcServerProcessingReportGenerator.GenerateReport(orderToken, instructionToken, report.Filename);
-                }
+                    if (report.CreateReport)
+                    {
+                        edcServerProcessingReportGenerator.GenerateReport(orderToken, instructionToken, report.Filename);
+                    }
 
-                edcServerProcessingReportGenerator.CleanupReport(instructionToken);
-                orderStateDepot.SetInstructionStateToFinished(orderToken, instructionToken);
-                OnInstructionFinished();
+                    edcServerProcessingReportGenerator.CleanupReport(instructionToken);
+                }
+                catch (Exception e)
+                {
+                    logger.LogProcessingException(e);
+                    ProcessingErrorOccurred(null, new EventArgs<Exception>(e));
+                }
+                finally
+                {
+                    orderStateDepot.SetInstructionStateToFinished(orderToken, instructionToken);
+                    OnInstructionFinished();
+                }
             });
             return documentProcessingBlock;
         }
