@@ -52,7 +52,10 @@ public class Service : ServiceBase
         // change once it is open.
         this.AddWindowsServiceEndpointWithBasicHttpBinding();
         var behavior = this.GetOrCreateBehaviorWithEnabledMetadataExchange();
-        this.host.Description.Behaviors.Add(behavior);
+        if (!this.host.Description.Behaviors.Contains(behavior))
+        {
+            this.host.Description.Behaviors.Add(behavior);
+        }
         this.AddMetadataExchangeEndPoint();
         this.logger.LogVersionInformation(this.versionInformation.ProductVersion);
 
