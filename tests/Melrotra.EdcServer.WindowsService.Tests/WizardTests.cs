@@ -44,6 +44,7 @@ namespace Melrotra.EdcServer.WindowsService.Tests
             Assert.DoesNotContain("NewDataSet", data.Values);
             Assert.Contains("<Name>Alice Contoso</Name>", data.Values);
             Assert.Contains("<Phone />", data.Values);
+            Assert.Contains("<Floor>3</Floor>", data.Values);
         }
 
         [Fact]

@@ -696,7 +696,7 @@ namespace Melrotra.EdcServer.WindowsService.Wizard
             // Renaming the first table makes each row serialize as a "Value" element, or as a
             // "Value" array in JSON.
             dataCollection.Tables[0].TableName = DataTableDefaultName;
-            // Null cells are replaced before serialization. Without this, DataSet.GetXml leaves
+            // Null text cells are replaced before serialization. Without this, DataSet.GetXml leaves
             // out null columns, so rows would have differing elements.
             dataCollection = ValidateNullValueInDataTable(dataCollection);
 
@@ -720,9 +720,9 @@ namespace Melrotra.EdcServer.WindowsService.Wizard
                 {
                     for (int index = 0; index < dataTable.Columns.Count; index++)
                     {
-                        // Every DBNull cell becomes an empty string. All columns are then treated
-                        // as text, whatever their type.
-                        if (dataRow[index] == System.DBNull.Value)
+                        // Every DBNull cell in a text column becomes an empty string. Cells of
+                        // other column types keep DBNull.
+                        if (dataRow[index] == System.DBNull.Value && dataTable.Columns[index].DataType == typeof(string))
                         {
                             dataRow[index] = string.Empty;
                         }
