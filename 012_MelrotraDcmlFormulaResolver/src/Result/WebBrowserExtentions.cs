@@ -28,8 +28,8 @@ namespace Melrotra.DcmlFormulaResolver.Result
             if (browser != null)
             {
                 var document = e.NewValue as string;
-                // Null gives an empty page; targets other than WebBrowser are ignored.
-                browser.NavigateToString(document ?? string.Empty);
+                // Null or empty gives an empty page; targets other than WebBrowser are ignored.
+                browser.NavigateToString(string.IsNullOrEmpty(document) ? "<html></html>" : document);
             }
         }
     }
