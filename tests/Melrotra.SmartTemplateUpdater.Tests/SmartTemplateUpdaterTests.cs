@@ -111,12 +111,14 @@ namespace Melrotra.SmartTemplateUpdater.Tests
         [Fact]
         public void CheckingTheMasterTemplateTreeListsTheSmartTemplatesOfTheCheckedMasterTemplates()
         {
+            // A .dot master template, listed first and disabled.
+            Write("Drafts/Draft.owt", TestPackages.Package(("Templ.dot", new byte[] { 0xD0, 0xCF, 0x11, 0xE0, 0xA1, 0xB1, 0x1A, 0xE1 })));
             Master("Letters/Letter.owt");
             Master("Letters/Memo.owt");
             Smart("Letters/Offer.ows", "Letter.owt");
             Smart("Letters/Reminder.ows", "LETTER.owt");
             Smart("Letters/Note.ows", "Memo.owt");
-            OpenSolution("Letters");
+            OpenSolution("Drafts", "Letters");
 
             Root.IsChecked = true;
             Assert.Equal(3, smartTemplates.Total);
@@ -125,6 +127,8 @@ namespace Melrotra.SmartTemplateUpdater.Tests
             Assert.Null(Root.IsChecked);
             Assert.Equal("Letter.owt: Offer.ows Reminder.ows", smartTemplates.SmartTemplateList.Select(x => x.MasterTemplateName + ": " + string.Join(" ", x.SmartTemplateList.Select(y => y.Name).OrderBy(y => y))).Single());
             Assert.Equal(2, smartTemplates.Total);
+            Root.Children.Single(x => x.Name == "Memo.owt").IsChecked = true;
+            Assert.True(Root.IsChecked);
         }
 
         [Fact]

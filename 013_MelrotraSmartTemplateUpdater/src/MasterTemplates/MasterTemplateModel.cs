@@ -299,7 +299,7 @@ namespace Melrotra.SmartTemplateUpdater.MasterTemplates
                 }
 
                 bool? current = this.Children[i].IsChecked;
-                if (i == 0)
+                if (i == this.Children.FindIndex(c => c.IsEnabled))
                 {
                     state = current;
                 }
