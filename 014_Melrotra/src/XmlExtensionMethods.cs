@@ -237,7 +237,13 @@ namespace Melrotra
 
             // Nested case: follows exactly one child per level, so the given element must have one
             // child each level down.
-            return target.Element(elementToDelete.Name).GetChildElement(elementToDelete.Elements().Single());
+            var intermediateElement = target.Element(elementToDelete.Name);
+            if (intermediateElement == null)
+            {
+                return null;
+            }
+
+            return intermediateElement.GetChildElement(elementToDelete.Elements().Single());
         }
 
         private static bool AllExistingAttributesMatch(XElement firstElement, XElement secondElement)
