@@ -38,9 +38,8 @@ namespace Melrotra.Dcml.Outputs
                 XElement targetsElement = outputElement.TargetsElement();
                 if (targetsElement == null)
                 {
-                    // An Output without Targets ends the whole parse here, so the outputs gathered
-                    // so far are never assigned, and neither are any later Output elements.
-                    return;
+                    // An Output without Targets is skipped; the other Output elements are still read.
+                    continue;
                 }
 
                 IEnumerable<XElement> targetElements = targetsElement.TargetElements();
