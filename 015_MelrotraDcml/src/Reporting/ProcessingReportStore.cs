@@ -29,22 +29,36 @@ namespace Melrotra.Dcml.Reporting
         /// </summary>
         public virtual ProcessingReport GetReport()
         {
-            return new ProcessingReport(instructionProcessingEvents.ToList(),
-                statementProcessingEvents.Select(x => new StatementProcessingReport(x.Key, x.Value.ToList())).ToList());
+            return new ProcessingReport(CopyLocked(instructionProcessingEvents),
+                statementProcessingEvents.Select(x => new StatementProcessingReport(x.Key, CopyLocked(x.Value))).ToList());
+        }
+
+        private static List<T> CopyLocked<T>(List<T> list)
+        {
+            lock (list)
+            {
+                return list.ToList();
+            }
         }
 
         public virtual void AddStatementProcessingEvent(StatementMetadata metadata, IStatementProcessingEvent statementProcessingEvent)
         {
-            // GetOrAdd makes the lookup thread-safe, but the returned list itself is added to
-            // without a lock.
-            statementProcessingEvents.GetOrAdd(metadata, _ => new List<IStatementProcessingEvent>())
-                .Add(statementProcessingEvent);
+            // GetOrAdd makes the lookup thread-safe; the returned list itself is added to
+            // under its own lock.
+            var events = statementProcessingEvents.GetOrAdd(metadata, _ => new List<IStatementProcessingEvent>());
+            lock (events)
+            {
+                events.Add(statementProcessingEvent);
+            }
         }
 
         public virtual void AddInstructionProcessingEvent(IInstructionProcessingEvent processingEvent)
         {
-            // Appends to a plain List with no locking.
-            instructionProcessingEvents.Add(processingEvent);
+            // Appends to a plain List under its lock.
+            lock (instructionProcessingEvents)
+            {
+                instructionProcessingEvents.Add(processingEvent);
+            }
         }
     }
 }
