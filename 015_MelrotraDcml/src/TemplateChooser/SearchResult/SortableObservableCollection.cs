@@ -30,9 +30,15 @@ namespace Melrotra.Dcml.TemplateChooser.SearchResult
 		private void ApplySort(IEnumerable<T> sortedItems)
 		{
 			var sortedItemsList = sortedItems.ToList();
-			foreach (var item in sortedItemsList)
+			for (var i = 0; i < sortedItemsList.Count; i++)
 			{
-				base.Move(this.IndexOf(item), sortedItemsList.IndexOf(item));
+				var oldIndex = i;
+				while (!EqualityComparer<T>.Default.Equals(this.Items[oldIndex], sortedItemsList[i]))
+				{
+					oldIndex++;
+				}
+
+				base.Move(oldIndex, i);
 			}
 		}
 	}
