@@ -39,6 +39,8 @@ namespace Melrotra.Dcml.TemplateChooser.SearchResult
         private readonly IAsyncWorker asynchronousWorker;
         private IEnumerable<ChooserRootDataItem> chooserRoots;
         private string[] itemsFilter;
+        private bool searchRunning;
+        private string pendingSearchString;
         public TemplateChooserSearchPresenter(ITemplateChooserSearchViewModel templateChooserSearchViewModel,
             ITemplateChooserItemFactory templateChooserFactory, ISearchStringParser searchStringParser,
             IFileSystem fileSystem, ITemplateReader templateReader,
@@ -95,7 +97,16 @@ namespace Melrotra.Dcml.TemplateChooser.SearchResult
             if(!string.IsNullOrEmpty(searchString))
             {
                 RaiseUpdateSearchStatus(SearchStatus.SearchInProgress);
-                asynchronousWorker.RunWorkerAsync(searchString);
+                if(searchRunning)
+                {
+                    pendingSearchString = searchString;
+                    asynchronousWorker.CancelAsync();
+                }
+                else
+                {
+                    searchRunning = true;
+                    asynchronousWorker.RunWorkerAsync(searchString);
+                }
             }
             if(HandleDisplayCommandButtons != null)
             {
@@ -110,6 +121,7 @@ namespace Melrotra.Dcml.TemplateChooser.SearchResult
 
         public void CancelSearch()
         {
+            pendingSearchString = null;
             asynchronousWorker.CancelAsync();
         }
 
@@ -166,6 +178,15 @@ namespace Melrotra.Dcml.TemplateChooser.SearchResult
 
         private void DoCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if(pendingSearchString != null)
+            {
+                var nextSearchString = pendingSearchString;
+                pendingSearchString = null;
+                templateChooserSearchViewModel.SearchResults.Clear();
+                asynchronousWorker.RunWorkerAsync(nextSearchString);
+                return;
+            }
+            searchRunning = false;
             RaiseUpdateSearchStatus(SearchStatus.SearchFinished);
         }
 
@@ -408,7 +429,7 @@ namespace Melrotra.Dcml.TemplateChooser.SearchResult
             var subFolders = Path.GetDirectoryName(templateFilePath) ?? string.Empty;
             var rootFolder = Path.GetDirectoryName(chooserRoot.AbsoluteFolderPath.Value) ?? string.Empty;
             // Replace removes every occurrence of the text, not only a leading prefix.
-            var relativeSub = subFolders.Replace(rootFolder, string.Empty);
+            var relativeSub = rootFolder.Length == 0 ? subFolders : subFolders.Replace(rootFolder, string.Empty);
             if(string.IsNullOrEmpty(relativeSub))
             {
                 return chooserRoot.Label;
