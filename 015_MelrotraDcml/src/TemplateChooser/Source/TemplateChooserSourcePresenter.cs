@@ -203,7 +203,10 @@ namespace Melrotra.Dcml.TemplateChooser.Source
 		public void Save()
 		{
 			// The selection is stored by caption, the same key Show uses to restore it.
-			this.windowSettingsHandler.SaveToSettingsDocument("MelrotraTemplateChooser", TemplateChooserSourceInitItem, this.templateChooserSourceViewModel.SelectedItem.Caption);
+			if (this.templateChooserSourceViewModel.SelectedItem != null)
+			{
+				this.windowSettingsHandler.SaveToSettingsDocument("MelrotraTemplateChooser", TemplateChooserSourceInitItem, this.templateChooserSourceViewModel.SelectedItem.Caption);
+			}
 
 			// Only quick-access entries flagged IsSubItem and not IsFavorites qualify, which
 			// leaves the folder entries added in Show.
