@@ -143,8 +143,8 @@ namespace Melrotra.Dcml.TemplateChooser
             this.SetLanguageContextAndCurrentThreadCulture(frontendLanguage);
             this.LoadFolderNameTranslations(chooserRoots);
 
-            // This handler is removed again after the dialog closes so repeated calls do not stack
-            // subscriptions; the other event subscriptions below are never removed.
+            // This handler and the other event subscriptions below are removed again after the
+            // dialog closes so repeated calls do not stack subscriptions.
             this.templateChooserDialogPresenter.RaiseControlHasChosenItemsChanged += this.brandedDialogPresenter.HandleDialogCanAcceptChanged;
 
             this.templateChooserDialogPresenter.Initialize(
@@ -175,6 +175,10 @@ namespace Melrotra.Dcml.TemplateChooser
             this.brandedDialogView.ShowAsDialog();
             this.brandedDialogPresenter.Save();
             this.templateChooserDialogPresenter.RaiseControlHasChosenItemsChanged -= this.brandedDialogPresenter.HandleDialogCanAcceptChanged;
+            this.brandedDialogView.OkButtonClicked -= this.templateChooserDialogPresenter.HandleChooseTemplate;
+            this.brandedDialogView.CancelButtonClicked -= this.templateChooserDialogPresenter.HandleCancelForm;
+            this.templateChooserDialogPresenter.RaiseUpdateDialogResult -= this.brandedDialogPresenter.UpdateDialogResult;
+            this.templateChooserDialogView.HandleTemplateChooserTargetTreeViewItemDoubleClicked -= this.brandedDialogView.RaiseOkButtonClick;
             return this.brandedDialogPresenter.DialogResult;
         }
 
