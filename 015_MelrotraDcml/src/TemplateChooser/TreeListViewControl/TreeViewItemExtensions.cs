@@ -24,7 +24,7 @@ namespace Melrotra.Dcml.TemplateChooser.TreeListViewControl
             var parent = VisualTreeHelper.GetParent(item);
             // Walks up the visual tree until a TreeViewItem or the TreeView; reaching the TreeView
             // yields null.
-            while(!(parent is TreeViewItem || parent is TreeView))
+            while(parent != null && !(parent is TreeViewItem || parent is TreeView))
             {
                 parent = VisualTreeHelper.GetParent(parent);
             }
