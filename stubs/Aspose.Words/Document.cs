@@ -88,7 +88,7 @@ namespace Aspose.Words
 
         public override NodeType NodeType => NodeType.Document;
 
-        internal override NodeLevel Level => NodeLevel.Other;
+        internal override NodeLevel Placement => NodeLevel.Other;
 
         public SectionCollection Sections => new SectionCollection(this);
 

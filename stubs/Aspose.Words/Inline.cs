@@ -52,7 +52,7 @@ namespace Aspose.Words
 
         public override NodeType NodeType => NodeType.SpecialChar;
 
-        internal override NodeLevel Level => level;
+        internal override NodeLevel Placement => level;
 
         internal override IEnumerable<OpenXmlElement> Payload
         {

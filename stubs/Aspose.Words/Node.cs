@@ -65,7 +65,7 @@ namespace Aspose.Words
 
         public Range Range => new Range(this);
 
-        internal virtual NodeLevel Level => NodeLevel.Inline;
+        internal virtual NodeLevel Placement => NodeLevel.Inline;
 
         /// <summary>The OpenXml elements this node owns (used to carry styles, lists and relationships on import).</summary>
         internal virtual IEnumerable<OpenXmlElement> Payload => Enumerable.Empty<OpenXmlElement>();

@@ -28,7 +28,7 @@ namespace Aspose.Words
 
         public RunCollection Runs => new RunCollection(this);
 
-        internal override NodeLevel Level => NodeLevel.Block;
+        internal override NodeLevel Placement => NodeLevel.Block;
 
         internal override IEnumerable<OpenXmlElement> Payload
         {
@@ -45,7 +45,7 @@ namespace Aspose.Words
 
         internal string StyleId => pPr?.ParagraphStyleId?.Val?.Value;
 
-        internal override bool CanHold(Node child) => child.Level == NodeLevel.Inline;
+        internal override bool CanHold(Node child) => child.Placement == NodeLevel.Inline;
 
         internal override Node CloneTo(DocumentBase target, bool deep)
         {

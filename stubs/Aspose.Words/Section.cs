@@ -22,7 +22,7 @@ namespace Aspose.Words
 
         public PageSetup PageSetup => new PageSetup(this);
 
-        internal override NodeLevel Level => NodeLevel.Other;
+        internal override NodeLevel Placement => NodeLevel.Other;
 
         internal override IEnumerable<OpenXmlElement> Payload
         {
@@ -59,9 +59,9 @@ namespace Aspose.Words
 
         public override NodeType NodeType => NodeType.Body;
 
-        internal override NodeLevel Level => NodeLevel.Other;
+        internal override NodeLevel Placement => NodeLevel.Other;
 
-        internal override bool CanHold(Node child) => child.Level == NodeLevel.Block || IsBookmarkMarker(child);
+        internal override bool CanHold(Node child) => child.Placement == NodeLevel.Block || IsBookmarkMarker(child);
 
         internal override Node CloneTo(DocumentBase target, bool deep)
         {

@@ -144,6 +144,7 @@ namespace Melrotra.Documents.Tests
         {
             File.WriteAllBytes(Path.Combine(folder, "Logo.png"), RedBar);
             File.WriteAllBytes(Path.Combine(folder, "Rich.docx"), Create(Sdt("Content", "richText", P("Rich [[Translation('Greeting')]]"))));
+            File.WriteAllBytes(Path.Combine(folder, "Inline.docx"), Create(P("ignored ", Sdt("Content", "richText", R("Inline [[Translation('Greeting')]]")))));
             const string Formulas = @"<Formulas>
   <Bookmark TargetName='B'><Formula>[[SectionOrientation()]] [[SectionPageSize()]]</Formula><Condition>[[OnNew()]]</Condition></Bookmark>
   <BuiltInDocumentProperty TargetName='Subject'><Formula>provided</Formula><Condition>[[OnProvideData()]]</Condition></BuiltInDocumentProperty>
@@ -155,10 +156,11 @@ namespace Melrotra.Documents.Tests
   <Media TargetName='Logo'><Formula>%solution%\Logo.png</Formula><Condition>[[OnNew()]]</Condition></Media>
   <PictureContentControl TargetName='Logo'><Formula>Logo</Formula><Condition>[[OnOutput()]]</Condition></PictureContentControl>
   <RichTextContentControl TargetName='Rich'><Formula>%solution%\Rich.docx</Formula><Condition>[[OnProvideData()]]</Condition></RichTextContentControl>
+  <RichTextContentControl TargetName='Inline'><Formula>%solution%\Inline.docx</Formula><Condition>[[OnProvideData()]]</Condition></RichTextContentControl>
   <ContentControlTitle TargetName='Rich'><Formula>Rich title</Formula></ContentControlTitle>
 </Formulas>";
             var template = Create(
-                P(Bookmark("B", "x", 1)) + Sdt("Logo", "picture", "<w:p>" + Picture("rIdLogo", "Logo") + "</w:p>") + Sdt("Rich", "richText", P("old"))
+                P(Bookmark("B", "x", 1)) + Sdt("Logo", "picture", "<w:p>" + Picture("rIdLogo", "Logo") + "</w:p>") + Sdt("Inline", "richText", P("old")) + Sdt("Rich", "richText", P("old"))
                 + "<w:sectPr><w:pgSz w:w=\"11906\" w:h=\"16838\"/></w:sectPr>",
                 document =>
                 {
@@ -170,7 +172,7 @@ namespace Melrotra.Documents.Tests
 
             var saved = Process(CreateStatement(), template);
 
-            Assert.Equal(new[] { "Portrait A4", "", "Rich Grüezi" }, Read(saved, ReadParagraphs));
+            Assert.Equal(new[] { "Portrait A4", "", "Inline Grüezi", "Rich Grüezi" }, Read(saved, ReadParagraphs));
             Assert.Equal("provided", Read(saved, d => d.PackageProperties.Subject));
             Assert.Equal("received", Read(saved, d => d.CustomFilePropertiesPart.Properties.Elements<DocumentFormat.OpenXml.CustomProperties.CustomDocumentProperty>().Single().InnerText));
             Assert.Equal(new[] { "Stage=output Internal" }, Read(saved, d => d.MainDocumentPart.DocumentSettingsPart.Settings.Descendants<W.DocumentVariable>().Select(v => v.Name + "=" + v.Val).ToArray()));

@@ -227,7 +227,7 @@ namespace Aspose.Words.Internal
         private OpenXmlElement WriteSdt(StructuredDocumentTag sdt)
         {
             OpenXmlCompositeElement element, content;
-            switch (sdt.Level)
+            switch (sdt.Placement)
             {
                 case NodeLevel.Inline:
                     element = new W.SdtRun();

@@ -25,6 +25,15 @@ namespace Aspose.Words.Markup
         RepeatingSectionItem,
     }
 
+    public enum MarkupLevel
+    {
+        Unknown,
+        Inline,
+        Block,
+        Cell,
+        Row,
+    }
+
     /// <summary>A content control (w:sdt) at block, inline, row or cell level; its children are the sdtContent.</summary>
     public class StructuredDocumentTag : CompositeNode
     {
@@ -67,6 +76,8 @@ namespace Aspose.Words.Markup
             set => XmlOrder.Set(Properties, new W.SdtAlias { Val = value ?? string.Empty }, XmlOrder.SdtProperties);
         }
 
+        public MarkupLevel Level => level == NodeLevel.Other ? MarkupLevel.Unknown : (MarkupLevel)System.Enum.Parse(typeof(MarkupLevel), level.ToString());
+
         public SdtType SdtType
         {
             get
@@ -102,13 +113,13 @@ namespace Aspose.Words.Markup
             create => create ? sdtPr?.GetFirstChild<W.RunProperties>() ?? XmlOrder.Set(Properties, new W.RunProperties(), XmlOrder.SdtProperties) : sdtPr?.GetFirstChild<W.RunProperties>(),
             FindParentParagraph);
 
-        internal override NodeLevel Level => level;
+        internal override NodeLevel Placement => level;
 
         internal override IEnumerable<OpenXmlElement> Payload => new OpenXmlElement[] { sdtPr, sdtEndPr }.Where(e => e != null);
 
         private W.SdtProperties Properties => sdtPr ??= new W.SdtProperties();
 
-        internal override bool CanHold(Node child) => child.Level == level || IsBookmarkMarker(child);
+        internal override bool CanHold(Node child) => child.Placement == level || IsBookmarkMarker(child);
 
         internal override Node CloneTo(DocumentBase target, bool deep)
         {

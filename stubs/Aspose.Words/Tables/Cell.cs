@@ -19,11 +19,11 @@ namespace Aspose.Words.Tables
 
         public Paragraph FirstParagraph => Children().OfType<Paragraph>().FirstOrDefault();
 
-        internal override NodeLevel Level => NodeLevel.Cell;
+        internal override NodeLevel Placement => NodeLevel.Cell;
 
         internal override IEnumerable<OpenXmlElement> Payload => new OpenXmlElement[] { tcPr }.Where(e => e != null);
 
-        internal override bool CanHold(Node child) => child.Level == NodeLevel.Block || IsBookmarkMarker(child);
+        internal override bool CanHold(Node child) => child.Placement == NodeLevel.Block || IsBookmarkMarker(child);
 
         internal override Node CloneTo(DocumentBase target, bool deep)
         {

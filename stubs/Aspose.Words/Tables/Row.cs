@@ -20,11 +20,11 @@ namespace Aspose.Words.Tables
 
         public Cell FirstCell => Children().OfType<Cell>().FirstOrDefault();
 
-        internal override NodeLevel Level => NodeLevel.Row;
+        internal override NodeLevel Placement => NodeLevel.Row;
 
         internal override IEnumerable<OpenXmlElement> Payload => new OpenXmlElement[] { tblPrEx, trPr }.Where(e => e != null);
 
-        internal override bool CanHold(Node child) => child.Level == NodeLevel.Cell || IsBookmarkMarker(child);
+        internal override bool CanHold(Node child) => child.Placement == NodeLevel.Cell || IsBookmarkMarker(child);
 
         internal override Node CloneTo(DocumentBase target, bool deep)
         {

@@ -20,11 +20,11 @@ namespace Aspose.Words.Tables
 
         public Row FirstRow => Children().OfType<Row>().FirstOrDefault();
 
-        internal override NodeLevel Level => NodeLevel.Block;
+        internal override NodeLevel Placement => NodeLevel.Block;
 
         internal override IEnumerable<OpenXmlElement> Payload => new OpenXmlElement[] { tblPr, tblGrid }.Where(e => e != null);
 
-        internal override bool CanHold(Node child) => child.Level == NodeLevel.Row || IsBookmarkMarker(child);
+        internal override bool CanHold(Node child) => child.Placement == NodeLevel.Row || IsBookmarkMarker(child);
 
         internal override Node CloneTo(DocumentBase target, bool deep)
         {

@@ -45,12 +45,19 @@ namespace Melrotra.Documents.DataEndpoints.RichTextContentControls.Mapping.RichT
     {
       var bookmarkDocument = new Document();
       bookmarkDocument.FirstSection.Body.RemoveAllChildren();
+      CompositeNode target = bookmarkDocument.FirstSection.Body;
+      if (richTextContentControls.Level == MarkupLevel.Inline)
+      {
+        var paragraph = new Paragraph(bookmarkDocument);
+        bookmarkDocument.FirstSection.Body.AppendChild(paragraph);
+        target = paragraph;
+      }
       foreach (Node childNode in richTextContentControls.ChildNodes)
       {
         // Nodes must be imported before they can be appended, because they belong to another
         // document.
         var childNodeClone = bookmarkDocument.ImportNode(childNode, true);
-        bookmarkDocument.FirstSection.Body.AppendChild(childNodeClone);
+        target.AppendChild(childNodeClone);
       }
 
       return bookmarkDocument;
