@@ -68,12 +68,10 @@ namespace Melrotra.Documents.DocumentDefinition
             string fieldList = string.Empty;
             foreach (DocumentPropertyProfileItem item in Items)
             {
-                // The substring checks can also skip a field that is only part of a listed one,
-                // for example "Na" after "Name|x" is skipped because "Name|x" contains no "Na|"
-                // but does contain... only when a separator touches it.
-                if (fieldList == item.Field ||
-                    fieldList.IndexOf(item.Field + FieldListSeparatorCharacter) >= 0 ||
-                    fieldList.IndexOf(FieldListSeparatorCharacter + item.Field) >= 0)
+                // The list is wrapped in separators so that only a whole listed field matches,
+                // for example "Na" after "Name|x" is kept because "|Name|x|" contains no "|Na|".
+                if ((FieldListSeparatorCharacter + fieldList + FieldListSeparatorCharacter)
+                    .IndexOf(FieldListSeparatorCharacter + item.Field + FieldListSeparatorCharacter) >= 0)
                 {
                     continue;
                 }
