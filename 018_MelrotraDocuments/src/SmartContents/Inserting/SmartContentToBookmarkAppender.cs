@@ -243,6 +243,11 @@ namespace Melrotra.Documents.SmartContents.Inserting
 				}
 				else
 				{
+					if (!(bookmark.BookmarkEnd.PreviousSibling is Paragraph))
+					{
+						bookmark.BookmarkEnd.ParentNode.InsertBefore(new Paragraph(this.targetDocument), bookmark.BookmarkEnd);
+					}
+
 					bookmark.BookmarkEnd.PreviousSibling.InsertChildrenOfSource(bodyOfRemainingSection, this.insertionFormatting != InsertionFormatting.WordDefault);
 					followingSectionOfInsertedSection.Remove();
 					RemoveBlankParagraph((Paragraph)bookmark.BookmarkEnd.PreviousSibling);
