@@ -163,6 +163,8 @@ namespace Melrotra.Solutions.Tests
         {
             var file = WriteFile("Favourites.opr", @"<QuickAccess><Folder Path=""/old""/><Other/></QuickAccess>");
             var solution = WriteSolution("<IDName>Demo</IDName>" + DataItem("OawQuickAccess", "QuickAccess", folder, "Favourites.opr"));
+            // A file without Favorites has no favourite templates.
+            Assert.Empty(Load(solution, new QuickAccessContainer()).QuickAccess.FavoriteTemplatePaths);
             var quickAccess = new QuickAccess
             {
                 AbsoluteFilePath = file,

@@ -45,7 +45,7 @@ namespace Melrotra.Solutions.SolutionParts.QuickAccess
             var templatePaths = new List<string>();
             // Only the first Favorites element is read; a document without Favorites has no
             // Template elements to return.
-            var templates = quickAccessFile.Root.OptimisticDereference(x => x.Element(FavoritesTag)).Elements(TemplateTag).ToList();
+            var templates = quickAccessFile.Root.OptimisticDereference(x => x.Elements(FavoritesTag).Take(1).Elements(TemplateTag)).ToList();
 
             foreach (var template in templates)
             {
