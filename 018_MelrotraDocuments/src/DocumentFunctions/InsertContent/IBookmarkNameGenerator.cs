@@ -5,6 +5,9 @@ namespace Melrotra.Documents.DocumentFunctions.InsertContent
     /// </summary>
     public interface IBookmarkNameGenerator
     {
+        /// <summary>
+        /// Each call yields a new bookmark name.
+        /// </summary>
         string New();
     }
 }
