@@ -1,28 +1,22 @@
 namespace Melrotra.Documents.DataEndpoints.Mappings
 {
     /// <summary>
-    /// Ties a data endpoint to the condition that must hold before its source value is applied.
+    /// Holds the order number shared by all mapping kinds; subclasses decide which mappings merge.
     /// </summary>
-    public class ConditionalMapping<TDataEndpoint, TDataEndpointIdentifier> : ConditionalMapping
-        where TDataEndpoint : DataEndpoint<TDataEndpointIdentifier>
-        where TDataEndpointIdentifier : DataEndpointIdentifier
+    public abstract class ConditionalMapping
     {
-        public ConditionalMapping(TDataEndpoint dataEndpoint, string condition, int sequenceNumber) : base(sequenceNumber)
+        public abstract bool MatchesForMerge(ConditionalMapping other);
+
+        protected ConditionalMapping(int sequenceNumber)
         {
-            DataEndpoint = dataEndpoint;
-            Condition = condition;
+            SequenceNumber = sequenceNumber;
         }
 
-        public virtual string Condition { get; private set; }
-        public virtual TDataEndpoint DataEndpoint { get; private set; }
+        public virtual int SequenceNumber { get; private set; }
 
-        /// <summary>
-        /// A mapping matches another for a merge when both map into the same data endpoint.
-        /// </summary>
-        public override bool MatchesForMerge(ConditionalMapping other)
+        public virtual void OverwriteSequenceNumber(int newSequenceNumber)
         {
-            return other is ConditionalMapping<TDataEndpoint, TDataEndpointIdentifier> otherMapping
-                && DataEndpoint.Identifier.Equals(otherMapping.DataEndpoint.Identifier);
+            SequenceNumber = newSequenceNumber;
         }
     }
 }
