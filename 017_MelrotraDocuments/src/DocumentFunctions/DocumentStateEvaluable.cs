@@ -1,31 +1,29 @@
+using Melrotra.Documents.DataEndpoints.Mappings;
+using Melrotra.Functions;
+
 namespace Melrotra.Documents.DocumentFunctions
 {
-    using global::Ninject.Extensions.Factory;
-    using global::Ninject.Modules;
-    using global::Melrotra.Documents.DataEndpoints.Mappings;
-    using global::Melrotra.Functions;
-
-    public class DocumentStateModule : NinjectModule
-    {
-        public override void Load()
-        {
-            // The bound name is taken from GetDocumentStateEvaluable, so the factory resolves this
-            // binding; the DocumentState.New in the lambda only identifies the method.
-            Bind<IEvaluable, IFunction>().To<DocumentStateEvaluable>().InTransientScope().NamedLikeFactoryMethod((IDocumentStateEvaluableFactory f) => f.GetDocumentStateEvaluable(DocumentState.New));
-            Bind<IDocumentStateEvaluableFactory>().ToFactory().InTransientScope();
-        }
-    }
-
     /// <summary>
-    /// One instance per state descriptor type, so each trigger name becomes its own
-    /// IFunctionDescriptor.
+    /// Answers whether the document's current state equals the state this instance was created for.
     /// </summary>
-    public class DocumentStateEvaluableDescriptorModule<TDescriptor> : NinjectModule
-        where TDescriptor : DocumentStateEvaluableDescriptor
+    public class DocumentStateEvaluable : Function, IEvaluable
     {
-        public override void Load()
+        private readonly RuntimeContainerDependency<DocumentState> documentState;
+        private readonly DocumentState compareDocumentState;
+
+        public DocumentStateEvaluable(
+            RuntimeContainerDependency<DocumentState> documentState,
+            DocumentState compareDocumentState)
         {
-            Bind<IFunctionDescriptor>().To<TDescriptor>().InTransientScope();
+            this.documentState = documentState;
+            this.compareDocumentState = compareDocumentState;
+        }
+
+        public string Evaluate()
+        {
+            if ((DocumentState)documentState != compareDocumentState)
+                return "false";
+            return "true";
         }
     }
 }
