@@ -105,9 +105,9 @@ namespace Melrotra.Dcml.MasterProperties.Instruction
         private DatabaseRecord GetDefaultProfileDatabaseRecord()
         {
             var configurationFilePathReader = new MelrotraConfigurationFilePathRegistryReader();
-            var pathReplacer = this.pathResolverFactory.Create(this.environmentFolder, documentsSolutionContainer.ShortcutDataItems.ToCustomShortcuts());
-            var userPropertiesLoader = this.userPropertiesLoaderFactory.Create(pathReplacer, configurationFilePathReader);
-            var solutionPropertiesLoader = this.solutionPropertiesLoaderFactory.Create(userPropertiesLoader, pathReplacer);
+            var pathResolver = this.pathResolverFactory.Create(this.environmentFolder, documentsSolutionContainer.ShortcutDataItems.ToCustomShortcuts());
+            var userPropertiesLoader = this.userPropertiesLoaderFactory.Create(pathResolver, configurationFilePathReader);
+            var solutionPropertiesLoader = this.solutionPropertiesLoaderFactory.Create(userPropertiesLoader, pathResolver);
 
             var solutionPropertyLoadResult = solutionPropertiesLoader.Load();
             if (solutionPropertyLoadResult.Loaded)

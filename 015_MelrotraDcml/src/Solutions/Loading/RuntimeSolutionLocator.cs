@@ -42,11 +42,11 @@ namespace Melrotra.Dcml.Solutions.Loading
         /// </summary>
         public FindRuntimeSolutionResult Locate(bool isForcedToUsePrimaryPath = false)
         {
-            var pathResolverLoadResult = LoadUserProperties();
+            var userPropertiesLoadResult = LoadUserProperties();
 
-            if (pathResolverLoadResult.Loaded)
+            if (userPropertiesLoadResult.Loaded)
             {
-                var userProperties = pathResolverLoadResult.Value;
+                var userProperties = userPropertiesLoadResult.Value;
 
                 // The alternative location is used only when the user asks for it always or the
                 // primary file is missing, and neither case applies when isForcedToUsePrimaryPath

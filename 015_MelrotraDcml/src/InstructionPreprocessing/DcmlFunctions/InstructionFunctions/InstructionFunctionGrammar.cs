@@ -81,7 +81,7 @@ namespace Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.InstructionFuncti
         {
             StringLiteral argumentTerminal = CreateArgumentTerminal();
 
-            var function = new NonTerminal("statement");
+            var statement = new NonTerminal("statement");
 
             var functionParameter = new NonTerminal("parameter");
 
@@ -111,15 +111,15 @@ namespace Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.InstructionFuncti
             // Set lazy rule for now.
             functionParameter.Rule = regularFunction | argumentTerminal | binaryOperator | variadicFunction;
 
-            Root = function;
+            Root = statement;
             // The root allows only function calls or operator expressions; a bare quoted literal
             // is not a whole statement.
-            function.Rule = regularFunction | binaryOperator | variadicFunction;
+            statement.Rule = regularFunction | binaryOperator | variadicFunction;
 
             RegisterBracePair(OpeningBrace, ClosingBrace);
             // Transient wrapper nodes are dropped from the tree, leaving descriptor nodes and
             // literals as the AST.
-            MarkTransient(function, regularFunction, functionParameter, binaryOperator, variadicFunction);
+            MarkTransient(statement, regularFunction, functionParameter, binaryOperator, variadicFunction);
 
             // Names, operators, braces and separators are removed from the tree, so a descriptor
             // node holds only its arguments as children.

@@ -11,19 +11,19 @@ namespace Melrotra.Dcml.InstructionPreprocessing.DcmlFunctions.InstructionFuncti
     public class XPathCountEvaluable : Function, IEvaluable
     {
         private readonly DcmlData dcmlData;
-        private readonly EnumerableXPathQuery valueXPathQuery;
+        private readonly EnumerableXPathQuery enumerableXPathQuery;
 
-        public XPathCountEvaluable(DcmlData dcmlData, EnumerableXPathQuery valueXPathQuery)
+        public XPathCountEvaluable(DcmlData dcmlData, EnumerableXPathQuery enumerableXPathQuery)
         {
             this.dcmlData = dcmlData;
-            this.valueXPathQuery = valueXPathQuery;
+            this.enumerableXPathQuery = enumerableXPathQuery;
         }
 
         public string Evaluate()
         {
             string xpathExpression = Arguments.ElementAt(0).Evaluate();
             // Invariant culture keeps digits plain; a failed query counts as 0.
-            return valueXPathQuery.Evaluate(dcmlData.Data, xpathExpression).Count().ToString(CultureInfo.InvariantCulture);
+            return enumerableXPathQuery.Evaluate(dcmlData.Data, xpathExpression).Count().ToString(CultureInfo.InvariantCulture);
         }
     }
 }
