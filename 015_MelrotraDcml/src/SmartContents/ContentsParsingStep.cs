@@ -76,14 +76,13 @@ namespace Melrotra.Dcml.SmartContents
             // A content without an Id element gets a null id, which then appears as an empty id in
             // skip warnings.
             var contentId = contentElement.IdElement().OptimisticDereference(e => e.Value);
-            var content = new Content(
+            return new Content(
                                     contentId,
                                     contentElement.BookmarkValue(),
                                     contentElement.LanguageValue(),
                                     ParsePictures(contentElement, contentId),
                                     ParsePlainTexts(contentElement, contentId),
                                     null);
-            return content;
         }
 
         private IEnumerable<ContentPicture> ParsePictures(XElement contentElement, string contentId)

@@ -53,9 +53,8 @@ namespace Melrotra.Dcml.Validation
             // view, e.g. "abc12def.xyz" becomes "abc12def.docx".
             if (statement.Outputs == null || !statement.Outputs.Views.Any())
             {
-                var temporaryWord = View.UseDocumentView;
                 newTemporaryOutputTarget = new OutputTarget(Path.ChangeExtension(Path.GetRandomFileName(), DefaultWordExtension), DefaultWordExtension, string.Empty);
-                documentView = temporaryWord;
+                documentView = View.UseDocumentView;
             }
             else
             {

@@ -31,8 +31,7 @@ namespace Melrotra.Dcml.Delivering.Saving
                 // The whole document is rendered in memory and returned as bytes; nothing is
                 // written to disk here.
                 document.Save(outputStream, saveOptions);
-                File file = outputStream.ToArray();
-                return file;
+                return outputStream.ToArray();
             }
         }
 
