@@ -297,15 +297,15 @@ namespace Melrotra.Dcml.TemplateChooser
             {
                 // Only a file named exactly oaw.ini directly in this folder is considered; when
                 // several match, the first one is used.
-                var foundfile = this.fileSystem.GetFilesOf(directory, "oaw.ini");
-                if (foundfile.Any())
+                var foundFiles = this.fileSystem.GetFilesOf(directory, "oaw.ini");
+                if (foundFiles.Any())
                 {
                     var result = new StringBuilder(255);
                     // The INI key is suffixed with the numeric LCID of the current thread culture,
                     // so the culture set by SetLanguageContextAndCurrentThreadCulture picks the
                     // entry; for a culture with LCID 1031 the key read is "Translation.1031" in
                     // section "Folder".
-                    var charCount = GetPrivateProfileString("Folder", "Translation." + Thread.CurrentThread.CurrentCulture.LCID.ToString(), string.Empty, result, 255, foundfile.First().Value);
+                    var charCount = GetPrivateProfileString("Folder", "Translation." + Thread.CurrentThread.CurrentCulture.LCID.ToString(), string.Empty, result, 255, foundFiles.First().Value);
                     // GetPrivateProfileString returns the number of characters copied, excluding
                     // the terminator, so the buffer is cut to that length; a missing key yields
                     // the empty default and a count of zero, giving an empty string.

@@ -16,7 +16,7 @@ namespace Melrotra.Dcml.TemplateChooser.Command
             if(ReferenceHolder.TemplateChooserItemList != null){
                 // Clears the shared list in place, so every holder of this list sees it emptied.
                 ReferenceHolder.TemplateChooserItemList.Clear();
-                this.RaiseItemsAdded();
+                this.RaiseCacheCleared();
             }
         }
 
@@ -33,7 +33,7 @@ namespace Melrotra.Dcml.TemplateChooser.Command
             }
         }
 
-        private void RaiseItemsAdded()
+        private void RaiseCacheCleared()
         {
             if (this.CacheCleared != null)
             {

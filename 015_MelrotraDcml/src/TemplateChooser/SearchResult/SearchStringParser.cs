@@ -85,8 +85,7 @@ namespace Melrotra.Dcml.TemplateChooser.SearchResult
 			var quotedString = this.GetQuotedString(searchString);
 
 			templateItemFilter.Criteria = quotedString.Trim('\"');
-			searchString = searchString.Substring(quotedString.Length).Trim();
-			return searchString;
+			return searchString.Substring(quotedString.Length).Trim();
 		}
 
 		private string GetStringUntilSpace(string searchString)

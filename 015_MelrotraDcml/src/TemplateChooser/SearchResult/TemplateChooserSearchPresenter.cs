@@ -31,7 +31,7 @@ namespace Melrotra.Dcml.TemplateChooser.SearchResult
             SearchFinished
         }
         private readonly ITemplateChooserSearchViewModel templateChooserSearchViewModel;
-        private readonly ITemplateChooserItemFactory templateChooserFactory;
+        private readonly ITemplateChooserItemFactory templateChooserItemFactory;
         private readonly ISearchStringParser searchStringParser;
         private readonly IFileSystem fileSystem;
         private readonly ITemplateReader templateReader;
@@ -42,13 +42,13 @@ namespace Melrotra.Dcml.TemplateChooser.SearchResult
         private bool searchRunning;
         private string pendingSearchString;
         public TemplateChooserSearchPresenter(ITemplateChooserSearchViewModel templateChooserSearchViewModel,
-            ITemplateChooserItemFactory templateChooserFactory, ISearchStringParser searchStringParser,
+            ITemplateChooserItemFactory templateChooserItemFactory, ISearchStringParser searchStringParser,
             IFileSystem fileSystem, ITemplateReader templateReader,
             IAsynchronousWorkerFactory asynchronousWorkerFactory)
         {
 
             this.templateChooserSearchViewModel = templateChooserSearchViewModel;
-            this.templateChooserFactory = templateChooserFactory;
+            this.templateChooserItemFactory = templateChooserItemFactory;
             this.searchStringParser = searchStringParser;
             this.fileSystem = fileSystem;
             this.templateReader = templateReader;
@@ -210,7 +210,7 @@ namespace Melrotra.Dcml.TemplateChooser.SearchResult
                 }
                 if(fitsCriteria)
                 {
-                    var chooserItemContainer = templateChooserFactory.CreateTemplateChooserItemViewModel();
+                    var chooserItemContainer = templateChooserItemFactory.CreateTemplateChooserItemViewModel();
                     chooserItemContainer.Caption = Path.GetFileName(subDirectory);
                     chooserItemContainer.Path = subDirectory;
                     chooserItemContainer.IsFolder = true;
@@ -234,7 +234,7 @@ namespace Melrotra.Dcml.TemplateChooser.SearchResult
             var subDirectories = GetSubdirectories(parentFolder);
             foreach (var subDirectory in subDirectories)
             {
-                var chooserItemContainer = templateChooserFactory.CreateTemplateChooserItemViewModel();
+                var chooserItemContainer = templateChooserItemFactory.CreateTemplateChooserItemViewModel();
                 chooserItemContainer.Caption = Path.GetFileName(subDirectory);
                 chooserItemContainer.Path = subDirectory;
                 chooserItemContainer.IsFolder = true;
@@ -248,7 +248,7 @@ namespace Melrotra.Dcml.TemplateChooser.SearchResult
             var subFiles = GetDirectoryTemplate(parentFolder, itemsFilter, SearchOption.TopDirectoryOnly);
             foreach (var subFile in subFiles)
             {
-                var templateChooserItemViewModel = templateChooserFactory.CreateTemplateChooserItemViewModel();
+                var templateChooserItemViewModel = templateChooserItemFactory.CreateTemplateChooserItemViewModel();
                 var fileDisplayName = GetTemplateDisplayName(subFile);
                 var displayName = string.IsNullOrWhiteSpace(fileDisplayName) ? Path.GetFileNameWithoutExtension(subFile) : fileDisplayName;
                 templateChooserItemViewModel.Caption =
@@ -289,7 +289,7 @@ namespace Melrotra.Dcml.TemplateChooser.SearchResult
 
         private ITemplateChooserItemViewModel CreateTemporaryTemplate()
         {
-            var viewModel = templateChooserFactory.CreateTemplateChooserItemViewModel();
+            var viewModel = templateChooserItemFactory.CreateTemplateChooserItemViewModel();
             viewModel.Caption = "TemporaryTemplate";
             return viewModel;
         }
@@ -334,7 +334,7 @@ namespace Melrotra.Dcml.TemplateChooser.SearchResult
 
                 if(fitsCriteria)
                 {
-                    var templateChooserItemViewModel = templateChooserFactory.CreateTemplateChooserItemViewModel();
+                    var templateChooserItemViewModel = templateChooserItemFactory.CreateTemplateChooserItemViewModel();
                     var fileDisplayName = GetTemplateDisplayName(directorytemplate);
                     // Falls back to the file name without extension when the template has no
                     // display name.

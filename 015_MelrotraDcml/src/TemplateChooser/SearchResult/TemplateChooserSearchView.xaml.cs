@@ -67,11 +67,11 @@ namespace Melrotra.Dcml.TemplateChooser.SearchResult
             RaiseSelectedItemChanged(selectedItem);
         }
 
-        private void RaiseSelectedItemChanged(ITemplateChooserItemViewModel templateChooserSourceItemViewModel)
+        private void RaiseSelectedItemChanged(ITemplateChooserItemViewModel templateChooserItemViewModel)
         {
             if(SelectedItemChanged != null)
             {
-                SelectedItemChanged.Invoke(this, new EventArgs<ITemplateChooserItemViewModel>(templateChooserSourceItemViewModel));
+                SelectedItemChanged.Invoke(this, new EventArgs<ITemplateChooserItemViewModel>(templateChooserItemViewModel));
             }
         }
 

@@ -44,7 +44,7 @@ namespace Melrotra.Dcml.TemplateChooser.Source
 		private const int NumberOfItemsToCache = 500;
 
 		private readonly ITemplateChooserSourceViewModel templateChooserSourceViewModel;
-		private readonly ITemplateChooserItemFactory templateChooserFactory;
+		private readonly ITemplateChooserItemFactory templateChooserItemFactory;
 		private readonly TranslateFunctionTransformer translateFunctionTransformer;
 		private readonly ITextFunctionReplacer textFunctionReplacer;
 		private readonly IViewTranslator viewTranslator;
@@ -60,7 +60,7 @@ namespace Melrotra.Dcml.TemplateChooser.Source
 		public TemplateChooserSourcePresenter(
 			IWindowSettingsHandler windowSettingsHandler,
 			ITemplateChooserSourceViewModel templateChooserSourceViewModel,
-			ITemplateChooserItemFactory templateChooserFactory,
+			ITemplateChooserItemFactory templateChooserItemFactory,
 			TranslateFunctionTransformer translateFunctionTransformer,
 			ITextFunctionReplacer textFunctionReplacer,
 			IViewTranslator viewTranslator,
@@ -70,7 +70,7 @@ namespace Melrotra.Dcml.TemplateChooser.Source
 		{
 			this.windowSettingsHandler = windowSettingsHandler;
 			this.templateChooserSourceViewModel = templateChooserSourceViewModel;
-			this.templateChooserFactory = templateChooserFactory;
+			this.templateChooserItemFactory = templateChooserItemFactory;
 			this.translateFunctionTransformer = translateFunctionTransformer;
 			this.textFunctionReplacer = textFunctionReplacer;
 			this.viewTranslator = viewTranslator;
@@ -120,7 +120,7 @@ namespace Melrotra.Dcml.TemplateChooser.Source
 						continue;
 					}
 
-					var viewModel = this.templateChooserFactory.CreateTemplateChooserItemViewModel();
+					var viewModel = this.templateChooserItemFactory.CreateTemplateChooserItemViewModel();
 					viewModel.Caption = this.viewTranslator.Translate(folderPath, folderPath, new DirectoryInfo(folderPath).Name);
 					viewModel.Path = folderPath;
 					viewModel.IsQuickAccess = true;
@@ -148,7 +148,7 @@ namespace Melrotra.Dcml.TemplateChooser.Source
 							continue;
 						}
 
-						var viewModel = this.templateChooserFactory.CreateTemplateChooserItemViewModel();
+						var viewModel = this.templateChooserItemFactory.CreateTemplateChooserItemViewModel();
 						var displayName = this.GetTemplateDisplayName(favoriteTemplatePath);
 						viewModel.Caption = string.IsNullOrWhiteSpace(displayName) ? Path.GetFileNameWithoutExtension(favoriteTemplatePath) : displayName;
 						viewModel.Path = favoriteTemplatePath;
@@ -170,7 +170,7 @@ namespace Melrotra.Dcml.TemplateChooser.Source
 			{
 				if (this.fileSystem.DirectoryExists(chooserRoot.AbsoluteFolderPath) && this.CheckFolderPermission(chooserRoot.AbsoluteFolderPath))
 				{
-					var viewModel = this.templateChooserFactory.CreateTemplateChooserItemViewModel();
+					var viewModel = this.templateChooserItemFactory.CreateTemplateChooserItemViewModel();
 					var labelTranslated = this.translateFunctionTransformer.Transform(chooserRoot.Label);
 					var labelReplaced = this.textFunctionReplacer.ReplaceIn(labelTranslated);
 					viewModel.Caption = labelReplaced;
@@ -336,8 +336,7 @@ namespace Melrotra.Dcml.TemplateChooser.Source
 		private bool FileIsHidden(string file)
 		{
 			var attribute = System.IO.File.GetAttributes(file);
-			var isHidden = (attribute & FileAttributes.Hidden) == FileAttributes.Hidden;
-			return isHidden;
+			return (attribute & FileAttributes.Hidden) == FileAttributes.Hidden;
 		}
 
 		/// <summary>
@@ -358,7 +357,7 @@ namespace Melrotra.Dcml.TemplateChooser.Source
 
 		private ITemplateChooserItemViewModel CreateNewDirectoryViewModel(string path)
 		{
-			var viewModel = this.templateChooserFactory.CreateTemplateChooserItemViewModel();
+			var viewModel = this.templateChooserItemFactory.CreateTemplateChooserItemViewModel();
 			var catalogCaption = this.translator.Translate(path, new Language(System.Threading.Thread.CurrentThread.CurrentCulture.Name));
 
 			viewModel.Path = path;
@@ -370,7 +369,7 @@ namespace Melrotra.Dcml.TemplateChooser.Source
 
 		private ITemplateChooserItemViewModel CreateNewFileViewModel(string path)
 		{
-			var viewModel = this.templateChooserFactory.CreateTemplateChooserItemViewModel();
+			var viewModel = this.templateChooserItemFactory.CreateTemplateChooserItemViewModel();
 			viewModel.Path = path;
 			var displayName = this.GetTemplateDisplayName(path);
 			viewModel.Caption = string.IsNullOrWhiteSpace(displayName) ? Path.GetFileNameWithoutExtension(path) : displayName;
@@ -381,7 +380,7 @@ namespace Melrotra.Dcml.TemplateChooser.Source
 
 		private ITemplateChooserItemViewModel CreateTemporaryTemplate()
 		{
-			var viewModel = this.templateChooserFactory.CreateTemplateChooserItemViewModel();
+			var viewModel = this.templateChooserItemFactory.CreateTemplateChooserItemViewModel();
 			viewModel.Caption = "TemporaryTemplate";
 			return viewModel;
 		}
@@ -433,7 +432,7 @@ namespace Melrotra.Dcml.TemplateChooser.Source
 
 		private ITemplateChooserItemViewModel CreateQuickAccess()
 		{
-			var viewModel = this.templateChooserFactory.CreateTemplateChooserItemViewModel();
+			var viewModel = this.templateChooserItemFactory.CreateTemplateChooserItemViewModel();
 			viewModel.Caption = this.viewTranslator.Translate("Form.Caption.QuickAccess", "QuickAccess", "QuickAccess");
 			viewModel.IsQuickAccess = true;
 			viewModel.IsSourceItem = true;
@@ -444,7 +443,7 @@ namespace Melrotra.Dcml.TemplateChooser.Source
 
 		private ITemplateChooserItemViewModel CreateFavorites()
 		{
-			var viewModel = this.templateChooserFactory.CreateTemplateChooserItemViewModel();
+			var viewModel = this.templateChooserItemFactory.CreateTemplateChooserItemViewModel();
 			viewModel.Caption = this.viewTranslator.Translate("Form.Caption.Favorites", "Favorites", "Favorites");
 			viewModel.IsQuickAccess = true;
 			viewModel.IsFavorites = true;

@@ -48,8 +48,7 @@ namespace Melrotra.Dcml.TemplateChooser.Source
 			// selectedItem keeps the last real item.
 			if (eventArgs.AddedItems.Count > 0)
 			{
-				var selectedItem = (ITemplateChooserItemViewModel)eventArgs.AddedItems[0];
-				this.selectedItem = selectedItem;
+				this.selectedItem = (ITemplateChooserItemViewModel)eventArgs.AddedItems[0];
 				this.RaiseSelectionChanged(this.selectedItem);
 			}
 		}
