@@ -153,9 +153,9 @@ namespace Melrotra.EdcServer.TestClient.ServiceClient.Batch
           var response = this.edcServiceConsumer.DownloadFile(orderToken, fileToken);
           // The server-supplied name is resolved inside the save folder before anything is
           // written.
-          var fileName = GetPathInFolder(this.configurationProvider.SaveFolderPath, response.Name);
+          var filePath = GetPathInFolder(this.configurationProvider.SaveFolderPath, response.Name);
           Directory.CreateDirectory(this.configurationProvider.SaveFolderPath);
-          File.WriteAllBytes(fileName, response.Content);
+          File.WriteAllBytes(filePath, response.Content);
           return response.Name;
         });
     }
@@ -259,8 +259,8 @@ namespace Melrotra.EdcServer.TestClient.ServiceClient.Batch
         var pair = downloadQueue.Dequeue();
         var order = pair.Order;
         var file = pair.File;
-        var path = await this.Download(order.OrderToken, file.FileToken);
-        file.Name = path;
+        var fileName = await this.Download(order.OrderToken, file.FileToken);
+        file.Name = fileName;
         file.State = DownloadedState;
       }
     }

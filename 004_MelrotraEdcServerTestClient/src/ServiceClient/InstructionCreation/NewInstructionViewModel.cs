@@ -61,12 +61,9 @@ namespace Melrotra.EdcServer.TestClient.ServiceClient.InstructionCreation
       }
     }
 
-    /// <summary>
-    /// The parameter name says order token but it carries the instruction token.
-    /// </summary>
-    protected void OnInstructionTokenChanged(string latestOrderToken)
+    protected void OnInstructionTokenChanged(string latestInstructionToken)
     {
-      this.InstructionTokenChanged(this, new InstructionTokenChangedEventArgs(latestOrderToken));
+      this.InstructionTokenChanged(this, new InstructionTokenChangedEventArgs(latestInstructionToken));
     }
   }
 }

@@ -41,8 +41,7 @@ namespace Melrotra.EdcServer.TestClient.ServiceConsumer.Json
         {
             var formattedRequestLocation = string.Format(CultureInfo.InvariantCulture, InstructionStateRequestLocation, orderToken, instructionToken);
 
-            // Despite its name, GetDataFromXmlAddress sends the request to the "json" subaddress.
-            string response = this.GetDataFromXmlAddress(formattedRequestLocation);
+            string response = this.GetData(formattedRequestLocation);
             return JsonSerializer.Deserialize<PublicInstructionStateResponse>(response);
         }
 
@@ -50,7 +49,7 @@ namespace Melrotra.EdcServer.TestClient.ServiceConsumer.Json
         {
             var formattedRequestLocation = string.Format(CultureInfo.InvariantCulture, ReportDownloadRequestLocation, orderToken, instructionToken);
 
-            string response = this.GetDataFromXmlAddress(formattedRequestLocation);
+            string response = this.GetData(formattedRequestLocation);
             return JsonSerializer.Deserialize<PublicFileDownloadResponse>(response);
         }
 
@@ -58,7 +57,7 @@ namespace Melrotra.EdcServer.TestClient.ServiceConsumer.Json
         {
             var formattedRequestLocation = string.Format(CultureInfo.InvariantCulture, FileDownloadRequestLocation, orderToken, fileToken);
 
-            string response = this.GetDataFromXmlAddress(formattedRequestLocation);
+            string response = this.GetData(formattedRequestLocation);
             return JsonSerializer.Deserialize<PublicFileDownloadResponse>(response);
         }
 
@@ -78,7 +77,7 @@ namespace Melrotra.EdcServer.TestClient.ServiceConsumer.Json
 
             // The response is deserialized into the contract and then serialized again, indented,
             // so that it can be shown. Fields not in the contract are dropped.
-            var getTemplatesResponse = JsonSerializer.Deserialize<PublicTemplatesListReponse>(this.GetDataFromXmlAddress(formattedRequestLocation, true));
+            var getTemplatesResponse = JsonSerializer.Deserialize<PublicTemplatesListReponse>(this.GetData(formattedRequestLocation, true));
 
             return JsonSerializer.SerializeObjectPreservingLineBreaks<PublicTemplatesListReponse>(getTemplatesResponse);
         }
@@ -88,7 +87,7 @@ namespace Melrotra.EdcServer.TestClient.ServiceConsumer.Json
             string formattedRequestLocation = this.GetMasterPropertyRequest(id, languageId, fieldValues);
             formattedRequestLocation = this.AddTemporaryParamToAvoidCaching(formattedRequestLocation);
 
-            var getMasterPropertyResponse = JsonSerializer.Deserialize<PublicMasterPropertiesListResponse>(this.GetDataFromXmlAddress(formattedRequestLocation, true));
+            var getMasterPropertyResponse = JsonSerializer.Deserialize<PublicMasterPropertiesListResponse>(this.GetData(formattedRequestLocation, true));
 
             return JsonSerializer.SerializeObjectPreservingLineBreaks<PublicMasterPropertiesListResponse>(getMasterPropertyResponse);
         }
@@ -112,10 +111,7 @@ namespace Melrotra.EdcServer.TestClient.ServiceConsumer.Json
             this.PostData(formattedRequestLocation, string.Empty, ContentType.PlainText);
         }
 
-        /// <summary>
-        /// Always uses the JSON subaddress; the name does not match what it does.
-        /// </summary>
-        private string GetDataFromXmlAddress(string requestMethod, bool requestToWizardService = false)
+        private string GetData(string requestMethod, bool requestToWizardService = false)
         {
             return this.GetData(requestMethod, ServiceJsonSubaddress, requestToWizardService);
         }

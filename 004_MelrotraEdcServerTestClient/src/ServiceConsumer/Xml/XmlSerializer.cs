@@ -22,15 +22,12 @@ namespace Melrotra.EdcServer.TestClient.ServiceConsumer.Xml
             }
         }
 
-        /// <summary>
-        /// The parameter name says JSON, but this method parses XML text encoded as UTF-8.
-        /// </summary>
-        public static T Deserialize<T>(string jsonObject)
+        public static T Deserialize<T>(string xmlObject)
         {
             var serializer = new DataContractSerializer(typeof(T));
             using (var ms = new MemoryStream())
             {
-                var bytes = Encoding.UTF8.GetBytes(jsonObject);
+                var bytes = Encoding.UTF8.GetBytes(xmlObject);
                 ms.Write(bytes, 0, bytes.Length);
                 ms.Seek(0, SeekOrigin.Begin);
 
