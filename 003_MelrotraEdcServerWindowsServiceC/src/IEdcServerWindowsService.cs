@@ -39,7 +39,7 @@ namespace Melrotra.EdcServer.WindowsService.Contract
         /// Creates an instruction.
         /// </summary>
         /// <param name="orderToken">The order token.</param>
-        /// <param name="instruction">The instruction (TOML encoded).</param>
+        /// <param name="instruction">The instruction (XML encoded).</param>
         /// <exception cref="System.ServiceModel.FaultException">Unknown order token.</exception>
         /// <returns>The instruction token.</returns>
         [OperationContract]

@@ -78,8 +78,7 @@ namespace Melrotra.EdcServer
                 // The setting must hold a valid absolute URI, otherwise EndpointAddress throws
                 // when the client is resolved.
                 var endpointAddress = new EndpointAddress(applicationConfigurationReader.ReadApplicationSetting("WindowsService.ServiceUrl"));
-                var professionalEngineServiceClient = channelFactory.CreateChannel(endpointAddress);
-                return professionalEngineServiceClient;
+                return channelFactory.CreateChannel(endpointAddress);
             }
         }
     }

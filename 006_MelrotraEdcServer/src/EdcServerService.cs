@@ -99,8 +99,7 @@ namespace Melrotra.EdcServer
                 IEdcServerWindowsService edcServerWindowsService = windowsServiceFactory.Create();
                 string instructionToken = edcServerWindowsService.CreateInstruction(orderToken, instruction);
 
-                var publicInstructionstateResponse = new PublicCreateInstructionResponse() { InstructionToken = instructionToken };
-                return publicInstructionstateResponse;
+                return new PublicCreateInstructionResponse() { InstructionToken = instructionToken };
             }
             catch (FaultException<ResourceNotFoundFault> exception)
             {
@@ -121,8 +120,7 @@ namespace Melrotra.EdcServer
                 logger.LogReceivingGetStateRequest(callerAddressRetriever, orderToken, instructionToken);
                 IEdcServerWindowsService edcServerWindowsService = windowsServiceFactory.Create();
                 InstructionStateResponse instructionStateResponse = edcServerWindowsService.GetInstructionState(orderToken, instructionToken);
-                var publicInstructionStateResponse = instructionStateResponse.ConvertToPublicResponse();
-                return publicInstructionStateResponse;
+                return instructionStateResponse.ConvertToPublicResponse();
             }
             catch (FaultException<ResourceNotFoundFault> exception)
             {
@@ -142,9 +140,8 @@ namespace Melrotra.EdcServer
             {
                 logger.LogReceivingGetReportRequest(callerAddressRetriever, orderToken, instructionToken);
                 IEdcServerWindowsService edcServerWindowsService = windowsServiceFactory.Create();
-                FileDownloadResponse instructionStateResponse = edcServerWindowsService.DownloadProcessingReport(orderToken, instructionToken);
-                var publicInstructionStateResponse = instructionStateResponse.ConvertToPublicResponse();
-                return publicInstructionStateResponse;
+                FileDownloadResponse processingReportResponse = edcServerWindowsService.DownloadProcessingReport(orderToken, instructionToken);
+                return processingReportResponse.ConvertToPublicResponse();
             }
             catch (FaultException<ResourceNotFoundFault> exception)
             {
@@ -167,8 +164,7 @@ namespace Melrotra.EdcServer
                 logger.LogReceivingDownloadFileRequest(callerAddressRetriever, fileToken);
                 IEdcServerWindowsService edcServerWindowsService = windowsServiceFactory.Create();
                 FileDownloadResponse fileDownloadResponse = edcServerWindowsService.DownloadFile(fileToken);
-                var publicFileDownloadResponse = fileDownloadResponse.ConvertToPublicResponse();
-                return publicFileDownloadResponse;
+                return fileDownloadResponse.ConvertToPublicResponse();
             }
             catch (FaultException<ResourceNotFoundFault> exception)
             {

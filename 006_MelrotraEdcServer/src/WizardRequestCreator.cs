@@ -145,14 +145,14 @@ namespace Melrotra.EdcServer
             string projectId = applicationPathParts[relativeProjectIdPosition];
             string solutionId = applicationPathParts[relativeSolutionIdPosition];
 
-            var getTemplatesListRequest = new DownloadTemplateRequest()
+            var downloadTemplateRequest = new DownloadTemplateRequest()
             {
                 TemplateFileName = templateFileName,
                 SolutionId = solutionId,
                 ProjectId = projectId,
             };
 
-            return getTemplatesListRequest;
+            return downloadTemplateRequest;
         }
 
         /// <summary>

@@ -26,7 +26,7 @@ namespace Melrotra.DcmlFormulaResolverCore
     public class Resolver
     {
         private const string EmptyDataTag = "<Data></Data>";
-        private const string DcmlV0SchemaResouceName = "Melrotra.DcmlFormulaResolverCore.Dcml.V0.xsd";
+        private const string DcmlV0SchemaResourceName = "Melrotra.DcmlFormulaResolverCore.Dcml.V0.xsd";
         private const string DcmlV1SchemaResourceName = "Melrotra.DcmlFormulaResolverCore.Dcml.V1.xsd";
         private const string DcmlVersion0 = "0";
         private const string DcmlVersion1 = "1";
@@ -173,7 +173,7 @@ namespace Melrotra.DcmlFormulaResolverCore
                 return ValidateAgainstSchema(parsedDcml, DcmlV1SchemaResourceName, DcmlVersion1, assembly, out isInvalidDcml);
             }
 
-            return ValidateAgainstSchema(parsedDcml, DcmlV0SchemaResouceName, DcmlVersion0, assembly, out isInvalidDcml);
+            return ValidateAgainstSchema(parsedDcml, DcmlV0SchemaResourceName, DcmlVersion0, assembly, out isInvalidDcml);
         }
 
         private string ValidateAgainstSchema(XDocument parsedDcml, string schemaResourceName, string version, Assembly assembly, out bool isInvalidDcml)
