@@ -13,7 +13,7 @@ public static class LogExtensionMethods
     /// Ends with a space; messages that use format placeholders put "{0}" right before the text for
     /// that reason.
     /// </summary>
-    private const string EdcServiceWindowsServicePrefix = "EDC Server Windows Service: ";
+    private const string EdcServerWindowsServicePrefix = "EDC Server Windows Service: ";
 
     #region Logging extensions
 
@@ -29,7 +29,7 @@ public static class LogExtensionMethods
     /// </summary>
     public static string FormatReceivingCreateOrderRequestMessage(string orderToken, string format)
     {
-        return EdcServiceWindowsServicePrefix +
+        return EdcServerWindowsServicePrefix +
                "executes order creation (order token `" +
                orderToken +
                "`) in `" +
@@ -53,7 +53,7 @@ public static class LogExtensionMethods
     /// </summary>
     public static string FormatReceivingCreateInstructionRequestMessage(string orderToken, string instructionToken, string instruction)
     {
-        return EdcServiceWindowsServicePrefix +
+        return EdcServerWindowsServicePrefix +
                "executes instruction creation (order token `" +
                orderToken +
                "` | instruction token `" +
@@ -68,7 +68,7 @@ public static class LogExtensionMethods
     /// </summary>
     public static void LogReceivingGetInstructionStateRequest(this ILogger logger, string orderToken, string instructionToken)
     {
-        logger.Debug("{0}is polling instruction (token `{1}`) of order (token `{2}`).", EdcServiceWindowsServicePrefix, instructionToken, orderToken);
+        logger.Debug("{0}is polling instruction (token `{1}`) of order (token `{2}`).", EdcServerWindowsServicePrefix, instructionToken, orderToken);
     }
 
     public static void LogReceivingDownloadFileRequest(this ILogger logger, string fileToken)
@@ -78,7 +78,7 @@ public static class LogExtensionMethods
 
     public static string FormatReceivingDownloadFileRequestMessage(string fileToken)
     {
-        return EdcServiceWindowsServicePrefix +
+        return EdcServerWindowsServicePrefix +
                "is downloading file (token `" +
                fileToken +
                "`).";
@@ -89,12 +89,12 @@ public static class LogExtensionMethods
     /// </summary>
     public static void LogReceivingCleanUpRequest(this ILogger logger, string orderToken)
     {
-        logger.Debug("{0}is cleaning up order (token `{1}`).", EdcServiceWindowsServicePrefix, orderToken);
+        logger.Debug("{0}is cleaning up order (token `{1}`).", EdcServerWindowsServicePrefix, orderToken);
     }
 
     public static void LogVersionInformation(this ILogger logger, string version)
     {
-        logger.Info("{0}Installed melrotra version:`{1}`).", EdcServiceWindowsServicePrefix, version);
+        logger.Info("{0}Installed melrotra version:`{1}`).", EdcServerWindowsServicePrefix, version);
     }
 
     /// <summary>
@@ -107,14 +107,14 @@ public static class LogExtensionMethods
 
     public static string FormatResourceNotFoundMessage(string errorMessage)
     {
-        return EdcServiceWindowsServicePrefix + errorMessage;
+        return EdcServerWindowsServicePrefix + errorMessage;
     }
 
     public static void LogRequestExecutionCompletedWithException(this ILogger logger, Exception exception)
     {
         // Message and full exception both go in, so the stack trace reaches the log.
         logger.Error("{0}An unhandled exception occurred while processing a request: `{1}`.\n\r{2}",
-            EdcServiceWindowsServicePrefix, exception.Message, exception);
+            EdcServerWindowsServicePrefix, exception.Message, exception);
     }
 
     public static void LogReceivingUploadFileRequest(this ILogger logger, string orderToken, string fileId, int fileSize)
@@ -127,7 +127,7 @@ public static class LogExtensionMethods
     /// </summary>
     public static string FormatReceivingUploadFileRequestMessage(string orderToken, string fileId, int fileSizeInBytes)
     {
-        return EdcServiceWindowsServicePrefix +
+        return EdcServerWindowsServicePrefix +
                "Received upload file request (order token `" +
                orderToken +
                "` | file id `" +
@@ -144,7 +144,7 @@ public static class LogExtensionMethods
 
     public static string FormatReceivingDownloadProcessingReportRequestMessage(string orderToken, string instructionToken)
     {
-        return EdcServiceWindowsServicePrefix +
+        return EdcServerWindowsServicePrefix +
                "is downloading processing report (order token `" +
                orderToken +
                "` | instruction token `" +
@@ -164,11 +164,11 @@ public static class LogExtensionMethods
     {
         if (string.IsNullOrWhiteSpace(languageCode))
         {
-            return EdcServiceWindowsServicePrefix +
+            return EdcServerWindowsServicePrefix +
                    "executes getting templates list";
         }
 
-        return EdcServiceWindowsServicePrefix +
+        return EdcServerWindowsServicePrefix +
                "executes getting templates list in language code `" +
                languageCode + "`";
     }
@@ -184,7 +184,7 @@ public static class LogExtensionMethods
     /// </summary>
     public static string FormatReceivingGetMasterPropertiesListRequestMessage(string id, string languageCode, string fieldValues)
     {
-        return EdcServiceWindowsServicePrefix +
+        return EdcServerWindowsServicePrefix +
                "executes getting master-properties list with template id `" +
                id + "` , language code `" + languageCode + "` , field values `" + fieldValues + "`";
     }

@@ -84,8 +84,8 @@ public class Service : ServiceBase
         // fit, while depth stays at 64 and bytes per read at 4096.
         BasicHttpBinding binding = new BasicHttpBinding
         {
-            MaxReceivedMessageSize = 2147483647,
-            MaxBufferPoolSize = 2147483647,
+            MaxReceivedMessageSize = Int32.MaxValue,
+            MaxBufferPoolSize = Int32.MaxValue,
             MaxBufferSize = Int32.MaxValue,
             CloseTimeout = timeOut,
             OpenTimeout = timeOut,

@@ -35,18 +35,17 @@ namespace Equals
 
             while (true)
             {
-                // Despite their names, these flags are true when the sequence has ended.
-                var leftHasValue = !leftEnumerator.MoveNext();
-                var rightHasValue = !rightEnumerator.MoveNext();
+                var leftEnded = !leftEnumerator.MoveNext();
+                var rightEnded = !rightEnumerator.MoveNext();
 
                 // Both sequences ended at the same time, so they have equal length and every
                 // element matched.
-                if (leftHasValue && rightHasValue)
+                if (leftEnded && rightEnded)
                 {
                     return true;
                 }
 
-                if (!leftHasValue && !rightHasValue)
+                if (!leftEnded && !rightEnded)
                 {
                     if (!Equals(leftEnumerator.Current, rightEnumerator.Current))
                     {

@@ -12,11 +12,11 @@ namespace Melrotra.EdcServer.WindowsService.Orders
         /// Adds a order to the state depot.
         /// </summary>
         /// <param name="orderToken">The order token.</param>
-        /// <param name="orderFromat">The format of the order.</param>
+        /// <param name="orderFormat">The format of the order.</param>
         /// <param name="solutionId">The solution identifier.</param>
         /// <param name="projectId">The project identifier.</param>
         /// <exception cref="Melrotra.EdcServer.WindowsService.Orders.StrictOrderStateDepot.OrderTokenExistsException">If the order token already exists in the depot.</exception>
-        void AddOrder(string orderToken, string orderFromat, string solutionId, string projectId);
+        void AddOrder(string orderToken, string orderFormat, string solutionId, string projectId);
 
         /// <summary>
         /// Gets the order format of a order.

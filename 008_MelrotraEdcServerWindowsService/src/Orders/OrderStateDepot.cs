@@ -178,11 +178,11 @@ namespace Melrotra.EdcServer.WindowsService.Orders
             // Scans every file of every instruction of every order. SingleOrDefault throws if two
             // files share the same token. Indexing data by key can throw if an order is deleted
             // while the scan runs.
-            var fileInformationData = this.data.Keys.SelectMany(orderToken => this.data[orderToken].Instructions.Keys, (orderToken, instructionToken) => new { orderToken, instructionToken })
-                .SelectMany(b => this.data[b.orderToken].Instructions[b.instructionToken].FileInformation, (b, fileInformation) => new { b, fileInformation })
-                .Where(b => b.fileInformation.FileToken == fileToken)
-                .Select(b => new { Order = this.data[b.b.orderToken], fileInformation = b.fileInformation })
-                .SingleOrDefault();
+            var fileInformationData = (from orderToken in this.data.Keys
+                                       from instructionToken in this.data[orderToken].Instructions.Keys
+                                       from fileInformation in this.data[orderToken].Instructions[instructionToken].FileInformation
+                                       where fileInformation.FileToken == fileToken
+                                       select new { Order = this.data[orderToken], fileInformation }).SingleOrDefault();
 
             if (fileInformationData == null)
             {
@@ -345,9 +345,9 @@ namespace Melrotra.EdcServer.WindowsService.Orders
 
         private static InternalInstructionProgress GetInstructionProgressOrDefault(OrderData order, string instructionToken)
         {
-            InternalInstructionProgress instructionProductData = null;
-            order.Instructions.TryGetValue(instructionToken, out instructionProductData);
-            return instructionProductData;
+            InternalInstructionProgress instructionProgress = null;
+            order.Instructions.TryGetValue(instructionToken, out instructionProgress);
+            return instructionProgress;
         }
 
         private OrderData GetOrderDataOrThrow(string orderToken)

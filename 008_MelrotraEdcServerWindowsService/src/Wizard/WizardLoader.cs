@@ -27,6 +27,7 @@ using Melrotra.IO.PathResolving;
 using Melrotra.IO.PathResolving.Resolving;
 using Melrotra.Languages;
 using Melrotra.Solutions;
+using Melrotra.Solutions.Loading;
 using Melrotra.Solutions.Parsing;
 using Melrotra.Solutions.SolutionParts.DataItems;
 using Melrotra.Solutions.SolutionParts.DataItems.ChooserRoots;
@@ -237,7 +238,7 @@ namespace Melrotra.EdcServer.WindowsService.Wizard
             {
                 // Any loading failure is reported as ResourceNotFoundException, with the original
                 // message kept in the text.
-                return solutionLoader.Load(solutionAndProject, (InstructionMetadata)null, "0", out solutionFilePath);
+                return solutionLoader.Load(solutionAndProject, (InstructionMetadata)null, SolutionLocations.Repository, out solutionFilePath);
             }
             catch (Exception exception)
             {
@@ -247,8 +248,7 @@ namespace Melrotra.EdcServer.WindowsService.Wizard
 
         private string SolutionNotFoundMessage(string solutionId, string projectId, string errorMessage)
         {
-            var message = $"cannot load the solution `{solutionId}` and project `{projectId}`.{Environment.NewLine}Error content : {errorMessage}";
-            return message;
+            return $"cannot load the solution `{solutionId}` and project `{projectId}`.{Environment.NewLine}Error content : {errorMessage}";
         }
 
         private IReadOnlyList<ChooserRootDataItem> GetChooserRoots(DocumentsSolutionContainer solutionContainer)
@@ -272,8 +272,7 @@ namespace Melrotra.EdcServer.WindowsService.Wizard
         private Language DecideLanguage(string languageCode)
         {
             Optional<Language> optionalLanguageCode = LanguageParser.Parse(languageCode);
-            Language decidedLanguage = languageDecider.DecideLanguageByPriorityOrDefault(optionalLanguageCode, documentsSolutionContainer.DefaultLanguage);
-            return decidedLanguage;
+            return languageDecider.DecideLanguageByPriorityOrDefault(optionalLanguageCode, documentsSolutionContainer.DefaultLanguage);
         }
 
         private static StatementMetadata CreateEmptyStatementMetadata()
@@ -345,20 +344,16 @@ namespace Melrotra.EdcServer.WindowsService.Wizard
             // relative path, and whose path is contained in the template's absolute path. A root
             // path ending in a separator splits into a trailing empty segment, so the segment
             // before it is used. First() throws when no root matches.
-            string label = chooserRoots
-                .Select(root => new { root, rootPath = root.AbsoluteFolderPath.ToString() })
-                .Select(b => new { b, splittedRootPath = b.rootPath.Split(Path.DirectorySeparatorChar) })
-                .Select(b => new { b, splittedRootCount = b.splittedRootPath.Count() })
-                .Select(b => new
-                {
-                    b,
-                    rootFolderName = string.IsNullOrWhiteSpace(b.b.splittedRootPath.Last()) ?
-                                     b.b.splittedRootPath[b.splittedRootCount - 2] :
-                                     b.b.splittedRootPath.Last()
-                })
-                .Where(b => templatePath.AbsoluteFilePath.ToString().Contains(b.b.b.b.rootPath) &&
-                            b.rootFolderName == rootFolderNameFromTemplatePath)
-                .Select(x => x.b.b.b.root.Label).First();
+            string label = (from root in chooserRoots
+                            let rootPath = root.AbsoluteFolderPath.ToString()
+                            let splittedRootPath = rootPath.Split(Path.DirectorySeparatorChar)
+                            let splittedRootCount = splittedRootPath.Count()
+                            let rootFolderName = string.IsNullOrWhiteSpace(splittedRootPath.Last()) ?
+                                                 splittedRootPath[splittedRootCount - 2] :
+                                                 splittedRootPath.Last()
+                            where templatePath.AbsoluteFilePath.ToString().Contains(rootPath) &&
+                                  rootFolderName == rootFolderNameFromTemplatePath
+                            select root.Label).First();
 
             return CheckAndExecuteMapping(label, languageCode);
         }
@@ -464,7 +459,7 @@ namespace Melrotra.EdcServer.WindowsService.Wizard
 
         private MasterPropertiesListResponse CreateMasterPropertiesList(string documentWizardSteps, string languageCode, string fieldValues, WebMessageFormat responseFormat)
         {
-            var masterPropertiesListReponse = new MasterPropertiesListResponse
+            var masterPropertiesListResponse = new MasterPropertiesListResponse
             {
                 MasterPropertyList = new MasterPropertyList()
             };
@@ -476,7 +471,7 @@ namespace Melrotra.EdcServer.WindowsService.Wizard
                 MasterProperty masterPropertyOfRecipient = CreateMasterPropertyOfRecipient(languageCode);
                 if (masterPropertyOfRecipient != null)
                 {
-                    masterPropertiesListReponse.MasterPropertyList.Add(masterPropertyOfRecipient);
+                    masterPropertiesListResponse.MasterPropertyList.Add(masterPropertyOfRecipient);
                 }
             }
 
@@ -485,7 +480,7 @@ namespace Melrotra.EdcServer.WindowsService.Wizard
                 MasterProperty masterPropertyOfCustomFields = CreateMasterPropertyOfCustomFields(languageCode);
                 if (masterPropertyOfCustomFields != null)
                 {
-                    masterPropertiesListReponse.MasterPropertyList.Add(masterPropertyOfCustomFields);
+                    masterPropertiesListResponse.MasterPropertyList.Add(masterPropertyOfCustomFields);
                 }
             }
 
@@ -500,18 +495,18 @@ namespace Melrotra.EdcServer.WindowsService.Wizard
                 {
                     foreach (MasterProperty masterPropertyOfPersonalProfile in masterPropertyListOfPersonalProfile)
                     {
-                        masterPropertiesListReponse.MasterPropertyList.Add(masterPropertyOfPersonalProfile);
+                        masterPropertiesListResponse.MasterPropertyList.Add(masterPropertyOfPersonalProfile);
                     }
                 }
 
                 // DataList is attached to the response only when data was asked for.
                 if (getDataFlag)
                 {
-                    masterPropertiesListReponse.DataList = dataList;
+                    masterPropertiesListResponse.DataList = dataList;
                 }
             }
 
-            return masterPropertiesListReponse;
+            return masterPropertiesListResponse;
         }
 
         private MasterProperty CreateMasterPropertyOfRecipient(string languageCode)
@@ -698,7 +693,7 @@ namespace Melrotra.EdcServer.WindowsService.Wizard
             dataCollection.Tables[0].TableName = DataTableDefaultName;
             // Null text cells are replaced before serialization. Without this, DataSet.GetXml leaves
             // out null columns, so rows would have differing elements.
-            dataCollection = ValidateNullValueInDataTable(dataCollection);
+            dataCollection = ReplaceNullTextCellsWithEmptyStrings(dataCollection);
 
             if (responseFormat == WebMessageFormat.Xml)
             {
@@ -712,7 +707,7 @@ namespace Melrotra.EdcServer.WindowsService.Wizard
             }
         }
 
-        private DataSet ValidateNullValueInDataTable(DataSet dataCollection)
+        private DataSet ReplaceNullTextCellsWithEmptyStrings(DataSet dataCollection)
         {
             foreach (DataTable dataTable in dataCollection.Tables)
             {
