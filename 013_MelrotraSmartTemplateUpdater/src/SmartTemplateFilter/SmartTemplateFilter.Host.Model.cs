@@ -31,12 +31,12 @@ namespace Melrotra.SmartTemplateUpdater.SmartTemplateFilter
         {
             var parent = SmartTemplateFilterList.FirstOrDefault(x => x.IsParent);
 
-            var invisibleParentItems = SmartTemplateFilterList.Where(x => !x.IsParent).ToList();
+            var childItems = SmartTemplateFilterList.Where(x => !x.IsParent).ToList();
 
             // The parent was toggled, so its state is pushed to every child if any child differs.
-            if (smartTemplateFilterModel.IsParent && invisibleParentItems.Any(x => x.IsChecked != parent.IsChecked))
+            if (smartTemplateFilterModel.IsParent && childItems.Any(x => x.IsChecked != parent.IsChecked))
             {
-                foreach (var item in invisibleParentItems)
+                foreach (var item in childItems)
                 {
                     item.IsChecked = parent.IsChecked;
                 }
@@ -46,15 +46,15 @@ namespace Melrotra.SmartTemplateUpdater.SmartTemplateFilter
                 // A child was toggled. If the children are mixed, the parent becomes
                 // indeterminate. For example, with two of three children checked the parent
                 // becomes null.
-                if (invisibleParentItems.Count(x => x.IsChecked == true) < invisibleParentItems.Count
-                    && invisibleParentItems.Count(x => x.IsChecked != true) < invisibleParentItems.Count
+                if (childItems.Count(x => x.IsChecked == true) < childItems.Count
+                    && childItems.Count(x => x.IsChecked != true) < childItems.Count
                     && parent.IsChecked != null
                     && parent.IsChecked != smartTemplateFilterModel.IsChecked)
                 {
                     parent.IsChecked = null;
                 }
                 else if (parent.IsChecked == null
-                         && invisibleParentItems.Count(x => x.IsChecked == smartTemplateFilterModel.IsChecked) == invisibleParentItems.Count)
+                         && childItems.Count(x => x.IsChecked == smartTemplateFilterModel.IsChecked) == childItems.Count)
                 {
                     parent.IsChecked = smartTemplateFilterModel.IsChecked;
                 }

@@ -99,9 +99,9 @@ namespace Melrotra.SmartTemplateUpdater.SmartTemplates
         {
             // The group is matched case-insensitively. The template inside it must match Name and
             // FilePath exactly.
-            var sm = SmartTemplateList.FirstOrDefault(x => x.MasterTemplateName.ToLowerInvariant() == smartTemplate.MasterTemplateName.ToLowerInvariant());
-            if (sm == null) return;
-            var template = sm.SmartTemplateList.FirstOrDefault(x => x.Name == smartTemplate.Name && x.FilePath == smartTemplate.FilePath);
+            var masterTemplateGroup = SmartTemplateList.FirstOrDefault(x => x.MasterTemplateName.ToLowerInvariant() == smartTemplate.MasterTemplateName.ToLowerInvariant());
+            if (masterTemplateGroup == null) return;
+            var template = masterTemplateGroup.SmartTemplateList.FirstOrDefault(x => x.Name == smartTemplate.Name && x.FilePath == smartTemplate.FilePath);
             if (template != null)
             {
                 template.State = updateState;
