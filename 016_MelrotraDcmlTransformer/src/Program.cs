@@ -57,9 +57,9 @@ namespace Melrotra.DcmlTransformer
         private static ParsedArguments ParseCommandLineArguments(string[] args)
         {
             string outputFolder = null;
-            string intputFolder = null;
+            string inputFolder = null;
             var commandLineConfiguration = CommandLineParserConfigurator.Create()
-                .WithNamed("inputFolder", s => intputFolder = s).Required()
+                .WithNamed("inputFolder", s => inputFolder = s).Required()
                 .WithNamed("outputFolder", s => outputFolder = s).Required()
                 .BuildConfiguration();
             var commandLineParser = new CommandLineParser(commandLineConfiguration);
@@ -76,7 +76,7 @@ namespace Melrotra.DcmlTransformer
                 Environment.Exit((int)WorkState.Error);
             }
 
-            return new ParsedArguments((AbsoluteFolderPath)intputFolder, (AbsoluteFolderPath)outputFolder);
+            return new ParsedArguments((AbsoluteFolderPath)inputFolder, (AbsoluteFolderPath)outputFolder);
         }
 
         /// <summary>

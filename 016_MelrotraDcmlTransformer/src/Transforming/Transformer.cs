@@ -50,11 +50,10 @@ namespace Melrotra.DcmlTransformer.Transforming
         private static AbsoluteFilePath CalculateOutputFilePath(AbsoluteFolderPath inputFolder, AbsoluteFolderPath outputFolder, AbsoluteFilePath oscFilePath)
         {
             var oscFilenameWithoutExtension = Path.GetFileNameWithoutExtension(oscFilePath);
-            var outputFilePath = (AbsoluteFilePath)Path.Combine(
+            return (AbsoluteFilePath)Path.Combine(
                 Path.GetDirectoryName(oscFilePath)
                     .OptimisticDereference(x => x.Replace((string)inputFolder, (string)outputFolder)),
                 oscFilenameWithoutExtension + OutputFileExtension);
-            return outputFilePath;
         }
     }
 }
