@@ -23,8 +23,8 @@ namespace Melrotra
             var trimmedInput = inputString.Trim().ToLower();
             var trimmedPattern = patternString.Trim().ToLower();
 
-            var isPattern = Regex.Match(trimmedInput, trimmedPattern);
-            if (isPattern.Success)
+            var match = Regex.Match(trimmedInput, trimmedPattern);
+            if (match.Success)
             {
                 return true;
             }

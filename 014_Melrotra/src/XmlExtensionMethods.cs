@@ -274,13 +274,13 @@ namespace Melrotra
                 return defaultValue;
             }
 
-            bool value2;
-            if (!bool.TryParse(value, out value2))
+            bool parsedValue;
+            if (!bool.TryParse(value, out parsedValue))
             {
-                value2 = value != falseValueString;
+                parsedValue = value != falseValueString;
             }
 
-            return value2;
+            return parsedValue;
         }
 
         /// <summary>

@@ -118,13 +118,13 @@ namespace Melrotra.Compression
         /// </summary>
         public virtual XDocument ExtractFileAsXDocument(AbsoluteFilePath compressedFilePath, string relativePathInCompressedFile)
         {
-            var faultyFileContent = ExtractFile(compressedFilePath, relativePathInCompressedFile);
-            if (faultyFileContent == null)
+            var fileContent = ExtractFile(compressedFilePath, relativePathInCompressedFile);
+            if (fileContent == null)
             {
                 return null;
             }
 
-            using (var fileContentStream = new MemoryStream(faultyFileContent))
+            using (var fileContentStream = new MemoryStream(fileContent))
             {
                 return XDocument.Load(fileContentStream);
             }

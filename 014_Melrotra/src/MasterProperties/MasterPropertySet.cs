@@ -12,8 +12,7 @@ namespace Melrotra.MasterProperties
 			this.IdName = idName;
 			this.Active = active;
 			this.SelectedForOutput = selectedForOutput;
-			var local = masterProperties.ToList();
-			this.masterProperties = local;
+			this.masterProperties = masterProperties.ToList();
 		}
 
 		public virtual string IdName { get; private set; }

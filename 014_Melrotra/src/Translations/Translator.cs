@@ -69,13 +69,13 @@ namespace Melrotra.Translations
         {
             if (IsNewTranslationsKey(key))
             {
-                var translationForKeyIsMissing = new Dictionary<Language, string> { { language, translation } };
-                mergedTranslations.Add(key, translationForKeyIsMissing);
+                var translationsByLanguage = new Dictionary<Language, string> { { language, translation } };
+                mergedTranslations.Add(key, translationsByLanguage);
             }
             else if (IsNewLanguageTranslation(key, language))
             {
-                var translationsForKeyAndLanguageIsMissing = mergedTranslations[key];
-                translationsForKeyAndLanguageIsMissing.Add(language, translation);
+                var translationsForKey = mergedTranslations[key];
+                translationsForKey.Add(language, translation);
             }
         }
 

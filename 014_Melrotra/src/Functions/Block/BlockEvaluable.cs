@@ -34,9 +34,7 @@ namespace Melrotra.Functions.Block
             var filteredArgs = args
                 .Where(x => !string.IsNullOrEmpty(x));
 
-            string result = string.Join(separator, filteredArgs);
-
-            return result;
+            return string.Join(separator, filteredArgs);
         }
     }
 }

@@ -218,10 +218,10 @@ namespace Melrotra.Functions.Evaluating
 			// operators, variadic functions and functions.
 			constant.Rule = this.Empty;
 
-			foreach (var checker in this.constantDescriptors)
+			foreach (var constantDescriptor in this.constantDescriptors)
 			{
-				constant.Rule |= this.CreateConstantTerminal(checker);
-				punctuationList.Add(checker.Name);
+				constant.Rule |= this.CreateConstantTerminal(constantDescriptor);
+				punctuationList.Add(constantDescriptor.Name);
 			}
 		}
 
@@ -253,10 +253,10 @@ namespace Melrotra.Functions.Evaluating
 		{
 			binaryOperator.Rule = this.Empty;
 
-			foreach (var binaryOperatorChecker in this.binaryOperatorDescriptors)
+			foreach (var binaryOperatorDescriptor in this.binaryOperatorDescriptors)
 			{
-				binaryOperator.Rule |= CreateBinaryOperatorTerminal(binaryOperatorChecker, functionParameter);
-				punctuationList.Add(binaryOperatorChecker.Operator);
+				binaryOperator.Rule |= CreateBinaryOperatorTerminal(binaryOperatorDescriptor, functionParameter);
+				punctuationList.Add(binaryOperatorDescriptor.Operator);
 			}
 		}
 		
@@ -264,10 +264,10 @@ namespace Melrotra.Functions.Evaluating
 		{
 			function.Rule = this.Empty;
 
-			foreach (var checker in this.documentFunctionDescriptors)
+			foreach (var functionDescriptor in this.documentFunctionDescriptors)
 			{
-				this.CreateFunctionTerminalForName(function, functionParameter, checker);
-				this.CreateFunctionTerminalForAliases(function, functionParameter, checker);
+				this.CreateFunctionTerminalForName(function, functionParameter, functionDescriptor);
+				this.CreateFunctionTerminalForAliases(function, functionParameter, functionDescriptor);
 			}
 		}
 

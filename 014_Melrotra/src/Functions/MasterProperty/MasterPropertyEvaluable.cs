@@ -104,7 +104,7 @@ namespace Melrotra.Functions.MasterProperty
             // warning.
             if (foundMasterProperties.Count() > 1 && name.ToUpper() != RecipientMasterPropertyName)
             {
-                logger.LogAmbiguousValueForMasterPropertyFieldFound(name);
+                logger.LogAmbiguousMasterPropertyFound(name);
             }
         }
 

@@ -19,7 +19,7 @@ namespace Melrotra.Functions.MasterProperty
                 value);
         }
 
-        public static void LogAmbiguousValueForMasterPropertyFieldFound(this ILogger logger, string nameOfMasterProperty)
+        public static void LogAmbiguousMasterPropertyFound(this ILogger logger, string nameOfMasterProperty)
         {
             logger.Warn(
                 "Multiple entries for master property '{0}' found. Taking first found.",

@@ -39,12 +39,12 @@ namespace Melrotra.Functions.Operators
         }
 
         private static bool TryParseAsDecimalUsingInvariantCulture(
-            string leftOperandValue,
-            out decimal parsedLeftOperandValue)
+            string value,
+            out decimal parsedValue)
         {
             // Invariant culture means "1.5" is a decimal and "1,5" is not, whatever the current
             // culture.
-            return decimal.TryParse(leftOperandValue, NumberStyles.Number, CultureInfo.InvariantCulture, out parsedLeftOperandValue);
+            return decimal.TryParse(value, NumberStyles.Number, CultureInfo.InvariantCulture, out parsedValue);
         }
     }
 }

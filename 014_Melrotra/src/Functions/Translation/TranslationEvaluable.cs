@@ -11,7 +11,7 @@ namespace Melrotra.Functions.Translation
     public class TranslationEvaluable : Function, IEvaluable
     {
         private const int IndexOfKey = 0;
-        private const int IndexOfDefaultTranslation = 1;
+        private const int IndexOfLanguage = 1;
         private readonly ILanguageContext languageContext;
         private readonly ITranslator translator;
 
@@ -29,7 +29,7 @@ namespace Melrotra.Functions.Translation
             var key = Arguments.ElementAt(IndexOfKey).Evaluate();
 
             var language = LanguageIsProvided()
-                ? new Language(Arguments.ElementAt(IndexOfDefaultTranslation).Evaluate())
+                ? new Language(Arguments.ElementAt(IndexOfLanguage).Evaluate())
                 : languageContext.Language;
             
             return translator.Translate(key, language);

@@ -79,9 +79,9 @@ namespace Melrotra.IO.PathResolving
         /// </summary>
         public ResolveShortcutResult GetPath(string shortcut)
         {
-            var environmentFolderScutcutResolveResult = ResolveEnvironmentShortcut(shortcut);
-            return environmentFolderScutcutResolveResult.Resolved
-                       ? environmentFolderScutcutResolveResult
+            var environmentShortcutResult = ResolveEnvironmentShortcut(shortcut);
+            return environmentShortcutResult.Resolved
+                       ? environmentShortcutResult
                        : ResolveSpecialFolder(shortcut);
         }
 
