@@ -1,7 +1,7 @@
 namespace Melrotra.Solutions
 {
     /// <summary>
-    /// Empty marker class; the shown parsers neither reference nor construct it.
+    /// Empty base class; SolutionFileParser fills each public property of a derived container with its part.
     /// </summary>
     public class SolutionContainer
     {

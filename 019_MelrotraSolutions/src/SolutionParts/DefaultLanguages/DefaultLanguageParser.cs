@@ -13,7 +13,7 @@ namespace Melrotra.Solutions.SolutionParts.DefaultLanguages
         {
             get
             {
-                return 0;
+                return ParsingDependencies.None;
             }
         }
 

@@ -4,6 +4,7 @@ using Melrotra.IO.PathResolving;
 using Melrotra.IO.PathResolving.Resolving;
 using Melrotra.Solutions.SolutionParts.DataItems;
 using Melrotra.Solutions.SolutionParts.DataItems.Shortcuts;
+using Melrotra.Solutions.Loading;
 
 namespace Melrotra.Solutions.SolutionParts.LanguageDatabase
 {
@@ -22,7 +23,7 @@ namespace Melrotra.Solutions.SolutionParts.LanguageDatabase
 
         public int Dependencies
         {
-            get { return 1; }
+            get { return ParsingDependencies.DependsOnShortcuts; }
         }
 
         public object Parse(XDocument solutionFileDocument, string solutionLoadPath, string locationType)
@@ -30,16 +31,16 @@ namespace Melrotra.Solutions.SolutionParts.LanguageDatabase
             // Finds the OawDatabase data item with IDName Language; a missing item leaves
             // dataItemNode null for the path lookup below.
             var dataItemNode = solutionFileDocument.GetDataItemsOfType("OawDatabase").SingleOrDefault(dataItem => this.GetIdNameOfDataItemElement(dataItem) == "Language");
-            var tempDatabasePath = this.GetFullPathOfDataItemElement(dataItemNode, locationType);
+            var languageDatabasePath = this.GetFullPathOfDataItemElement(dataItemNode, locationType);
             // Falls back to location type 1, the default location, when the current location type
             // gives no path.
-            if (string.IsNullOrWhiteSpace(tempDatabasePath))
+            if (string.IsNullOrWhiteSpace(languageDatabasePath))
             {
-                tempDatabasePath = this.GetFullPathOfDataItemElement(dataItemNode, "1");
+                languageDatabasePath = this.GetFullPathOfDataItemElement(dataItemNode, SolutionLocations.Primary);
             }
 
             var pathResolver = this.pathResolverFactory.Create(this.environmentFolder, this.shortcutDataItems.Resolve().ToCustomShortcuts());
-            return new Melrotra.Solutions.SolutionParts.LanguageDatabase.LanguageDatabase(pathResolver.Resolve(tempDatabasePath).ResolvedPath.AsAbsoluteFilePath);
+            return new Melrotra.Solutions.SolutionParts.LanguageDatabase.LanguageDatabase(pathResolver.Resolve(languageDatabasePath).ResolvedPath.AsAbsoluteFilePath);
         }
     }
 }

@@ -42,7 +42,7 @@ namespace Melrotra.Solutions.SolutionParts.MasterProperties
         /// </summary>
         public int Dependencies
         {
-            get { return 2; }
+            get { return ParsingDependencies.DependsOnDatabaseDataItems; }
         }
 
         /// <summary>
@@ -65,9 +65,9 @@ namespace Melrotra.Solutions.SolutionParts.MasterProperties
             }
             
             var masterPropertyIdNameMappings = new MasterPropertyIdNameMappings();
-            var masterPropertySourceDefinition = this.masterPropertySourceDefinitionLoader.Load(masterPropertySourceDefinitionDataItem.AbsoluteFilePath);
+            var masterPropertySourceDefinitions = this.masterPropertySourceDefinitionLoader.Load(masterPropertySourceDefinitionDataItem.AbsoluteFilePath);
             
-            foreach (var masterPropertyDefinition in masterPropertySourceDefinition)
+            foreach (var masterPropertyDefinition in masterPropertySourceDefinitions)
             {
                 // Each definition's UId and Name become one mapping; duplicate UIds are kept as
                 // they are.

@@ -40,11 +40,11 @@ namespace Melrotra.Solutions.SolutionParts.PowerPointSmartContentThemes
         /// Missing element maps to string.Empty so the caller never sees null for a present
         /// ThemeDefinition.
         /// </summary>
-        private static string ValueOrEmptyString(this XElement shapeThemeElement)
+        private static string ValueOrEmptyString(this XElement element)
         {
-            if (shapeThemeElement != null)
+            if (element != null)
             {
-                return shapeThemeElement.Value;
+                return element.Value;
             }
             return string.Empty;
         }

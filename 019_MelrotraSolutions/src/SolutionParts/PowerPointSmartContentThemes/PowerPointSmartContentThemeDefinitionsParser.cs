@@ -6,7 +6,7 @@ namespace Melrotra.Solutions.SolutionParts.PowerPointSmartContentThemes
     {
         public int Dependencies
         {
-            get { return 0; }
+            get { return ParsingDependencies.None; }
         }
 
         public object Parse(XDocument solutionFileDocument, string solutionLoadPath, string locationType)

@@ -7,6 +7,7 @@ using Melrotra.IO.PathResolving;
 using Melrotra.IO.PathResolving.Resolving;
 using Melrotra.Solutions.SolutionParts.DataItems;
 using Melrotra.Solutions.SolutionParts.DataItems.Shortcuts;
+using Melrotra.Solutions.Loading;
 
 namespace Melrotra.Solutions.SolutionParts.QuickAccess
 {
@@ -35,7 +36,7 @@ namespace Melrotra.Solutions.SolutionParts.QuickAccess
 
         public int Dependencies
         {
-            get { return 1; }
+            get { return ParsingDependencies.DependsOnShortcuts; }
         }
 
         /// <summary>
@@ -79,7 +80,7 @@ namespace Melrotra.Solutions.SolutionParts.QuickAccess
 
                 if (string.IsNullOrWhiteSpace(quickAccessFilePath))
                 {
-                    quickAccessFilePath = GetFullPathOfDataItemElement(dataItemNode, "1");
+                    quickAccessFilePath = GetFullPathOfDataItemElement(dataItemNode, SolutionLocations.Primary);
                 }
             }
 

@@ -8,7 +8,7 @@ namespace Melrotra.Solutions.SolutionParts.Solution
 
         public int Dependencies
         {
-            get { return 0; }
+            get { return ParsingDependencies.None; }
         }
 
         /// <summary>

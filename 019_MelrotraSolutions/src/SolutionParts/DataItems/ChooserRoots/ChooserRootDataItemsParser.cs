@@ -4,6 +4,7 @@ using Appccelerate.IO;
 using Melrotra.IO.PathResolving;
 using Melrotra.IO.PathResolving.Resolving;
 using Melrotra.Solutions.SolutionParts.DataItems.Shortcuts;
+using Melrotra.Solutions.Loading;
 
 namespace Melrotra.Solutions.SolutionParts.DataItems.ChooserRoots
 {
@@ -33,7 +34,7 @@ namespace Melrotra.Solutions.SolutionParts.DataItems.ChooserRoots
 
         public int Dependencies
         {
-            get { return 1; }
+            get { return ParsingDependencies.DependsOnShortcuts; }
         }
 
         public object Parse(XDocument solutionFileDocument, string solutionLoadPath, string locationType)
@@ -53,7 +54,7 @@ namespace Melrotra.Solutions.SolutionParts.DataItems.ChooserRoots
                 if (string.IsNullOrWhiteSpace(fullPath))
                 {
                     fullPath = GetFullPathOfDataItemElement(
-                        chooserRootDataItem, "1");
+                        chooserRootDataItem, SolutionLocations.Primary);
                 }
 
                 AbsolutePath absolutePath = this.pathResolverFactory.Create(

@@ -4,6 +4,7 @@ using Appccelerate.IO;
 using Melrotra.IO.PathResolving;
 using Melrotra.IO.PathResolving.Resolving;
 using Melrotra.Solutions.SolutionParts.DataItems.Shortcuts;
+using Melrotra.Solutions.Loading;
 
 namespace Melrotra.Solutions.SolutionParts.DataItems.Databases
 {
@@ -33,7 +34,7 @@ namespace Melrotra.Solutions.SolutionParts.DataItems.Databases
 
         public int Dependencies
         {
-            get { return 1; }
+            get { return ParsingDependencies.DependsOnShortcuts; }
         }
 
         public object Parse(XDocument solutionFileDocument, string solutionLoadPath, string locationType)
@@ -49,7 +50,7 @@ namespace Melrotra.Solutions.SolutionParts.DataItems.Databases
                 if (string.IsNullOrWhiteSpace(fullPath))
                 {
                     fullPath = GetFullPathOfDataItemElement(
-                        databaseDataItem, "1");
+                        databaseDataItem, SolutionLocations.Primary);
                 }
 
                 // Each path is resolved to an absolute file path through the shortcuts and the

@@ -5,6 +5,7 @@ using Melrotra.IO.PathResolving;
 using Melrotra.IO.PathResolving.Resolving;
 using Melrotra.Logging;
 using Melrotra.Solutions.SolutionParts.DataItems.Shortcuts;
+using Melrotra.Solutions.Loading;
 
 namespace Melrotra.Solutions.SolutionParts.DataItems.PowerPointRibbons
 {
@@ -39,7 +40,7 @@ namespace Melrotra.Solutions.SolutionParts.DataItems.PowerPointRibbons
 
         public int Dependencies
         {
-            get { return 1; }
+            get { return ParsingDependencies.DependsOnShortcuts; }
         }
 
         public object Parse(XDocument solutionFileDocument, string solutionLoadPath, string locationType)
@@ -70,7 +71,7 @@ namespace Melrotra.Solutions.SolutionParts.DataItems.PowerPointRibbons
             var ribbonPath = (ShortcutPath) GetFullPathOfDataItemElement(ribbonDataItemRoot, locationType);
             // An empty path for the requested location type falls back to location type "1".
             if (string.IsNullOrWhiteSpace(ribbonPath.Value))
-                ribbonPath = (ShortcutPath) GetFullPathOfDataItemElement(ribbonDataItemRoot, "1");
+                ribbonPath = (ShortcutPath) GetFullPathOfDataItemElement(ribbonDataItemRoot, SolutionLocations.Primary);
 
             // A new resolver is built on each call from the current shortcuts and the environment
             // folder.

@@ -1,5 +1,6 @@
 using System.Xml.Linq;
 using Appccelerate.IO;
+using Melrotra.Solutions.Loading;
 
 namespace Melrotra.Solutions.SolutionParts.DataItems.Shortcuts
 {
@@ -20,7 +21,7 @@ namespace Melrotra.Solutions.SolutionParts.DataItems.Shortcuts
 
         public int Dependencies
         {
-            get { return 0; }
+            get { return ParsingDependencies.None; }
         }
 
         public object Parse(XDocument solutionFileDocument, string solutionLoadPath, string locationType)
@@ -38,7 +39,7 @@ namespace Melrotra.Solutions.SolutionParts.DataItems.Shortcuts
                 if (string.IsNullOrWhiteSpace(fullPath))
                 {
                     fullPath = GetPathWithResolvedRelativeSolutionFolderPath(
-                        solutionLoadPath, "1", shortcutDataItem);
+                        solutionLoadPath, SolutionLocations.Primary, shortcutDataItem);
                 }
 
                 shortcutDataItems.ModifiableShortcuts.Add(new ShortcutDataItem(idName, (ShortcutPath)fullPath));

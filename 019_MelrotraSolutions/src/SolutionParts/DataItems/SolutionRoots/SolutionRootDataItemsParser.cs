@@ -4,6 +4,7 @@ using Melrotra.IO;
 using Melrotra.IO.PathResolving;
 using Melrotra.IO.PathResolving.Resolving;
 using Melrotra.Solutions.SolutionParts.DataItems.Shortcuts;
+using Melrotra.Solutions.Loading;
 namespace Melrotra.Solutions.SolutionParts.DataItems.SolutionRoots
 {
     public class SolutionRootDataItemsParser : DataItemParser, ISolutionPartParser<ISolutionRootDataItems>
@@ -24,7 +25,7 @@ namespace Melrotra.Solutions.SolutionParts.DataItems.SolutionRoots
         }
 
 
-        public int Dependencies => 1;
+        public int Dependencies => ParsingDependencies.DependsOnShortcuts;
 
         
         /// <summary>
@@ -46,7 +47,7 @@ namespace Melrotra.Solutions.SolutionParts.DataItems.SolutionRoots
                 // location type "1".
                 if (string.IsNullOrWhiteSpace(pathToSolutionRoot))
                 {
-                    pathToSolutionRoot = GetFullPathOfDataItemElement(solutionRootElement, "1");
+                    pathToSolutionRoot = GetFullPathOfDataItemElement(solutionRootElement, SolutionLocations.Primary);
                 }
                 
                 // The resolver is rebuilt per root from the current shortcut items, so shortcut

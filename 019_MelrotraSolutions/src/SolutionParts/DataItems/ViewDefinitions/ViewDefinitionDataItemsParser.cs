@@ -18,7 +18,7 @@ namespace Melrotra.Solutions.SolutionParts.DataItems.ViewDefinitions
         }
 
 
-        public int Dependencies => 3;
+        public int Dependencies => ParsingDependencies.DependsOnSolutionRootDataItem;
 
 
         /// <summary>

@@ -8,6 +8,7 @@ using Melrotra.IO.PathResolving;
 using Melrotra.IO.PathResolving.Resolving;
 using Melrotra.Logging;
 using Melrotra.Solutions.SolutionParts.DataItems.Shortcuts;
+using Melrotra.Solutions.Loading;
 namespace Melrotra.Solutions.SolutionParts.DataItems.WordRibbons
 {
     [UsedImplicitly]
@@ -35,7 +36,7 @@ namespace Melrotra.Solutions.SolutionParts.DataItems.WordRibbons
         }
 
 
-        public int Dependencies => 1;
+        public int Dependencies => ParsingDependencies.DependsOnShortcuts;
 
 
         /// <summary>
@@ -64,16 +65,16 @@ namespace Melrotra.Solutions.SolutionParts.DataItems.WordRibbons
                 return null;
             }
 
-            var pathToWordRibbonDatabase = (ShortcutPath)GetFullPathOfDataItemElement(ribbonDataItemElement, locationType);
+            var ribbonPath = (ShortcutPath)GetFullPathOfDataItemElement(ribbonDataItemElement, locationType);
 
             // A blank path for the requested location type falls back to the one stored for
             // location type "1", as for the other data items.
-            if (string.IsNullOrWhiteSpace(pathToWordRibbonDatabase.Value))
+            if (string.IsNullOrWhiteSpace(ribbonPath.Value))
             {
-                pathToWordRibbonDatabase = (ShortcutPath)GetFullPathOfDataItemElement(ribbonDataItemElement, "1");
+                ribbonPath = (ShortcutPath)GetFullPathOfDataItemElement(ribbonDataItemElement, SolutionLocations.Primary);
             }
 
-            return pathResolverFactory.Create(environmentFolder, shortcutDataItems.Resolve().ToCustomShortcuts()).Resolve((string)pathToWordRibbonDatabase).ResolvedPath.AsAbsoluteFolderPath;
+            return pathResolverFactory.Create(environmentFolder, shortcutDataItems.Resolve().ToCustomShortcuts()).Resolve((string)ribbonPath).ResolvedPath.AsAbsoluteFolderPath;
         }
     }
 }

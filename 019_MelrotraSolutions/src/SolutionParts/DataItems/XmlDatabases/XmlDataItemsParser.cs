@@ -4,6 +4,7 @@ using Melrotra.IO;
 using Melrotra.IO.PathResolving;
 using Melrotra.IO.PathResolving.Resolving;
 using Melrotra.Solutions.SolutionParts.DataItems.Shortcuts;
+using Melrotra.Solutions.Loading;
 namespace Melrotra.Solutions.SolutionParts.DataItems.XmlDatabases
 {
     public class XmlDataItemsParser : DataItemParser, ISolutionPartParser<IXmlDataItems>
@@ -24,7 +25,7 @@ namespace Melrotra.Solutions.SolutionParts.DataItems.XmlDatabases
         }
         
 
-        public int Dependencies => 1;
+        public int Dependencies => ParsingDependencies.DependsOnShortcuts;
 
 
         /// <summary>
@@ -46,7 +47,7 @@ namespace Melrotra.Solutions.SolutionParts.DataItems.XmlDatabases
                 // location type "1" is used instead.
                 if (string.IsNullOrWhiteSpace(pathToXmlDatabase))
                 {
-                    pathToXmlDatabase = GetFullPathOfDataItemElement(xmlDatabaseElement, "1");
+                    pathToXmlDatabase = GetFullPathOfDataItemElement(xmlDatabaseElement, SolutionLocations.Primary);
                 }
                 
                 // A resolver is built for each item from the current shortcut items, so shortcut

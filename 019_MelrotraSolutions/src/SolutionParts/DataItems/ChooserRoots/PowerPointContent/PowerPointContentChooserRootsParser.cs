@@ -5,6 +5,7 @@ using Appccelerate.IO;
 using Melrotra.IO.PathResolving;
 using Melrotra.IO.PathResolving.Resolving;
 using Melrotra.Solutions.SolutionParts.DataItems.Shortcuts;
+using Melrotra.Solutions.Loading;
 
 namespace Melrotra.Solutions.SolutionParts.DataItems.ChooserRoots.PowerPointContent
 {
@@ -34,7 +35,7 @@ namespace Melrotra.Solutions.SolutionParts.DataItems.ChooserRoots.PowerPointCont
 
         public int Dependencies
         {
-            get { return 1; }
+            get { return ParsingDependencies.DependsOnShortcuts; }
         }
 
         public object Parse(XDocument solutionFileDocument, string solutionLoadPath, string locationType)
@@ -60,7 +61,7 @@ namespace Melrotra.Solutions.SolutionParts.DataItems.ChooserRoots.PowerPointCont
                     if (string.IsNullOrWhiteSpace(fullPath))
                     {
                         fullPath = GetFullPathOfDataItemElement(
-                            chooserRootDataItem, "1");
+                            chooserRootDataItem, SolutionLocations.Primary);
                     }
 
                     AbsolutePath absolutePath = this.pathResolverFactory.Create(

@@ -34,7 +34,7 @@ namespace Melrotra.Solutions.SolutionParts.DataItems.Databases.MasterProperties
 
         public int Dependencies
         {
-            get { return 2; }
+            get { return ParsingDependencies.DependsOnDatabaseDataItems; }
         }
 
         public object Parse(XDocument solutionFileDocument, string solutionLoadPath, string locationType)

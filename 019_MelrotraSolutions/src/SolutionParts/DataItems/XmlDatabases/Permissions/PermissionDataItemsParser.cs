@@ -26,7 +26,7 @@ namespace Melrotra.Solutions.SolutionParts.DataItems.XmlDatabases.Permissions
         }
 
 
-        public int Dependencies => 2;
+        public int Dependencies => ParsingDependencies.DependsOnXmlDataItems;
 
 
         /// <summary>
