@@ -87,12 +87,12 @@ namespace Melrotra.Documents
                 // example, width 100 on a 200×100 pt image gives height 50.
                 if (heightScaleRatio == null && !IsValidInput(widthScaleRatio))
                 {
-                    height = (float)(width * imageHeightInPoints / imageWidthInPoints);
+                    height = width * imageHeightInPoints / imageWidthInPoints;
                 }
 
                 else if (heightScaleRatio.Equals(float.MinValue) && widthScaleRatio == null)
                 {
-                    width = (float)(height * imageWidthInPoints / imageHeightInPoints);
+                    width = height * imageWidthInPoints / imageHeightInPoints;
                 }
 
                 else if (!IsValidInput(heightScaleRatio) && IsValidInput(widthScaleRatio))

@@ -21,10 +21,10 @@ namespace Melrotra.Documents.ContentDocumentFunctions
     {
       // Evaluation happens before the document is changed, so a failing evaluation leaves the
       // marker run in place.
-      var evaluatedTextBetweenBuildingBlocks = functionEvaluator.Evaluate(functionWithInsertionInDocument.Function);
+      var evaluatedValue = functionEvaluator.Evaluate(functionWithInsertionInDocument.Function);
 
       WriteEvaluatedValueToDocumentAtSpecifiedPosition(asposeDocument,
-                                                       evaluatedTextBetweenBuildingBlocks,
+                                                       evaluatedValue,
                                                        functionWithInsertionInDocument.InsertionPosition);
 
       // The marker run is removed only after the builder has written the value in front of it.

@@ -34,11 +34,11 @@ namespace Melrotra.Documents.DataEndpoints.Mappings
         private ConditionalMapping<TDataEndpoint, TIdentifier> CreateConditionalMapping(XElement match)
         {
             // A missing source or condition child becomes an empty string rather than failing.
-            var sourceName = ReadElementValueDefaultStringEmpty(match, descriptor.SourceElementTag);
+            var source = ReadElementValueDefaultStringEmpty(match, descriptor.SourceElementTag);
             var condition = ReadElementValueDefaultStringEmpty(match, descriptor.ConditionElementTag);
             var sequenceNumber = ReadSequenceNumberDefaultDescriptorDefault(match);
 
-            return new ConditionalMapping<TDataEndpoint, TIdentifier>(descriptor.CreateDataEndpoint(match, sourceName), condition, sequenceNumber);
+            return new ConditionalMapping<TDataEndpoint, TIdentifier>(descriptor.CreateDataEndpoint(match, source), condition, sequenceNumber);
         }
 
         private static string ReadElementValueDefaultStringEmpty(XElement match, string elementTag)

@@ -64,7 +64,7 @@ namespace Melrotra.Documents.DataEndpoints.Mappings
             // Both texts are resolved before the condition is checked, so text functions in the
             // source run even when the mapping is then skipped.
             string conditionValue = textFunctionReplacer.ReplaceIn(conditionalMapping.Condition);
-            string responsibilityValue = textFunctionReplacer.ReplaceIn(conditionalMapping.DataEndpoint.Source);
+            string sourceValue = textFunctionReplacer.ReplaceIn(conditionalMapping.DataEndpoint.Source);
 
             // An empty or whitespace-only condition counts as true; only a non-empty value that is
             // not true skips the update.
@@ -73,7 +73,7 @@ namespace Melrotra.Documents.DataEndpoints.Mappings
                 return;
             }
 
-            modifier.Update(conditionalMapping.DataEndpoint.Identifier, responsibilityValue);
+            modifier.Update(conditionalMapping.DataEndpoint.Identifier, sourceValue);
         }
 
         private void RaiseProcessingEvent(IStatementProcessingEvent processingEvent)

@@ -20,14 +20,14 @@ namespace Melrotra.Documents.DataEndpoints.Mappings
         /// </summary>
         public virtual IConditionalDataEndpointMappingUpdater Get(ConditionalMapping mapping)
         {
-            var untypedRuleBasedConditionalDataEndpointMapping = this.resolutionRoot.Get(
+            var untypedUpdater = this.resolutionRoot.Get(
                 typeof(IConditionalDataEndpointMappingUpdater<,>).MakeGenericType(mapping.GetType().GenericTypeArguments),
                 new TypeMatchingConstructorArgument(mapping.GetType(), (context, target) => {
                    return mapping;
                 })
             );
             // Returns null when the resolved updater does not implement the non-generic interface.
-            return untypedRuleBasedConditionalDataEndpointMapping as IConditionalDataEndpointMappingUpdater;
+            return untypedUpdater as IConditionalDataEndpointMappingUpdater;
         }
     }
 }

@@ -32,8 +32,7 @@ namespace Melrotra.Documents.DocumentFunctions.Date
             // without a default the result is empty.
             if (string.IsNullOrEmpty(dateValueArgument))
             {
-                dateValueArgument = EvaluateDateDefaultValueOfValue();
-                return dateValueArgument;
+                return EvaluateDateDefaultValueOfValue();
             }
 
             // The output pattern always comes from the translation, never from an argument.

@@ -22,7 +22,7 @@ namespace Melrotra.Documents.DocumentFunctions.SharePointMetaData
         {
             // Takes the first argument, which the descriptor's single one-parameter signature
             // guarantees is present.
-            var property = Arguments.ElementAt(0).Evaluate();
+            var property = Arguments.ElementAt(IndexOfPropertyArgument).Evaluate();
             return sharePointMetadataReader.Read(property);
         }
     }

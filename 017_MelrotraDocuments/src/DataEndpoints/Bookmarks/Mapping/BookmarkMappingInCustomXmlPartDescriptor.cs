@@ -15,7 +15,7 @@ namespace Melrotra.Documents.DataEndpoints.Bookmarks.Mapping
 
     public string SequenceNumberAttributeName => "SequenceNumber";
 
-    public int DefaultSequenceNumber => 7;
+    public int DefaultSequenceNumber => BookmarkMappingInCustomXmlPartConstants.DefaultSequenceNumber;
 
     public XElement CreateXElement(Bookmark dataEndpoint) => new(
       "Bookmark",

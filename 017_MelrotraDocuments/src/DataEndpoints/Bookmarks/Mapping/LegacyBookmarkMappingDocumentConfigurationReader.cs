@@ -26,7 +26,7 @@ namespace Melrotra.Documents.DataEndpoints.Bookmarks.Mapping
         var mapping = new Bookmark(mappingXElement.TargetNameAttribute(), mappingXElement.SourceElementValue());
         // Legacy mappings carry no condition or order, so each gets the OnReceiveData condition
         // and sequence number 7, the same as the bookmark descriptor default.
-        mappings.Add(new ConditionalMapping<Bookmark, NameDataEndpointIdentifier>(mapping, "[[OnReceiveData()]]", 7));
+        mappings.Add(new ConditionalMapping<Bookmark, NameDataEndpointIdentifier>(mapping, "[[OnReceiveData()]]", BookmarkMappingInCustomXmlPartConstants.DefaultSequenceNumber));
       }
 
       return mappings;

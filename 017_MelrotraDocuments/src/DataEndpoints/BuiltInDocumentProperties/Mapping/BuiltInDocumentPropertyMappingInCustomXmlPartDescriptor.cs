@@ -17,7 +17,7 @@ namespace Melrotra.Documents.DataEndpoints.BuiltInDocumentProperties.Mapping
         /// Used when a mapping element has no SequenceNumber attribute; the legacy reader uses the
         /// same value, 0.
         /// </summary>
-        public int DefaultSequenceNumber => 0;
+        public int DefaultSequenceNumber => BuiltInDocumentPropertyMappingInCustomXmlPartConstants.DefaultSequenceNumber;
 
         public XElement CreateXElement( BuiltInDocumentProperty dataEndpoint )
         {

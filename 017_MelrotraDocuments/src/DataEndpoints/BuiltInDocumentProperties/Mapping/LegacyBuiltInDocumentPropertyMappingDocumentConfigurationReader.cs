@@ -26,7 +26,7 @@ namespace Melrotra.Documents.DataEndpoints.BuiltInDocumentProperties.Mapping
                 // BuiltInDocumentPropertyMappingInCustomXmlPartDescriptor.DefaultSequenceNumber;
                 // the condition "[[OnReceiveData()]]" stands in for the condition that legacy
                 // configuration does not have.
-                conditionalMappings.Add( new ConditionalMapping<BuiltInDocumentProperty, NameDataEndpointIdentifier>( builtInDocumentProperty, "[[OnReceiveData()]]", 0 ) );
+                conditionalMappings.Add( new ConditionalMapping<BuiltInDocumentProperty, NameDataEndpointIdentifier>( builtInDocumentProperty, "[[OnReceiveData()]]", BuiltInDocumentPropertyMappingInCustomXmlPartConstants.DefaultSequenceNumber ) );
             }
 
             return conditionalMappings;

@@ -17,7 +17,7 @@ namespace Melrotra.Documents.DataEndpoints.ContentControlTitles.Mapping
         /// Used when a mapping element has no SequenceNumber attribute; the legacy reader uses the
         /// same value, 9.
         /// </summary>
-        public int DefaultSequenceNumber => 9;
+        public int DefaultSequenceNumber => ContentControlTitleMappingInCustomXmlPartConstants.DefaultSequenceNumber;
 
         public XElement CreateXElement( ContentControlTitle dataEndpoint )
         {

@@ -27,7 +27,7 @@ namespace Melrotra.Documents.DataEndpoints.ContentControlTitles.Mapping
                 // ContentControlTitleMappingInCustomXmlPartDescriptor.DefaultSequenceNumber, so a
                 // legacy mapping is ordered like a current mapping that has no SequenceNumber
                 // attribute.
-                conditionalMappings.Add( new ConditionalMapping<ContentControlTitle, NameDataEndpointIdentifier>( new ContentControlTitle( name, value ), "[[OnReceiveData()]]", 9 ) );
+                conditionalMappings.Add( new ConditionalMapping<ContentControlTitle, NameDataEndpointIdentifier>( new ContentControlTitle( name, value ), "[[OnReceiveData()]]", ContentControlTitleMappingInCustomXmlPartConstants.DefaultSequenceNumber ) );
             }
 
             return conditionalMappings;

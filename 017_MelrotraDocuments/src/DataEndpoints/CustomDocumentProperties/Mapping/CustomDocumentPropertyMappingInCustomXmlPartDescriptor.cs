@@ -17,7 +17,7 @@ namespace Melrotra.Documents.DataEndpoints.CustomDocumentProperties.Mapping
         /// Used when a mapping element has no SequenceNumber attribute; the legacy reader uses the
         /// same value, 1.
         /// </summary>
-        public int DefaultSequenceNumber => 1;
+        public int DefaultSequenceNumber => CustomDocumentPropertyMappingInCustomXmlPartConstants.DefaultSequenceNumber;
 
         public XElement CreateXElement( CustomDocumentProperty dataEndpoint )
         {

@@ -25,7 +25,7 @@ namespace Melrotra.Documents.DataEndpoints.CustomDocumentProperties.Mapping
                 // Legacy mappings have no condition of their own, so each one gets the fixed
                 // "[[OnReceiveData()]]" condition and sequence number 1, the same default the
                 // custom XML part descriptor uses.
-                conditionalMappings.Add( new ConditionalMapping<CustomDocumentProperty, NameDataEndpointIdentifier>( customDocumentProperty, "[[OnReceiveData()]]", 1 ) );
+                conditionalMappings.Add( new ConditionalMapping<CustomDocumentProperty, NameDataEndpointIdentifier>( customDocumentProperty, "[[OnReceiveData()]]", CustomDocumentPropertyMappingInCustomXmlPartConstants.DefaultSequenceNumber ) );
             }
 
             return conditionalMappings;

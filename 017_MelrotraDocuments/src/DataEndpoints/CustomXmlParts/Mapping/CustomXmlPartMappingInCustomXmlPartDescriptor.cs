@@ -14,10 +14,7 @@ namespace Melrotra.Documents.DataEndpoints.CustomXmlParts.Mapping
         public string SourceElementTag { get; } = "Formula";
         public string ConditionElementTag { get; } = "Condition";
         public string SequenceNumberAttributeName { get; } = "SequenceNumber";
-        /// <summary>
-        /// Sequence number 2, the lowest of the three endpoint descriptors shown.
-        /// </summary>
-        public int DefaultSequenceNumber { get; } = 2;
+        public int DefaultSequenceNumber { get; } = MelrotraCustomXmlPartMappingInCustomXmlPartConstants.DefaultSequenceNumber;
 
         public XElement CreateXElement(CustomXmlPart dataEndpoint)
         {

@@ -32,7 +32,7 @@ namespace Melrotra.Documents.DataEndpoints.CustomXmlParts.Mapping
 
                 // Fixed condition "[[OnReceiveData()]]" and sequence 2, the same default as the
                 // newer descriptor, so legacy and new entries sort alike.
-                mappings.Add(new ConditionalMapping<CustomXmlPart, XPathDataEndpointIdentifier>(customXmlPart, "[[OnReceiveData()]]", 2));
+                mappings.Add(new ConditionalMapping<CustomXmlPart, XPathDataEndpointIdentifier>(customXmlPart, "[[OnReceiveData()]]", MelrotraCustomXmlPartMappingInCustomXmlPartConstants.DefaultSequenceNumber));
             }
             return mappings;
         }

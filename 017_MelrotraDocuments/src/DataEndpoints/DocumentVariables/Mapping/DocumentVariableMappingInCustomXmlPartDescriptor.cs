@@ -19,7 +19,7 @@ namespace Melrotra.Documents.DataEndpoints.DocumentVariables.Mapping
         /// Sequence number 3 puts document variables between custom XML parts (2) and master
         /// properties (4).
         /// </summary>
-        public int DefaultSequenceNumber { get; } = 3;
+        public int DefaultSequenceNumber { get; } = DocumentVariableMappingInCustomXmlPartConstants.DefaultSequenceNumber;
 
         public XElement CreateXElement(DocumentVariable dataEndpoint)
         {

@@ -31,7 +31,7 @@ namespace Melrotra.Documents.DataEndpoints.DocumentVariables.Mapping
                 // Legacy entries carry no condition or order, so each gets "[[OnReceiveData()]]"
                 // and sequence 3, the same as
                 // DocumentVariableMappingInCustomXmlPartDescriptor.DefaultSequenceNumber.
-                mappings.Add(new ConditionalMapping<DocumentVariable, NameDataEndpointIdentifier>(documentVariable, "[[OnReceiveData()]]", 3));
+                mappings.Add(new ConditionalMapping<DocumentVariable, NameDataEndpointIdentifier>(documentVariable, "[[OnReceiveData()]]", DocumentVariableMappingInCustomXmlPartConstants.DefaultSequenceNumber));
             }
 
             return mappings;

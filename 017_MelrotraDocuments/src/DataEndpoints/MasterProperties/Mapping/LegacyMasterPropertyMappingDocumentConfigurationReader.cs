@@ -32,7 +32,7 @@ namespace Melrotra.Documents.DataEndpoints.MasterProperties.Mapping
                 // Legacy entries have no condition, so each one gets the fixed condition
                 // "[[OnReceiveData()]]" and sequence number 4, the same default as the custom XML
                 // part descriptor.
-                mappings.Add(new ConditionalMapping<MasterProperty, MasterPropertyDataEndpointIdentifier>(masterProperty, "[[OnReceiveData()]]", 4));
+                mappings.Add(new ConditionalMapping<MasterProperty, MasterPropertyDataEndpointIdentifier>(masterProperty, "[[OnReceiveData()]]", MasterPropertyMappingInCustomXmlPartConstants.DefaultSequenceNumber));
             }
 
             return mappings;

@@ -18,7 +18,7 @@ namespace Melrotra.Documents.DataEndpoints.MasterProperties.Mapping
         /// Master property mappings get sequence number 4, after custom XML parts (2) and document
         /// variables (3).
         /// </summary>
-        public int DefaultSequenceNumber { get; } = 4;
+        public int DefaultSequenceNumber { get; } = MasterPropertyMappingInCustomXmlPartConstants.DefaultSequenceNumber;
 
         public XElement CreateXElement(MasterProperty dataEndpoint)
         {

@@ -21,7 +21,7 @@ namespace Melrotra.Documents.DataEndpoints.Media.Mapping
         /// <summary>
         /// Used when a stored mapping has no SequenceNumber attribute.
         /// </summary>
-        public int DefaultSequenceNumber => 6;
+        public int DefaultSequenceNumber => MediaMappingInCustomXmlPartConstants.DefaultSequenceNumber;
 
         public XElement CreateXElement(Media dataEndpoint)
         {

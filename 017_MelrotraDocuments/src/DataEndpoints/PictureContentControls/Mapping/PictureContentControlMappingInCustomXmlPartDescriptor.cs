@@ -23,7 +23,7 @@ namespace Melrotra.Documents.DataEndpoints.PictureContentControls.Mapping
         /// Used when a stored mapping has no SequenceNumber attribute; here it is 8, against 5 for
         /// SharePoint metadata and 6 for media.
         /// </summary>
-        public int DefaultSequenceNumber => 8;
+        public int DefaultSequenceNumber => PictureContentControlMappingInCustomXmlPartConstants.DefaultSequenceNumber;
 
         public XElement CreateXElement(PictureContentControl dataEndpoint)
         {

@@ -20,7 +20,7 @@ namespace Melrotra.Documents.DataEndpoints.RichTextContentControls.Mapping
     /// Used when a mapping element carries no sequence number; bookmarks default to 7, so rich text
     /// controls default one lower.
     /// </summary>
-    public int DefaultSequenceNumber => 6;
+    public int DefaultSequenceNumber => RichTextContentControlMappingInCustomXmlPartConstants.DefaultSequenceNumber;
 
     /// <summary>
     /// The element name and the TargetName attribute must match what CreateDataEndpoint reads back.

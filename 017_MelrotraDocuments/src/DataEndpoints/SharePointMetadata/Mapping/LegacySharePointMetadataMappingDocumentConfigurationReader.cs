@@ -28,7 +28,7 @@ namespace Melrotra.Documents.DataEndpoints.SharePointMetadata.Mapping
                 // The older format has no condition or sequence number, so every mapping gets the
                 // fixed condition "[[OnReceiveData()]]" and sequence number 5, matching
                 // DefaultSequenceNumber of the current format.
-                conditionalMappings.Add(new ConditionalMapping<SharePointMetadata, NameDataEndpointIdentifier>(sharePointMetadata, "[[OnReceiveData()]]", 5));
+                conditionalMappings.Add(new ConditionalMapping<SharePointMetadata, NameDataEndpointIdentifier>(sharePointMetadata, "[[OnReceiveData()]]", SharePointMetadataMappingInCustomXmlPartConstants.DefaultSequenceNumber));
             }
 
             return conditionalMappings;

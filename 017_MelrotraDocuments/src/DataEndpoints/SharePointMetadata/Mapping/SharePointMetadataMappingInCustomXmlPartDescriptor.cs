@@ -22,7 +22,7 @@ namespace Melrotra.Documents.DataEndpoints.SharePointMetadata.Mapping
         /// <summary>
         /// Used when a stored mapping has no SequenceNumber attribute.
         /// </summary>
-        public int DefaultSequenceNumber => 5;
+        public int DefaultSequenceNumber => SharePointMetadataMappingInCustomXmlPartConstants.DefaultSequenceNumber;
 
         public XElement CreateXElement(SharePointMetadata dataEndpoint)
         {

@@ -1,7 +1,7 @@
 namespace Melrotra.Documents.DataEndpoints.Views.Mapping
 {
     /// <summary>
-    /// Has no TargetName attribute constant, unlike the other endpoint types shown here.
+    /// Has no TargetName attribute constant, unlike the other endpoint types.
     /// </summary>
     public static class ViewMappingInCustomXmlPartConstants
     {

@@ -13,7 +13,7 @@ namespace Melrotra.Documents.DataEndpoints.Views.Mapping
 
         public string SequenceNumberAttributeName => "SequenceNumber";
 
-        public int DefaultSequenceNumber => 0;
+        public int DefaultSequenceNumber => ViewMappingInCustomXmlPartConstants.DefaultSequenceNumber;
 
         public XElement CreateXElement( View dataEndpoint )
         {

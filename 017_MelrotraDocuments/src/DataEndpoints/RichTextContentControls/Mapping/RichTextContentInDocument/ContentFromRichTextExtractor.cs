@@ -29,7 +29,7 @@ namespace Melrotra.Documents.DataEndpoints.RichTextContentControls.Mapping.RichT
     /// </summary>
     private static Document ExtractContentContainingContentOfFirstRichTextContentControl(Document source)
     {
-      var firstRichTextContentControl = GetFirstRichTextContentControlsOrNull(source);
+      var firstRichTextContentControl = GetFirstRichTextContentControlOrNull(source);
       if (firstRichTextContentControl == null)
       {
         return new Document();
@@ -41,29 +41,29 @@ namespace Melrotra.Documents.DataEndpoints.RichTextContentControls.Mapping.RichT
     /// <summary>
     /// The default body content is removed first so the result holds only the imported nodes.
     /// </summary>
-    private static Document CreateDocumentContainingContentsFromRichTextContentControl(StructuredDocumentTag richTextContentControls)
+    private static Document CreateDocumentContainingContentsFromRichTextContentControl(StructuredDocumentTag richTextContentControl)
     {
-      var bookmarkDocument = new Document();
-      bookmarkDocument.FirstSection.Body.RemoveAllChildren();
-      CompositeNode target = bookmarkDocument.FirstSection.Body;
-      if (richTextContentControls.Level == MarkupLevel.Inline)
+      var extractedDocument = new Document();
+      extractedDocument.FirstSection.Body.RemoveAllChildren();
+      CompositeNode target = extractedDocument.FirstSection.Body;
+      if (richTextContentControl.Level == MarkupLevel.Inline)
       {
-        var paragraph = new Paragraph(bookmarkDocument);
-        bookmarkDocument.FirstSection.Body.AppendChild(paragraph);
+        var paragraph = new Paragraph(extractedDocument);
+        extractedDocument.FirstSection.Body.AppendChild(paragraph);
         target = paragraph;
       }
-      foreach (Node childNode in richTextContentControls.ChildNodes)
+      foreach (Node childNode in richTextContentControl.ChildNodes)
       {
         // Nodes must be imported before they can be appended, because they belong to another
         // document.
-        var childNodeClone = bookmarkDocument.ImportNode(childNode, true);
+        var childNodeClone = extractedDocument.ImportNode(childNode, true);
         target.AppendChild(childNodeClone);
       }
 
-      return bookmarkDocument;
+      return extractedDocument;
     }
 
-    private static StructuredDocumentTag GetFirstRichTextContentControlsOrNull(Document document)
+    private static StructuredDocumentTag GetFirstRichTextContentControlOrNull(Document document)
     {
       // Searches deeply in document order, so a nested rich text control can be found when no
       // earlier one exists.
