@@ -264,7 +264,7 @@ namespace Melrotra.Documents
         /// <returns>The value of the document variable. The value has some replaced characters, such as new lines.</returns>
         public static string GetDocumentVariableValue(this Document document, string variableName)
         {
-            string documentValue = document.Variables.Contains(variableName) ? (String)document.Variables[variableName] : String.Empty;
+            string documentValue = document.Variables.Contains(variableName) ? document.Variables[variableName] : String.Empty;
 
             return String.IsNullOrEmpty(documentValue) ? documentValue : ReplacedCharacterOfDocumentVariable.Aggregate(documentValue, (current, character) => current.Replace(character, String.Empty));
         }
@@ -403,7 +403,7 @@ namespace Melrotra.Documents
                                 if (doubleQuoteIndex >= 0)
                                 {
                                     string propertyName = propertyGroupAndNameText.Substring(propertyGroup.Length + 1, doubleQuoteIndex - propertyGroup.Length - 1);
-                                    string formlaTargetName = SmartTemplateManagerAppShortcut + propertyGroup + "." + propertyName;
+                                    string formulaTargetName = SmartTemplateManagerAppShortcut + propertyGroup + "." + propertyName;
                                     
                                     string propertyFormula = string.Empty;
                                     
@@ -416,7 +416,7 @@ namespace Melrotra.Documents
                                         propertyFormula = string.Format(NormalMasterPropertyFormulaPattern, propertyGroup, propertyName);
                                     }
 
-                                    formulas += string.Format(CustomDocumentPropertyPattern, formlaTargetName, propertyFormula);                                    
+                                    formulas += string.Format(CustomDocumentPropertyPattern, formulaTargetName, propertyFormula);                                    
                                 }
                             }
                         }
@@ -466,7 +466,7 @@ namespace Melrotra.Documents
             PrepareContentFile(contentDocument, bookmarkName);
 
             //initializes the Smart Content Insert Container.
-            ISmartContentInserter smartContentInserter = CreateContentInsert(smartContentInserterFactory, templateDocument);
+            ISmartContentInserter smartContentInserter = CreateContentInserter(smartContentInserterFactory, templateDocument);
 
             var newContentData = new SmartContentData(contentDocument, bookmarkName, InsertionMethod.Replace, InsertionFormatting.WordDefault, Enumerable.Empty<NamedValue>());
 
@@ -476,7 +476,7 @@ namespace Melrotra.Documents
 
             templateDocument.RestoreSectionBreaks(savedSectionBreaks);
 
-            CheckContentInsertedResult(templateDocument);
+            RemoveContentAndSectionBookmarks(templateDocument);
 
             string templateProperties = templateDocument.GetDocumentVariableValue(TemplatePropertiesDefinitionTemplateVariable);
             string contentPropertyString = contentDocument.GetDocumentVariableValue(TemplatePropertiesInsertedObjectsVariable);
@@ -512,7 +512,7 @@ namespace Melrotra.Documents
 
                     string oldInsertedDocumentPropertySearchPattern = String.Format(MergedInsertedObjectsSearchPattern, documentPropertyNameString);
 
-                    var oldInsertedDocumentProperty = (XElement)templateDefinition.XPathSelectElement(oldInsertedDocumentPropertySearchPattern);
+                    var oldInsertedDocumentProperty = templateDefinition.XPathSelectElement(oldInsertedDocumentPropertySearchPattern);
 
                     /*replace the existing template Inserted Object*/
 
@@ -666,7 +666,7 @@ namespace Melrotra.Documents
                             {                             
                                 XElement profile = element?.Parent;
 
-                                //task-OWDA0080518: for outputting client information with the same pattern.
+                                // Reads the default profile type so client information is output with the same pattern.
                                 var defaultTypeString = string.Empty;
                                 if (profile != null && profile.Descendants(TypeProperty).FirstOrDefault() != null)
                                 {
@@ -729,7 +729,7 @@ namespace Melrotra.Documents
                                 }
 
                                 string oawItemIdentifierString = profile.GetAttributeFromXPath(xpath, attributeKey);                                  
-                                documentPropertyProfile.Items.GetTemplateDefinitionProfileItem(objectTypeString, objectNameString, oawItemIdentifierString, oawFormatTagString);                                
+                                documentPropertyProfile.Items.AddTemplateDefinitionProfileItemIfMissing(objectTypeString, objectNameString, oawItemIdentifierString, oawFormatTagString);                                
                             }
 
                             string documentPropertyProfileWritingText = string.Empty;
@@ -813,7 +813,7 @@ namespace Melrotra.Documents
 
             string protectionTypeString = propertiesXmlString.GetElement(ProtectionTypeProperty);
 
-            ProtectionType actionLogProtectionType = string.IsNullOrEmpty(protectionTypeString) ? ProtectionType.NoProtection : (ProtectionType)Enum.Parse(typeof(ProtectionType), protectionTypeString);
+            ProtectionType storedProtectionType = string.IsNullOrEmpty(protectionTypeString) ? ProtectionType.NoProtection : (ProtectionType)Enum.Parse(typeof(ProtectionType), protectionTypeString);
 
             ProtectionType protectionTypeData = string.IsNullOrEmpty(protectionTypeString)? ProtectionType.NoProtection: (ProtectionType)Enum.Parse(typeof(ProtectionType), protectionTypeString);
 
@@ -877,9 +877,9 @@ namespace Melrotra.Documents
 
                     if (propertiesXmlString.Contains(ProtectionTypeProperty + ColonEqual))
                     {
-                        if (actionLogProtectionType != protectionType)
+                        if (storedProtectionType != protectionType)
                         {
-                            propertiesXmlString = propertiesXmlString.Replace($"{ProtectionTypeProperty}{ColonEqual}{actionLogProtectionType.GetHashCode()}", $"{ProtectionTypeProperty}{ColonEqual}{protectionType.GetHashCode()}");
+                            propertiesXmlString = propertiesXmlString.Replace($"{ProtectionTypeProperty}{ColonEqual}{storedProtectionType.GetHashCode()}", $"{ProtectionTypeProperty}{ColonEqual}{protectionType.GetHashCode()}");
                         }
                     }
                     else
@@ -959,7 +959,7 @@ namespace Melrotra.Documents
 
         public static string SimpleEncode(string targetText, int shift)
         {
-            return HandleSampleEncodingOrDecoding(targetText, shift);
+            return HandleSimpleEncodingOrDecoding(targetText, shift);
         }
 
         /// <summary>
@@ -971,10 +971,10 @@ namespace Melrotra.Documents
         /// <returns>Decoded string</returns>
         public static string SimpleDecode(string targetText, int shift)
         {
-            return HandleSampleEncodingOrDecoding(targetText, shift, false);
+            return HandleSimpleEncodingOrDecoding(targetText, shift, false);
         }
 
-        private static ISmartContentInserter CreateContentInsert(ISmartContentInserterFactory smartContentInserterFactory, Document document)
+        private static ISmartContentInserter CreateContentInserter(ISmartContentInserterFactory smartContentInserterFactory, Document document)
         {
             var documentDependency = new RuntimeContainerDependency<Document>(() => document);
 
@@ -1003,7 +1003,7 @@ namespace Melrotra.Documents
             }
         }
 
-        private static void CheckContentInsertedResult(Document templateDocument)
+        private static void RemoveContentAndSectionBookmarks(Document templateDocument)
         {
             //remove the bookmark which is inserting
             var bookmarkNames = new List<string>();
@@ -1082,7 +1082,7 @@ namespace Melrotra.Documents
             return profile;
         }
 
-        private static void GetTemplateDefinitionProfileItem(this ICollection<DocumentPropertyProfileItem> itemList, string itemType, string name, string field, string formatTag)
+        private static void AddTemplateDefinitionProfileItemIfMissing(this ICollection<DocumentPropertyProfileItem> itemList, string itemType, string name, string field, string formatTag)
         {
             if (!itemList.Any(docPropItem => docPropItem.HasSameKey(itemType, name)))
             {
@@ -1102,7 +1102,7 @@ namespace Melrotra.Documents
         /// <param name="shift">Number of Unicode character set characters to move the values.</param>
         /// <param name="isEncoding">True for Encoding, False for Decoding.</param>
         /// <returns>A simply encoded or decoded string.</returns>
-        private static string HandleSampleEncodingOrDecoding(string targetText, int shift, bool isEncoding = true)
+        private static string HandleSimpleEncodingOrDecoding(string targetText, int shift, bool isEncoding = true)
         {
             var bytes = Encoding.ASCII.GetBytes(targetText);
             for (var i = 0; i < bytes.Length; i++)

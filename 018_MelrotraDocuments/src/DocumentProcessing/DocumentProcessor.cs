@@ -604,12 +604,12 @@ namespace Melrotra.Documents.DocumentProcessing
                 RuntimeContainerDependency<Document> documentDependency,
                 ITextFunctionReplacer textFunctionReplacer,
                 MasterPropertySetsHost masterPropertySetsHost,
-                IRichTextContentInDocumentLoader clonedRichTextContentInDocumentLoader)
+                IRichTextContentInDocumentLoader richTextContentInDocumentLoader)
             {
                 DocumentDependency = documentDependency;
                 TextFunctionReplacer = textFunctionReplacer;
                 MasterPropertySetsHost = masterPropertySetsHost;
-                RichTextContentInDocumentLoader = clonedRichTextContentInDocumentLoader;
+                RichTextContentInDocumentLoader = richTextContentInDocumentLoader;
             }
 
             public RuntimeContainerDependency<Document> DocumentDependency { get; private set; }

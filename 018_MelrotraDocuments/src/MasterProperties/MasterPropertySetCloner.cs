@@ -26,7 +26,7 @@ namespace Melrotra.Documents.MasterProperties
 			var clonedProperties = new List<MasterProperty>();
 			foreach (var masterProperty in set.MasterProperties)
 			{
-				MasterProperty clonedMasterProperty = CloneMasterPropertyField(masterProperty);
+				MasterProperty clonedMasterProperty = CloneMasterProperty(masterProperty);
 				clonedProperties.Add(clonedMasterProperty);
 			}
 
@@ -35,7 +35,7 @@ namespace Melrotra.Documents.MasterProperties
 			return new MasterPropertySet(set.IdName, set.Active, set.SelectedForOutput, clonedProperties);
 		}
 
-		private static MasterProperty CloneMasterPropertyField(MasterProperty property)
+		private static MasterProperty CloneMasterProperty(MasterProperty property)
 		{
 			var clonedFields = new List<MasterPropertyField>();
 			foreach (var masterPropertyField in property.Fields)

@@ -33,9 +33,8 @@ namespace Melrotra.Documents.SectionFormats
 
         private static SectionOrientation ReadSectionOrientation(PageSetup pageSetup)
         {
-            var sectionOrientation = pageSetup.Orientation == Orientation.Portrait ?
+            return pageSetup.Orientation == Orientation.Portrait ?
                 SectionOrientation.Portrait : SectionOrientation.Landscape;
-            return sectionOrientation;
         }
     }
 }

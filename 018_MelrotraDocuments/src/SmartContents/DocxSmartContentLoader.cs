@@ -71,8 +71,7 @@ namespace Melrotra.Documents.SmartContents
         private Document LoadDocument(AbsoluteFilePath smartContentPath)
         {
             var file = this.fileSystem.LoadFrom(smartContentPath);
-            var document = this.asposeDocumentLoader.LoadFrom(file);
-            return document;
+            return this.asposeDocumentLoader.LoadFrom(file);
         }
     }
 }

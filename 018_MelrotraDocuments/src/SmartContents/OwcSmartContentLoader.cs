@@ -78,8 +78,7 @@ namespace Melrotra.Documents.SmartContents
         private Document LoadContentDocumentInCorrectLanguage(AbsoluteFilePath smartContentPath, Optional<Language> languageOfContent)
         {
             var targetLanguage = this.IdentifyLanguageOfContent(languageOfContent);
-            var contentDocument = this.smartContentExtractor.Load(smartContentPath, targetLanguage);
-            return contentDocument;
+            return this.smartContentExtractor.Load(smartContentPath, targetLanguage);
         }
 
         private static string ReadInsertionBookmarkFromMetadata(SmartContentMetadata smartContentMetadata)
@@ -88,9 +87,9 @@ namespace Melrotra.Documents.SmartContents
             // the metadata. Any other value yields null.
             switch (smartContentMetadata.InsertionPosition)
             {
-                case 1:
+                case InsertionPosition.DocumentEnd:
                     return "3ece8cc607844e6e9e08e100f41de785";
-                case 2:
+                case InsertionPosition.Bookmark:
                     return smartContentMetadata.InsertionBookmark;
                 default:
                     return null;

@@ -69,9 +69,9 @@ namespace Melrotra.Documents.SmartContents
             {
                 foreach (var pictureContentControl in pictureContentControls)
                 {
-                    var heigthRation = this.ConvertScaleRatio(picture.HeightScaleRation);
-                    var widthRation = this.ConvertScaleRatio(picture.WidthScaleRation);
-                    pictureContentControl.SetImageContent(image, heigthRation, widthRation);
+                    var heightRatio = this.ConvertScaleRatio(picture.HeightScaleRation);
+                    var widthRatio = this.ConvertScaleRatio(picture.WidthScaleRation);
+                    pictureContentControl.SetImageContent(image, heightRatio, widthRatio);
                 }
             }
             catch (InvalidPictureException)

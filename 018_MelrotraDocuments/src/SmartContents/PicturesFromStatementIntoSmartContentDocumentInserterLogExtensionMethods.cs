@@ -20,9 +20,7 @@ namespace Melrotra.Documents.SmartContents
         /// </summary>
         public static string FormatNoMatchingPictureContentControl(string idOfContent, string pictureContentControlTag)
         {
-            var message = $"Picture with Tag `{pictureContentControlTag}` could not be inserted into Smart content with id `{idOfContent}` because there is no matching PictureContentControl.";
-
-            return message;
+            return $"Picture with Tag `{pictureContentControlTag}` could not be inserted into Smart content with id `{idOfContent}` because there is no matching PictureContentControl.";
         }
 
         public static void LogPictureCannotBeLoaded(this ILogger logger, string idOfContent, string pictureContentControlTag, string pictureSource)
@@ -36,9 +34,7 @@ namespace Melrotra.Documents.SmartContents
         /// </summary>
         public static string FormatPictureCannotBeLoaded(string idOfContent, string pictureContentControlTag, string pictureSource)
         {
-            var message = $"Picture with Tag `{pictureContentControlTag}` could not be inserted into Smart content with id `{idOfContent}` because the picture could not be loaded from `{pictureSource}`.";
-
-            return message;
+            return $"Picture with Tag `{pictureContentControlTag}` could not be inserted into Smart content with id `{idOfContent}` because the picture could not be loaded from `{pictureSource}`.";
         }
 
         public static void LogPictureIsInvalid(this ILogger logger, string idOfContent, string pictureContentControlTag, string pictureSource)
@@ -48,9 +44,7 @@ namespace Melrotra.Documents.SmartContents
 
         public static string FormatPictureIsInvalid(string idOfContent, string pictureContentControlTag, string pictureSource)
         {
-            var message = $"Picture with Tag `{pictureContentControlTag}` could not be inserted into Smart content with id `{idOfContent}` because the picture at `{pictureSource}` is invalid.";
-
-            return message;
+            return $"Picture with Tag `{pictureContentControlTag}` could not be inserted into Smart content with id `{idOfContent}` because the picture at `{pictureSource}` is invalid.";
         }
     }
 }

@@ -37,25 +37,19 @@ namespace Melrotra.Documents.SmartContents
 
         public static string FormatSmartContentCannotBeFound(string idOfContent)
         {
-            var message = $"Smart content with id `{idOfContent}` cannot be found.";
-
-            return message;
+            return $"Smart content with id `{idOfContent}` cannot be found.";
         }
 
         public static string FormatSmartContentLoaderCannotBeSelected(string idOfContent, AbsoluteFilePath smartContentPath)
         {
             // The path is written as its full absolute string so the log shows which file was
             // picked.
-            var message = $"Loader for smart content with id `{idOfContent}` and path `{(string)(AbsolutePath)smartContentPath}` cannot be selected.";
-
-            return message;
+            return $"Loader for smart content with id `{idOfContent}` and path `{(string)(AbsolutePath)smartContentPath}` cannot be selected.";
         }
 
         public static string FormatDataForSmartContentCannotBeLoaded(string idOfContent, AbsoluteFilePath smartContentPath)
         {
-            var message = $"Data for smart content with id `{idOfContent}` and path `{(string)(AbsolutePath)smartContentPath}` cannot be loaded.";
-
-            return message;
+            return $"Data for smart content with id `{idOfContent}` and path `{(string)(AbsolutePath)smartContentPath}` cannot be loaded.";
         }
 
         /// <summary>
@@ -64,16 +58,12 @@ namespace Melrotra.Documents.SmartContents
         /// </summary>
         public static string FormatSmartContentWithInsertionPositionDocumentStart(string idOfContent)
         {
-            var message = $"Smart content with id `{idOfContent}` defines unsupported insertion position `DocumentStart`.";
-
-            return message;
+            return $"Smart content with id `{idOfContent}` defines unsupported insertion position `DocumentStart`.";
         }
 
         public static string FormatExceptionOfSmartContentLoading(string idOfContent)
         {
-            var message = $"Exception occurred when loading smart content with id `{idOfContent}`.";
-
-            return message;
+            return $"Exception occurred when loading smart content with id `{idOfContent}`.";
         }
     }
 }

@@ -67,7 +67,7 @@ namespace Melrotra.Documents.Templates
 
             // Unlike the smart loader there is no null check here, so Templ.dot and the
             // OawTemplateProperties variable must exist in the package.
-            string weSteps = TemplateExtensionMethods.GetTemplateProperty(asposeDocumentLoader.LoadFrom(templDot).Variables[MasterTemplateContentLoader.TemplatePropertiesVariable], "WizardSteps");
+            string wizardSteps = TemplateExtensionMethods.GetTemplateProperty(asposeDocumentLoader.LoadFrom(templDot).Variables[MasterTemplateContentLoader.TemplatePropertiesVariable], "WizardSteps");
 
             List<File> otherFiles = new List<File>();
             foreach (string pattern in MasterTemplateContentLoader.OtherFilesPattern)
@@ -88,7 +88,7 @@ namespace Melrotra.Documents.Templates
                 EmptyDoc = emptyDoc,
                 Props = props,
                 TemplDot = templDot,
-                DocumentWizardSteps = weSteps,
+                DocumentWizardSteps = wizardSteps,
                 OtherFiles = otherFiles
             };
         }

@@ -74,10 +74,10 @@ namespace Melrotra.Documents.Templates
 
             // The wizard steps stay empty when the package has no Templ.dot, because without it
             // there is no document to read the variable from.
-            string weSteps = string.Empty;
+            string wizardSteps = string.Empty;
             if (templDot != null)
             {
-                weSteps = TemplateExtensionMethods.GetTemplateProperty(asposeDocumentLoader.LoadFrom(templDot).Variables[SmartTemplateContentLoader.TemplatePropertiesVariable], "WizardSteps");
+                wizardSteps = TemplateExtensionMethods.GetTemplateProperty(asposeDocumentLoader.LoadFrom(templDot).Variables[SmartTemplateContentLoader.TemplatePropertiesVariable], "WizardSteps");
             }
 
             var contentFolder = zipFileExtractor.ExtractFilesMatchingPattern(templateLocation, SmartTemplateContentLoader.ContentFolderPattern).ToList();
@@ -101,7 +101,7 @@ namespace Melrotra.Documents.Templates
                 Props_3 = props3,
                 Scriptor = scriptor,
                 TemplDot = templDot,
-                DocumentWizardSteps = weSteps,
+                DocumentWizardSteps = wizardSteps,
                 ContentFolder = contentFolder,
                 TemplatesFolder = templateFolder,
                 OtherFiles = otherFiles

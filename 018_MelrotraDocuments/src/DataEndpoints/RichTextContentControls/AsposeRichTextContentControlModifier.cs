@@ -78,12 +78,12 @@ namespace Melrotra.Documents.DataEndpoints.RichTextContentControls
         {
             // Only the body of the first section is copied; later sections and the headers are
             // dropped. A document with no sections makes First throw.
-            var headerNodes = contentDocument.Sections.Cast<Section>().First().Body.OfType<Node>();
-            foreach (var headerNode in headerNodes)
+            var bodyNodes = contentDocument.Sections.Cast<Section>().First().Body.OfType<Node>();
+            foreach (var bodyNode in bodyNodes)
             {
                 // Nodes must be imported into the target document before they can be added to it.
-                var importedHeaderNode = this.document.Value.ImportNode(headerNode, true);
-                richTextContentControl.ChildNodes.Add(importedHeaderNode);
+                var importedBodyNode = this.document.Value.ImportNode(bodyNode, true);
+                richTextContentControl.ChildNodes.Add(importedBodyNode);
             }
         }
 
@@ -91,8 +91,8 @@ namespace Melrotra.Documents.DataEndpoints.RichTextContentControls
         {
             // Assumes the control sits inside a section; otherwise the cast yields null and
             // reading the page setup throws.
-            Section asposePageSetup = (Section)richTextContentControl.GetAncestor(NodeType.Section);
-            return this.asposeSectionFormatReader.Read(asposePageSetup.PageSetup);
+            Section section = (Section)richTextContentControl.GetAncestor(NodeType.Section);
+            return this.asposeSectionFormatReader.Read(section.PageSetup);
         }
     }
 }

@@ -71,14 +71,14 @@ namespace Melrotra.Documents.DataEndpoints.SharePointMetadata
             }
             var sharePointMetadataDoc = sharePointMetadataCustomXmlPart.SharePointPropertiesDocument();
             var sharePointMetadataElements = sharePointMetadataDoc.SharePointPropertiesElements().ToList();
-            string encodedPropertyname = XmlLocalNameEncoder.Encode(property);
-            var currentPropertyName = sharePointMetadataElements.FirstOrDefault(x => x.Name.LocalName.Equals(encodedPropertyname));
-            if (currentPropertyName == null)
+            string encodedPropertyName = XmlLocalNameEncoder.Encode(property);
+            var propertyElement = sharePointMetadataElements.FirstOrDefault(x => x.Name.LocalName.Equals(encodedPropertyName));
+            if (propertyElement == null)
             {
                 return string.Empty; 
             }
 
-            return currentPropertyName.Value; 
+            return propertyElement.Value; 
         }
     }
 }

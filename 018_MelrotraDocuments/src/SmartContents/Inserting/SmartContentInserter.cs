@@ -138,8 +138,8 @@ namespace Melrotra.Documents.SmartContents.Inserting
 
         private static bool BookmarkMissingInDocument(Document targetDocument, string bookmarkName)
         {
-            var bookmarkExists = targetDocument.GetBookmarkIn(bookmarkName);
-            return bookmarkExists == null;
+            var bookmark = targetDocument.GetBookmarkIn(bookmarkName);
+            return bookmark == null;
         }
 
         private void InsertPseudoBookmarksAtEndOfDocument(string endOfDocumentPseudoBookmarkName)

@@ -66,8 +66,8 @@ namespace Melrotra.Documents.SmartContents.Inserting
 				// section are inserted, since whole sections cannot go inside a cell.
 				if (bookmark.AreStartAndEndInSameCell())
 				{
-					var bookmarkStartParagraph = this.MoveBookmarkEndToNewParagraph(bookmark);
-					this.InsertContentOfBodyOfFirstSectionOfContentDocumentBeforeBookmarkEndParagraph(bookmarkStartParagraph);
+					var bookmarkEndParagraph = this.MoveBookmarkEndToNewParagraph(bookmark);
+					this.InsertContentOfBodyOfFirstSectionOfContentDocumentBeforeBookmarkEndParagraph(bookmarkEndParagraph);
 				}
 				else
 				{
@@ -98,8 +98,8 @@ namespace Melrotra.Documents.SmartContents.Inserting
 
 				if (bookmark.AreStartAndEndInSameCell())
 				{
-					var bookmarkStartParagraph = this.MoveBookmarkEndToNewParagraph(bookmark);
-					this.InsertContentOfBodyOfFirstSectionOfContentDocumentBeforeBookmarkEndParagraph(bookmarkStartParagraph);
+					var bookmarkEndParagraph = this.MoveBookmarkEndToNewParagraph(bookmark);
+					this.InsertContentOfBodyOfFirstSectionOfContentDocumentBeforeBookmarkEndParagraph(bookmarkEndParagraph);
 				}
 				else if (bookmark.AreStartAndEndInTableCellButNotSameCell())
 				{
@@ -291,7 +291,7 @@ namespace Melrotra.Documents.SmartContents.Inserting
 			{
 				// Taken before insertion: after the loop this is still the paragraph before the
 				// first inserted one.
-				var firstInsertedParagraph = (Paragraph)bookmarkEndParagraph.PreviousSibling;
+				var paragraphBeforeInsertedContent = (Paragraph)bookmarkEndParagraph.PreviousSibling;
 
 				foreach (var contentParagraph in this.contentDocument.Sections.Cast<Section>().First().Body.OfType<Paragraph>())
 				{
@@ -303,7 +303,7 @@ namespace Melrotra.Documents.SmartContents.Inserting
 				// inserted text.
 				MergeIntoPreviousParagraph(bookmarkEndParagraph);
 
-				MergeIntoNextParagraph(firstInsertedParagraph);
+				MergeIntoNextParagraph(paragraphBeforeInsertedContent);
 			}
 
 			/// <summary>
@@ -312,7 +312,6 @@ namespace Melrotra.Documents.SmartContents.Inserting
 			/// </summary>
 			private void MergeBookmarkStartIntoFirstTableIfRequired()
 			{
-				// Bug fix #126497: Empty paragraph left after insert!
 				var bookmarkStart = this.targetDocument.Range.Bookmarks[this.insertionBookmark].BookmarkStart;
 
 				var parentOfBookmarkStart = bookmarkStart.ParentNode;
@@ -370,13 +369,13 @@ namespace Melrotra.Documents.SmartContents.Inserting
 					return;
 				}
 
-				var previousNodeOfBookmark = paragraph.GetPreviousNodeAs<CompositeNode>();
-				if (previousNodeOfBookmark == null || previousNodeOfBookmark is Table)
+				var previousNodeOfParagraph = paragraph.GetPreviousNodeAs<CompositeNode>();
+				if (previousNodeOfParagraph == null || previousNodeOfParagraph is Table)
 				{
 					return;
 				}
 
-				previousNodeOfBookmark.AppendChildrenOfSourceAndRemoveSource(paragraph);
+				previousNodeOfParagraph.AppendChildrenOfSourceAndRemoveSource(paragraph);
 			}
 
 			private static void MoveBookmarkStartToFirstTableCell(BookmarkStart bookmarkStart, Table table)
@@ -477,7 +476,7 @@ namespace Melrotra.Documents.SmartContents.Inserting
 
 			private static void RemoveBlankParagraph(Paragraph paragraph)
 			{
-				// Bug fix #125334: Empty paragraph left after insert!
+				// Removes the empty paragraph that insertion can leave behind.
 				if (paragraph.ChildNodes.Count == 0)
 				{
 					paragraph.Remove();

@@ -249,9 +249,7 @@ namespace Melrotra.Documents.Templates.Loading
             // The file loader is chosen from the full location and returns the template bytes for
             // the language. Aspose then turns those bytes into a Document.
             var documentAsByteArray = this.ExtractTemplateAsByteArray(templateFilePath, language);
-            var document = this.asposeDocumentLoader.LoadFrom(documentAsByteArray);
-
-            return document;
+            return this.asposeDocumentLoader.LoadFrom(documentAsByteArray);
         }
 
         private byte[] ExtractTemplateAsByteArray(AbsoluteFilePath templateLocation, Language language)

@@ -44,7 +44,7 @@ public class AsposeContentControlTitleModifier : IValueCallbackDataEndpointModif
 		{
 			// The callback runs once per control with that control's own section format, so
 			// controls in differently oriented sections can get different titles.
-			var valueResult = valueCallback.Invoke(this.GetSectionOrientation(contentControl));
+			var valueResult = valueCallback.Invoke(this.GetSectionFormat(contentControl));
 			if (valueResult.Evaluated)
 			{
 				contentControl.Title = valueResult.Value;
@@ -52,7 +52,7 @@ public class AsposeContentControlTitleModifier : IValueCallbackDataEndpointModif
 		}
 	}
 
-	private SectionFormat GetSectionOrientation(StructuredDocumentTag contentControl)
+	private SectionFormat GetSectionFormat(StructuredDocumentTag contentControl)
 	{
 		var section = (Section)contentControl.GetAncestor(NodeType.Section);
 		return this.asposeSectionFormatReader.Read(section.PageSetup);
