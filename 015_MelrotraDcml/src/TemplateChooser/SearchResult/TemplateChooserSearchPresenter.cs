@@ -39,7 +39,6 @@ namespace Melrotra.Dcml.TemplateChooser.SearchResult
         private readonly IAsyncWorker asynchronousWorker;
         private IEnumerable<ChooserRootDataItem> chooserRoots;
         private string[] itemsFilter;
-        private bool searchRunning;
         private string pendingSearchString;
         public TemplateChooserSearchPresenter(ITemplateChooserSearchViewModel templateChooserSearchViewModel,
             ITemplateChooserItemFactory templateChooserItemFactory, ISearchStringParser searchStringParser,
@@ -97,14 +96,13 @@ namespace Melrotra.Dcml.TemplateChooser.SearchResult
             if(!string.IsNullOrEmpty(searchString))
             {
                 RaiseUpdateSearchStatus(SearchStatus.SearchInProgress);
-                if(searchRunning)
+                if(asynchronousWorker.IsBusy)
                 {
                     pendingSearchString = searchString;
                     asynchronousWorker.CancelAsync();
                 }
                 else
                 {
-                    searchRunning = true;
                     asynchronousWorker.RunWorkerAsync(searchString);
                 }
             }
@@ -186,7 +184,6 @@ namespace Melrotra.Dcml.TemplateChooser.SearchResult
                 asynchronousWorker.RunWorkerAsync(nextSearchString);
                 return;
             }
-            searchRunning = false;
             RaiseUpdateSearchStatus(SearchStatus.SearchFinished);
         }
 
