@@ -287,6 +287,7 @@ namespace Melrotra.SmartTemplateUpdater.MasterTemplates
         private void VerifyCheckState()
         {
             bool? state = null;
+            int firstEnabledIndex = this.Children.FindIndex(c => c.IsEnabled);
 
             // Disabled children are skipped so they cannot make the parent indeterminate. For
             // example, three enabled children with true, false, true give null at the second
@@ -299,7 +300,7 @@ namespace Melrotra.SmartTemplateUpdater.MasterTemplates
                 }
 
                 bool? current = this.Children[i].IsChecked;
-                if (i == this.Children.FindIndex(c => c.IsEnabled))
+                if (i == firstEnabledIndex)
                 {
                     state = current;
                 }
