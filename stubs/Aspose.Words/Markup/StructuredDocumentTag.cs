@@ -76,7 +76,14 @@ namespace Aspose.Words.Markup
             set => XmlOrder.Set(Properties, new W.SdtAlias { Val = value ?? string.Empty }, XmlOrder.SdtProperties);
         }
 
-        public MarkupLevel Level => level == NodeLevel.Other ? MarkupLevel.Unknown : (MarkupLevel)System.Enum.Parse(typeof(MarkupLevel), level.ToString());
+        public MarkupLevel Level => level switch
+        {
+            NodeLevel.Inline => MarkupLevel.Inline,
+            NodeLevel.Block => MarkupLevel.Block,
+            NodeLevel.Cell => MarkupLevel.Cell,
+            NodeLevel.Row => MarkupLevel.Row,
+            _ => MarkupLevel.Unknown,
+        };
 
         public SdtType SdtType
         {
