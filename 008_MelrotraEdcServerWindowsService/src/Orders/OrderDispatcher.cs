@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Threading.Tasks.Dataflow;
 using System.Xml.Linq;
 using Appccelerate.EventBroker;
@@ -29,17 +30,17 @@ using Appccelerate.Events;
 namespace Melrotra.EdcServer.WindowsService.Orders
 {
     /// <summary>
-    /// Runs one instruction: loads the solution under a process-wide lock, preprocesses the
-    /// instruction, then feeds each statement to a parallel ActionBlock. The instruction is marked
-    /// finished only from the block's completion continuation, or marked as errored if setup
-    /// throws.
+    /// Runs one instruction under a process-wide lock: loads the solution, preprocesses the
+    /// instruction, then feeds each statement to a parallel ActionBlock and waits until they are
+    /// handled. The instruction is marked finished only from the block's completion continuation,
+    /// or marked as errored if setup throws.
     /// </summary>
     public class OrderDispatcher : IOrderDispatcher
     {
         /// <summary>
         /// Static, so it is shared by every dispatcher instance. Loading fills the injected
-        /// solution container and the translations, and two instructions loading at the same time
-        /// would mix their data.
+        /// solution container and the translations, which the documents read while they are
+        /// built, and two instructions running at the same time would mix their data.
         /// </summary>
         private static readonly object SolutionLoaderLock = new object();
 
@@ -125,9 +126,9 @@ namespace Melrotra.EdcServer.WindowsService.Orders
         }
 
         /// <summary>
-        /// Returns as soon as every statement has been posted. The documents are processed
-        /// afterwards on the block's worker tasks, so a failure during document processing never
-        /// reaches the catch in Dispatch.
+        /// Returns once every posted statement has been handled. The documents are processed on
+        /// the block's worker tasks, whose failures are caught there, so a failure during document
+        /// processing never reaches the catch in Dispatch.
         /// </summary>
         private void ProcessInstruction(string orderToken, string instructionToken, string format, string instructionXml)
         {
@@ -137,8 +138,8 @@ namespace Melrotra.EdcServer.WindowsService.Orders
             PreprocessedInstruction preprocessedInstruction;
             ActionBlock<XElement> documentProcessingChain;
             // The loader, the container copy, the master properties and the translations are all
-            // filled as one unit. Everything after the lock reads the shared container outside it,
-            // so it only holds this instruction's data while no other instruction loads.
+            // filled as one unit, and the lock is held until every statement has been handled, as
+            // the documents read the shared translations while they are built.
             lock (SolutionLoaderLock)
             {
                 var solutionContainer = serviceSolutionLoader.Load(solutionAndProject, instructionMetadata, out _);
@@ -146,20 +147,22 @@ namespace Melrotra.EdcServer.WindowsService.Orders
                 solutionMasterProperties = solutionMasterPropertiesLoader.Load(instructionMetadata);
                 translationLoader.Load(solutionContainer.LanguageDatabase.Path,
                     installedTranslationSourcePathProvider.GetAbsoluteFilePath());
-            }
 
-            // Reads ShortcutDataItems from the shared container, which was just copied from this
-            // instruction's solution.
-            preprocessedInstruction = PreprocessInstruction(instructionXml, format, documentsSolutionContainer.ShortcutDataItems.ToCustomShortcuts());
-            documentProcessingChain = SetupDocumentProcessingChain(orderToken, instructionToken, preprocessedInstruction.Report, solutionMasterProperties);
-            foreach (var statementElement in preprocessedInstruction.Statements)
-            {
-                documentProcessingChain.Post(statementElement);
-            }
+                // Reads ShortcutDataItems from the shared container, which was just copied from this
+                // instruction's solution.
+                preprocessedInstruction = PreprocessInstruction(instructionXml, format, documentsSolutionContainer.ShortcutDataItems.ToCustomShortcuts());
+                documentProcessingChain = SetupDocumentProcessingChain(orderToken, instructionToken, preprocessedInstruction.Report, solutionMasterProperties);
+                foreach (var statementElement in preprocessedInstruction.Statements)
+                {
+                    documentProcessingChain.Post(statementElement);
+                }
 
-            // Marks the end of input. Completion, which fires the finishing continuation, only
-            // runs after every posted statement has been handled.
-            documentProcessingChain.Complete();
+                // Marks the end of input. Completion, which fires the finishing continuation, only
+                // runs after every posted statement has been handled. WaitAny does not throw for a
+                // faulted block, whose fault the continuation reports.
+                documentProcessingChain.Complete();
+                Task.WaitAny(documentProcessingChain.Completion);
+            }
         }
 
         private static StatementMetadata CreateStatementMetadata(string orderToken, string instructionToken, Optional<string> customId)
