@@ -162,14 +162,15 @@ namespace Melrotra.Documents
         }
 
         /// <summary>
-        /// True only when exactly one end of the bookmark sits inside a table cell.
+        /// True when at least one end of the bookmark sits inside a table cell and the two ends
+        /// are not in the same cell.
         /// </summary>
         public static bool AreStartAndEndInTableCellButNotSameCell(this Bookmark bookmark)
         {
             var startCell = bookmark.BookmarkStart.FindAncestorOfTypeOrDefault<Cell>();
             var endCell = bookmark.BookmarkEnd.FindAncestorOfTypeOrDefault<Cell>();
 
-            return (startCell == null && endCell != null) || (startCell != null && endCell == null);
+            return startCell != endCell;
         }
 
         public static bool AreStartAndEndInSameParagraph(this Bookmark bookmark)
@@ -325,9 +326,13 @@ namespace Melrotra.Documents
                             currentParagraph.ListFormat.ListLevel.Font.Bold = targetParagraph.ListFormat.ListLevel.Font.Bold;
                         }
 
-                        // This sets Bold on the shared paragraph style, so every paragraph using
-                        // that style is affected.
-                        currentParagraph.ParagraphFormat.Style.Font.Bold = targetParagraph.ParagraphFormat.Style.Font.Bold;
+                        // The runs that follow their paragraph style's bold take the target style's
+                        // bold; the shared paragraph style itself stays as it is.
+                        var styleBold = currentParagraph.ParagraphFormat.Style.Font.Bold;
+                        foreach (var run in currentParagraph.GetChildNodes(NodeType.Run, true).Cast<Run>().Where(x => x.Font.Bold == styleBold))
+                        {
+                            run.Font.Bold = targetParagraph.ParagraphFormat.Style.Font.Bold;
+                        }
 
                         // The check covers the whole paragraph list, so the same result applies to
                         // every iteration.
