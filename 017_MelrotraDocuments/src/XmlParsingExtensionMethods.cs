@@ -70,7 +70,7 @@ namespace Melrotra.Documents
             {
             	var xmlSerializer = new XmlSerializer(typeof(T));
                 xmlSerializer.Serialize(streamWriter, obj);
-                return XElement.Parse(Encoding.ASCII.GetString(memoryStream.ToArray()));
+                return XElement.Parse(Encoding.UTF8.GetString(memoryStream.ToArray()));
         	}
         }
 
@@ -136,6 +136,12 @@ namespace Melrotra.Documents
             }
 
             var replacedText = targetText;
+
+            // The ampersand goes first, so the entities written below are not escaped again.
+            if (targetText.Contains("&"))
+            {
+                replacedText = replacedText.Replace("&", "&amp;");
+            }
 
             if (targetText.Contains(">"))
             {
