@@ -82,7 +82,8 @@ namespace Melrotra.Documents.Tests
                 + P("[[If('a'<>'b','ne','')]][[If('1'<'2','lt','')]][[If('2'>'1','gt','')]][[If('1'<='1','le','')]][[If('1'>='1','ge','')]][[If(And('1'='1','1'='2'),'and','')]][[If(Or('1'='1','1'='2'),'or','')]][['a'&'b']]")
                 + P("[[SectionOrientation()]]|[[SectionPageSize()]]")
                 + P("[[Style('Styled','Heading1')]]") + P("before[[InsertBreak(PageBreak)]]after")
-                + P(Bookmark("Subject", "Offer", 1)) + P("[[Bookmark('Subject')]]|[[CustomDocumentProperty('Client')]]|[[CustomXmlPart('urn:test','/ns:data/ns:city')]]|[[SharePointMetadata('Department')]]"),
+                + P(Bookmark("Subject", "Offer", 1)) + P("[[Bookmark('Subject')]]|[[CustomDocumentProperty('Client')]]|[[CustomXmlPart('urn:test','/ns:data/ns:city')]]|[[SharePointMetadata('Department')]]")
+                + P("[[Style('Say \"hi\"','Heading1')]]"),
                 document =>
                 {
                     AddStyle(document, "Heading1");
@@ -99,7 +100,7 @@ namespace Melrotra.Documents.Tests
             Assert.Contains("Unknown function `Unknown('x')` found. Replacing with empty string", log.Logs);
             var paragraphs = Read(saved, ReadParagraphs);
             Assert.Equal(
-                new[] { "Dear Madam,", "end", $"Nobody|01.03.2024|{DateTime.Now.Year}|Grüezi|", "neltgtlegeorab", "|Unknown", "Styled", "beforeafter", "Offer", "Offer|ACME|Bern|Sales" },
+                new[] { "Dear Madam,", "end", $"Nobody|01.03.2024|{DateTime.Now.Year}|Grüezi|", "neltgtlegeorab", "|Unknown", "Styled", "beforeafter", "Offer", "Offer|ACME|Bern|Sales", "Say \"hi\"" },
                 paragraphs);
             Assert.Equal("Heading1", Read(saved, d => d.MainDocumentPart.Document.Body.Elements<W.Paragraph>().ElementAt(5).ParagraphProperties?.ParagraphStyleId?.Val?.Value));
             Assert.True(Read(saved, d => d.MainDocumentPart.Document.Body.Elements<W.Paragraph>().ElementAt(6).Descendants<W.Break>().Any(b => b.Type?.Value == W.BreakValues.Page)));
@@ -224,13 +225,20 @@ namespace Melrotra.Documents.Tests
                 ("Props_2.xml", System.Text.Encoding.UTF8.GetBytes("<ContentProps><Insertion Bookmark='Text' Position='2' Formatting='1' Method='0'/></ContentProps>")),
                 (@"Content\2055.doc", letter)));
             File.WriteAllBytes(Path.Combine(folder, "Nested.docx"), Create(P("Nested [[Translation('Greeting')]]")));
-            var template = Create(P("Intro") + P(Bookmark("Text", "", 1)) + P("[[InsertContent('Nested')]]") + P("Outro"));
+            // The bookmark's paragraph has a bold style, which the inserted paragraphs take without changing their own style.
+            var template = Create(P("Intro") + P("<w:pPr><w:pStyle w:val=\"Strong\"/></w:pPr>", Bookmark("Text", "", 1)) + P("[[InsertContent('Nested')]]") + P("Outro"), document =>
+            {
+                AddStyle(document, "Strong");
+                document.MainDocumentPart.StyleDefinitionsPart.Styles.GetFirstChild<W.Style>().StyleRunProperties = new W.StyleRunProperties(new W.Bold());
+            });
             var statement = CreateStatement();
             statement.AddContent(new Content("Letter", Optional<string>.CreateNotSet(), Optional<Language>.CreateNotSet(), new[] { new ContentPicture("Sign", null, Convert.ToBase64String(RedBar)) }, new[] { new ContentPlainText("Name", "Jane") }));
 
             var saved = Process(statement, template);
 
             Assert.Equal(new[] { "Intro", "Dear Jane", "", "Nested Grüezi", "Outro" }, Read(saved, ReadParagraphs));
+            Assert.Equal(new[] { "Strong" }, Read(saved, d => d.MainDocumentPart.StyleDefinitionsPart.Styles.Elements<W.Style>().Where(s => s.StyleRunProperties?.Bold != null).Select(s => s.StyleId.Value)));
+            Assert.True(Read(saved, d => d.MainDocumentPart.Document.Body.Elements<W.Paragraph>().ElementAt(1).Elements<W.Run>().All(r => r.RunProperties?.Bold != null)));
             Assert.Equal(RedBar, Read(saved, Pictures).Single().Bytes);
             Assert.Equal("Letter", Read(saved, d => d.MainDocumentPart.DocumentSettingsPart.Settings.Descendants<W.DocumentVariable>().Single().Val.Value));
         }

@@ -20,8 +20,17 @@ namespace Melrotra.Documents.DocumentFunctions.Style
             string styleToEncapsulate = Arguments.ElementAt(IndexOfStyleEvaluable).Evaluate();
 
             // With arguments "Hello" and "Heading1" this yields style("Hello","Heading1") wrapped
-            // in function markup; quotes inside the values are not escaped.
-            return (StyleFunctionName + "(\"" + textToEncapsulate + "\",\"" + styleToEncapsulate + "\")").EncapsulateWithFunctionMarkup();
+            // in function markup.
+            return (StyleFunctionName + "(\"" + EscapeForMarkup(textToEncapsulate) + "\",\"" + EscapeForMarkup(styleToEncapsulate) + "\")").EncapsulateWithFunctionMarkup();
+        }
+
+        /// <summary>
+        /// The applying grammar reads a backslash as an escape in its string literals, so
+        /// backslashes and quotes inside a value are escaped with one.
+        /// </summary>
+        private static string EscapeForMarkup(string value)
+        {
+            return value.Replace("\\", "\\\\").Replace("\"", "\\\"");
         }
     }
 }
