@@ -56,13 +56,16 @@ namespace Melrotra.EdcServer.SolutionUploadService.Tests
         }
 
         [Fact]
-        public void ReportsABrokenZipWithItsError()
+        public void ReportsABrokenZipWithItsErrorAndKeepsTheOldSolution()
         {
+            var oldFile = WriteOldSolutionFile();
+
             var result = kernel.Get<ISolutionUpdater>().Update(Encoding.UTF8.GetBytes("no zip"));
 
             Assert.False(result.Successful);
-            Assert.Equal(SolutionUpdater.ExtractingNewSolutionContentToSolutionDirectoryStep, result.PerformedProcessingSteps.Last());
+            Assert.Equal(SolutionUpdater.SolutionDirectoryPathEvaluatedStep, result.PerformedProcessingSteps.Last());
             Assert.Contains("ZipFile", result.ErrorMessage);
+            Assert.True(File.Exists(oldFile));
         }
 
         [Theory]

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Appccelerate.IO;
+using Ionic.Zip;
 using Melrotra.Compression;
 using Melrotra.IO;
 using Melrotra.Logging;
@@ -41,6 +43,16 @@ namespace Melrotra.EdcServer.SolutionUploadService.SolutionUpload
                 performedProcessingSteps.Add(EvaluatingSolutionDirectoryPathStep);
                 var absoluteSolutionDirectoryPath = solutionDirectoryPathProvider.GetSolutionDirectoryPath();
                 performedProcessingSteps.Add(SolutionDirectoryPathEvaluatedStep);                
+
+                // The whole archive is read before the solution directory is cleared, so one that
+                // cannot be extracted leaves the old solution in place.
+                using (var zipFile = ZipFile.Read(new MemoryStream(newSolutionContent)))
+                {
+                    foreach (var entry in zipFile)
+                    {
+                        entry.Extract(Stream.Null);
+                    }
+                }
 
                 performedProcessingSteps.Add(ClearingSolutionDirectoryStep);
                 ClearSolutionDirectory(absoluteSolutionDirectoryPath);
