@@ -27,7 +27,19 @@ namespace Melrotra.DcmlTransformer.Tests
             File.WriteAllText(Path.Combine(input, "broken.osc"), "<Parameters>");
             File.WriteAllText(Path.Combine(input, "notes.txt"), "<Parameters/>");
 
-            new KernelCreator().CreateKernel().Get<IDcmlTransformerFactory>().Create().Transform((AbsoluteFolderPath)input, (AbsoluteFolderPath)output);
+            var log = new NLog.Targets.MemoryTarget { Layout = "${message}" };
+            NLog.Config.SimpleConfigurator.ConfigureForTargetLogging(log, NLog.LogLevel.Info);
+            try
+            {
+                new KernelCreator().CreateKernel().Get<IDcmlTransformerFactory>().Create().Transform((AbsoluteFolderPath)input, (AbsoluteFolderPath)output);
+            }
+            finally
+            {
+                NLog.LogManager.Configuration = null;
+            }
+
+            // The file that does not convert is logged without debug output.
+            Assert.Contains(log.Logs, message => message.Contains(Path.Combine(input, "broken.osc")));
 
             Assert.Equal(new[] { "edit.dcml", Path.Combine("letters", "de", "letter.dcml") },
                 Directory.GetFiles(output, "*", SearchOption.AllDirectories).Select(f => f.Substring(output.Length + 1)).OrderBy(f => f));

@@ -7,11 +7,11 @@ namespace Melrotra.DcmlTransformer.Transforming
     public static class TransformingLogExtensionMethods
     {
         /// <summary>
-        /// Logged at debug level, so per-file failures appear only where debug output is enabled.
+        /// Logged at error level, so per-file failures appear wherever errors are logged.
         /// </summary>
         public static void LogTransformingWithException(this ILogger logger, AbsoluteFilePath inputFilePath, Exception exception)
         {
-            logger.Debug("Transforming file at `{0}` resulted in an exception `{1}`", inputFilePath, exception);
+            logger.Error("Transforming file at `{0}` resulted in an exception `{1}`", inputFilePath, exception);
         }
     }
 }
