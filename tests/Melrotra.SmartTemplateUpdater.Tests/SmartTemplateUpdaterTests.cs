@@ -71,15 +71,16 @@ namespace Melrotra.SmartTemplateUpdater.Tests
             openSolution.OpenSolutionFile(solution);
         }
 
-        /// <summary>Starts the update of the listed smart templates and waits until the buttons are enabled again.</summary>
+        /// <summary>Starts the update of the listed smart templates and waits until the buttons are enabled again and the closing message is set.</summary>
         private void Update()
         {
             var toggles = 0;
             using (var done = new ManualResetEventSlim())
             {
-                functionButtons.Toggle += (sender, args) =>
+                functionButtons.Toggle += (sender, args) => toggles++;
+                kernel.Get<MessagesHostModel>().Changed += (sender, args) =>
                 {
-                    if (++toggles == 2)
+                    if (toggles == 2)
                     {
                         done.Set();
                     }
@@ -159,6 +160,23 @@ namespace Melrotra.SmartTemplateUpdater.Tests
             {
                 Assert.Equal("<Bookmarks><Bookmark Name=\"Body\" /></Bookmarks>", XDocument.Load(zip["Bm.xml"].OpenReader()).ToString(SaveOptions.DisableFormatting));
             }
+        }
+
+        [Fact]
+        public void UpdateInsertsTheContentInTheFirstCellOfAContentBookmarkThatSpansTwoTableCells()
+        {
+            Write("Letters/Form.owt", TestPackages.Package(
+                ("Templ.dot", TestTemplates.Word("<w:tbl><w:tr><w:tc><w:p><w:bookmarkStart w:id=\"0\" w:name=\"zOawContent\"/><w:r><w:t>Left</w:t></w:r></w:p></w:tc>"
+                    + "<w:tc><w:p><w:r><w:t>Right</w:t></w:r><w:bookmarkEnd w:id=\"0\"/></w:p></w:tc></w:tr></w:tbl><w:p/>", "MasterHeading", true)),
+                ("1.0.ver", new byte[0])));
+            var offer = Smart("Letters/Offer.ows", "Form.owt");
+            OpenSolution("Letters");
+            Root.IsChecked = true;
+
+            Update();
+
+            Assert.Equal(UpdateState.Finished, ReferenceHolder.SmartTemplateList.Single().State);
+            Assert.Equal(new[] { "Dear customer", string.Empty }, TestTemplates.ReadEntry(offer, "Templates/1031.dot", document => document.MainDocumentPart.Document.Body.Descendants<TableCell>().Select(x => x.InnerText).ToArray()));
         }
 
         [Fact]
